@@ -1,0 +1,5 @@
+public enum DialogueCharacterID {
+    Commander,
+    Pilot,
+    Enemy
+}

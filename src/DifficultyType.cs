@@ -1,0 +1,5 @@
+public enum DifficultyType {
+    Normal,
+    Hard,
+    Veteran
+}

@@ -1,0 +1,52 @@
+using System;
+using BehaviorDesigner.Runtime;
+
+/// <summary>
+/// The static event hub between input, gameplay, menus and saving: each raiser Verb() raises OnVerb.
+/// </summary>
+public static class EventManager {
+    // Controls
+    public static event Action<Action<int>> OnMovementControlSetup;
+    public static event Action<int> OnMovementSetupChanged;
+    public static event Action<Action<int>> OnRequestRotateControlSetup;
+    public static event Action<int> OnRotateControlSetupChanged;
+
+    public static void GetMovementControl(Action<int> callback) { if (OnMovementControlSetup != null) OnMovementControlSetup(callback); }
+    public static void SetMovementControl(int item) { if (OnMovementSetupChanged != null) OnMovementSetupChanged(item); }
+    public static void GetCameraControl(Action<int> callback) { if (OnRequestRotateControlSetup != null) OnRequestRotateControlSetup(callback); }
+    public static void SetCameraControl(int item) { if (OnRotateControlSetupChanged != null) OnRotateControlSetupChanged(item); }
+
+    // Pickups and special powers
+    public static event Action<PickupType, float> OnPickup;
+    public static event Action<SpecialType, int> OnSpecialClick;
+    public static event Action<SpecialType, int> OnSpecialUsed;
+    public static event Action<Action<SpecialType, int>> OnRequestSpecialAmount;
+
+    public static void Pickup(PickupType type, float amount) { if (OnPickup != null) OnPickup(type, amount); }
+    public static void SpecialClicked(SpecialType type, int amount) { if (OnSpecialClick != null) OnSpecialClick(type, amount); }
+    public static void SpecialUsed(SpecialType type, int amount) { if (OnSpecialUsed != null) OnSpecialUsed(type, amount); }
+    public static void RequestSpecialAmount(Action<SpecialType, int> callback) { if (OnRequestSpecialAmount != null) OnRequestSpecialAmount(callback); }
+
+    // Mission choice and scene flow
+    public static event Action<int> OnSetCampaign;
+    public static event Action<int> OnSetMission;
+    public static event Action<int> OnSetSpecialMission;
+    public static event Action<SharedInt> OnSetDifficulty;
+    public static event Action OnMissionComplete;
+    public static event Action OnLoadNextMission;
+    public static event Action OnLoadNextSpecialMission;
+    public static event Action OnRestartMission;
+    public static event Action OnLoadMenu;
+    public static event Action OnRestartEndless;
+
+    public static void SetCampain(int item) { if (OnSetCampaign != null) OnSetCampaign(item); }
+    public static void SetMission(int item) { if (OnSetMission != null) OnSetMission(item); }
+    public static void SetSpecialMission(int item) { if (OnSetSpecialMission != null) OnSetSpecialMission(item); }
+    public static void SetDifficulty(SharedInt item) { if (OnSetDifficulty != null) OnSetDifficulty(item); }
+    public static void MissionComplete() { if (OnMissionComplete != null) OnMissionComplete(); }
+    public static void LoadNextMission() { if (OnLoadNextMission != null) OnLoadNextMission(); }
+    public static void LoadNextSpecialMission() { if (OnLoadNextSpecialMission != null) OnLoadNextSpecialMission(); }
+    public static void RestartMission() { if (OnRestartMission != null) OnRestartMission(); }
+    public static void LoadMenu() { if (OnLoadMenu != null) OnLoadMenu(); }
+    public static void RestartEndless() { if (OnRestartEndless != null) OnRestartEndless(); }
+}

@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// A place on a vehicle where guns of one slot type sit.
+/// </summary>
+[Serializable]
+public class GunSlot {
+    public SlotType SlotType;
+    public bool Controllable;
+    public List<Transform> Locations = new List<Transform>();
+}

@@ -1,0 +1,10 @@
+public enum PickupType {
+    Repair,
+    DamageIncrease,
+    加速,
+    Gold,
+    Cash,
+    Torpedo,
+    导弹,
+    Airstrike
+}

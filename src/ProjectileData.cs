@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class ProjectileData : ScriptableObject {
+    public AudioClip[] FireSounds;
+}

@@ -1,0 +1,7 @@
+public enum ProjectileType {
+    None,
+    Bullet,
+    Shell,
+    Grenade,
+    Missile
+}

@@ -1,0 +1,5 @@
+public enum SlotType {
+    Primary,
+    Secondary,
+    Special
+}

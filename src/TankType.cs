@@ -1,0 +1,6 @@
+public enum TankType {
+    Light,
+    Medium,
+    Heavy,
+    Boss
+}

@@ -1,0 +1,5 @@
+public enum ThrottleType {
+    Paddels,
+    Joystick,
+    Combined
+}

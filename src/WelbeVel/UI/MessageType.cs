@@ -1,0 +1,6 @@
+namespace WelbeVel.UI {
+    public enum MessageType {
+        Okay,
+        OkayCancel
+    }
+}

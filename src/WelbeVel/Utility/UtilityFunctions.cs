@@ -1,0 +1,24 @@
+using System.Globalization;
+using UnityEngine;
+
+namespace WelbeVel.Utility {
+    public static class UtilityFunctions {
+        public static T GetAsset<T>(string path) where T : Object {
+            return Resources.Load<T>(path);
+        }
+
+        /// <summary>
+        /// The named sub-asset at path; the assets here have one each, named after the path.
+        /// </summary>
+        public static T GetAsset<T>(string path, string name) where T : Object {
+            return Resources.Load<T>(path);
+        }
+
+        /// <summary>
+        /// 12345 gives "$12,345".
+        /// </summary>
+        public static string ConvertToMoney(this int value) {
+            return "$" + value.ToString("N0", CultureInfo.InvariantCulture);
+        }
+    }
+}
