@@ -10,4 +10,6 @@ public class GunSlot {
     public SlotType SlotType;
     public bool Controllable;
     public List<Transform> Locations = new List<Transform>();
+    public List<Vector2> RotationLimit = new List<Vector2>();
+    public List<string> UpgradeGunNames = new List<string>();
 }

@@ -10,4 +10,18 @@ public class SpecialGun {
     public CurrencyType CurrencyType;
     public string Name;
     public string Description;
+    public TurretType TurretType;
+    public ProjectileType ProjectileType;
+    public ResourceReference<UnityEngine.Sprite> Sprite;
+    public ResourceReference<UnityEngine.GameObject> Prefab;
+    public float Damage;
+    public float FireRate;
+
+    public float CalculateDamage() {
+        return Damage;
+    }
+
+    public float CalculateFireRate() {
+        return FireRate;
+    }
 }

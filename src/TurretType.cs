@@ -1,0 +1,5 @@
+public enum TurretType {
+    MachineGun,
+    GrenadeLauncher,
+    MissileLauncher
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// A vehicle renderer that takes the material of the equipped skin; an unknown skin puts its
+/// own material back.
+/// </summary>
+public class VariableMaterials : MonoBehaviour {
+    protected Renderer _renderer;
+    protected Material _ownMaterial;
+
+    public void SetSkin(PlayerShipData data, string skinId) {
+        if (_renderer == null) {
+            _renderer = GetComponent<Renderer>();
+            _ownMaterial = _renderer.sharedMaterial;
+        }
+
+        Skin skin = data != null ? System.Array.Find(data.Skins, x => x.Id == skinId) : null;
+        Material material = skin != null ? skin.Material.Value : null;
+        _renderer.sharedMaterial = material != null ? material : _ownMaterial;
+    }
+}

@@ -1,0 +1,10 @@
+namespace WelbeVel.UI
+{
+    /// <summary>
+    /// A component of a menu panel that wants to hear when its panel opens or closes.
+    /// </summary>
+    public interface IMenuState
+    {
+        void OnMenuState(MenuState state);
+    }
+}
