@@ -135,7 +135,7 @@ public class UpgradeItemUI : MonoBehaviour
         else if(_wasSelected)
         {
             this.GarageMenu.CurrentItem.CreateNewSet(this.SlotType, _currentSlotInfo.Level, false);
-            ShipStatsUI.SetUpgradeLevel(0,0,0);
+            // The stat panel is left to the newly selected row, which may have set it already.
             _wasSelected = false;
         }
     }

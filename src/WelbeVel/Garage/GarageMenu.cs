@@ -158,8 +158,10 @@ namespace WelbeVel.Garage
                 this.ShopCamera.SetCameraSettings(item.PlayerShipData.ShopCameraSettings);
             }
 
-            // Stored on the account so the next Start opens on this item.
+            // Stored and saved on the account so the next Start, also after a restart, opens on
+            // this item.
             Account.Instance.CurrentShipIndex = index;
+            Account.Instance.SaveShipIndex();
         }
 
         protected void SetPurchaseButtons()
