@@ -21,6 +21,8 @@ namespace Example {
             SceneBuilders.Clear();
             Build.Pending.Clear();
             GuiScene.Register();
+            CommandersScene.Register();
+            EssentialsScene.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
             EventManager.LoadMenu();

@@ -49,4 +49,23 @@ public static class EventManager {
     public static void RestartMission() { if (OnRestartMission != null) OnRestartMission(); }
     public static void LoadMenu() { if (OnLoadMenu != null) OnLoadMenu(); }
     public static void RestartEndless() { if (OnRestartEndless != null) OnRestartEndless(); }
+
+    // Input
+    public static event Action<UnityEngine.Vector2> OnInput;
+    public static event Action<float> OnThrottleInput;
+    public static event Action<float> OnBrakeInput;
+    public static event Action<float> OnSteeringInput;
+    public static event Action<float> OnXAcceleration;
+    public static event Action<float> OnYAcceleration;
+    public static event Action OnFireInput;
+    public static event Action<bool> OnToggleTargeting;
+
+    public static void UpdateInput(UnityEngine.Vector2 input) { if (OnInput != null) OnInput(input); }
+    public static void UpdateThrottleInput(float input) { if (OnThrottleInput != null) OnThrottleInput(input); }
+    public static void UpdateBrakeInput(float input) { if (OnBrakeInput != null) OnBrakeInput(input); }
+    public static void UpdateSteeringInput(float input) { if (OnSteeringInput != null) OnSteeringInput(input); }
+    public static void UpdateXAcceleration(float input) { if (OnXAcceleration != null) OnXAcceleration(input); }
+    public static void UpdateYAcceleration(float input) { if (OnYAcceleration != null) OnYAcceleration(input); }
+    public static void FireInput() { if (OnFireInput != null) OnFireInput(); }
+    public static void ToggleTargeting(bool on) { if (OnToggleTargeting != null) OnToggleTargeting(on); }
 }

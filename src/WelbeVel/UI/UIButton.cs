@@ -13,5 +13,15 @@ namespace WelbeVel.UI {
         }
 
         public bool Selected { get; set; }
+
+        /// <summary>
+        /// A toggle button flips Selected on each click, before onClick runs.
+        /// </summary>
+        public bool IsToggle;
+
+        public override void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) {
+            if (IsToggle && IsActive() && IsInteractable()) Selected = !Selected;
+            base.OnPointerClick(eventData);
+        }
     }
 }

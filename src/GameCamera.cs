@@ -1,0 +1,16 @@
+using UnityEngine;
+using WelbeVel;
+
+/// <summary>
+/// The camera that follows the player in a mission; its turn speed follows the sensitivity setting.
+/// </summary>
+public class GameCamera : MonoBehaviour {
+    public float Sensitivity = 0.5f;
+
+    /// <summary>
+    /// A negative value reads the sensitivity saved in Account.
+    /// </summary>
+    public void UpdateCameraSensitivity(float sensitivity) {
+        Sensitivity = sensitivity < 0f ? Singleton<Account>.Instance.RotateSensitivity : sensitivity;
+    }
+}
