@@ -21,6 +21,7 @@ namespace Example {
             SceneBuilders.Clear();
             Build.Pending.Clear();
             GuiScene.Register();
+            SocialScene.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
             EventManager.LoadMenu();
