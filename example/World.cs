@@ -23,6 +23,7 @@ namespace Example {
             GuiScene.Register();
             CommandersScene.Register();
             EssentialsScene.Register();
+            SocialScene.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
             EventManager.LoadMenu();
