@@ -21,6 +21,9 @@ namespace Example {
             SceneBuilders.Clear();
             Build.Pending.Clear();
             GuiScene.Register();
+            CommandersScene.Register();
+            EssentialsScene.Register();
+            SocialScene.Register();
             GarageScene.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
