@@ -41,19 +41,19 @@ public class SkinItem : MonoBehaviour
     {
         if (EquipButton != null)
         {
-            EquipButton.GetComponentInChildren<Text>().text = GetButtontext(EquipButton.GetComponentInChildren<Text>().text);
+            EquipButton.GetComponentInChildren<Text>(true).text = GetButtontext(EquipButton.GetComponentInChildren<Text>(true).text);
         }
         if (PreviewButton != null)
         {
-            PreviewButton.GetComponentInChildren<Text>().text = GetButtontext(PreviewButton.GetComponentInChildren<Text>().text);
+            PreviewButton.GetComponentInChildren<Text>(true).text = GetButtontext(PreviewButton.GetComponentInChildren<Text>(true).text);
         }
         if (SelectedButton != null)
         {
-            SelectedButton.GetComponentInChildren<Text>().text = GetButtontext(SelectedButton.GetComponentInChildren<Text>().text);
+            SelectedButton.GetComponentInChildren<Text>(true).text = GetButtontext(SelectedButton.GetComponentInChildren<Text>(true).text);
         }
         if (SkinImageButton != null)
         {
-            SkinImageButton.GetComponentInChildren<Text>().text = GetButtontext(SkinImageButton.GetComponentInChildren<Text>().text);
+            SkinImageButton.GetComponentInChildren<Text>(true).text = GetButtontext(SkinImageButton.GetComponentInChildren<Text>(true).text);
         }
     }
 

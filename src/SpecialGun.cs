@@ -16,6 +16,10 @@ public class SpecialGun {
     public ResourceReference<UnityEngine.GameObject> Prefab;
     public float Damage;
     public float FireRate;
+    public float Duration;
+    public float CoolDown;
+    public float DamageUI;
+    public float FireRateUI;
 
     public float CalculateDamage() {
         return Damage;

@@ -7,7 +7,8 @@ using WelbeVel.UI;
 namespace Example {
     /// <summary>
     /// The garage, the menu scene's main screen: the showroom with its camera, the vehicle browser
-    /// with its buy buttons and labels, and the upgrade rows with their stat panel.
+    /// with its buy buttons and labels, the upgrade rows with their stat panel, and the
+    /// customisation tabs.
     /// </summary>
     public static class GarageScene {
         public static void Register() {
@@ -72,6 +73,7 @@ namespace Example {
                 toggles.UIButtons[i] = garage.UpgradeItemUI[i].GetComponent<UIButton>();
                 garage.UpgradeItemUI[i].UIToggleGroup = toggles;
             }
+            CustomizationScene.Add(panel, garage);
         }
 
         private static void PriceLabel(GameObject parent, string name, CurrencyType currency, GarageMenu garage) {

@@ -243,12 +243,12 @@ namespace WelbeVel.Customization
         }
 
         /// <summary>
-        /// Rounds up so a partial last page still counts. For example, 7 guns with 3 slots gives 3
-        /// pages.
+        /// The last page index; rounds up so a partial last page still counts. For example, 7 guns
+        /// with 3 slots gives 2, meaning 3 pages.
         /// </summary>
         protected override int CalcMaxPages()
         {
-            return Mathf.CeilToInt((float)Database.Instance.SpecialGuns.Count / ListItems.Length);
+            return Mathf.CeilToInt((float)Database.Instance.SpecialGuns.Count / ListItems.Length) - 1;
         }
 
         /// <summary>

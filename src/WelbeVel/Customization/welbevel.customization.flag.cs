@@ -151,9 +151,9 @@ namespace WelbeVel.Customization
 
         protected override int CalcMaxPages()
         {
-            // Integer division runs before CeilToInt, so this is floor(count/rows). Example: 13
-            // flags and 6 rows give 2, meaning three pages.
-            return Mathf.CeilToInt(Singleton<Database>.Instance.Flags.Count / ListItems.Length);
+            // The last page index, floor((count-1)/rows). Example: 13 flags and 6 rows give 2,
+            // meaning three pages; 12 flags give 1, so no empty third page.
+            return Mathf.CeilToInt((Singleton<Database>.Instance.Flags.Count - 1) / ListItems.Length);
         }
     }
 }

@@ -177,9 +177,8 @@ namespace WelbeVel.Customization
         protected override int CalcMaxPages()
         {
             int total = (_playerShipData != null) ? _playerShipData.Skins.Length : 0;
-            // Integer division again: 12 skins and 6 rows give 2, so pages 1 to 3 are reported
-            // although only two hold items.
-            return Mathf.CeilToInt(total / ListItems.Length);
+            // The last page index again: 12 skins and 6 rows give 1, so two pages are reported.
+            return Mathf.CeilToInt((total - 1) / ListItems.Length);
         }
     }
 }

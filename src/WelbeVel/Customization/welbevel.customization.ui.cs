@@ -60,7 +60,7 @@ namespace WelbeVel.Customization
         {
             // A missing or unreadable save falls back to an empty list, so the unlocked list is
             // never null after Awake.
-            _unlockedItems = Serialize.XmlDeserializeFromString<List<string>>(SecurePlayerPrefs.GetString(unLockSaveId, string.Empty));
+            _unlockedItems = Serialize.SerializeToString.XmlDeserializeFromString<List<string>>(SecurePlayerPrefs.GetString(unLockSaveId, string.Empty));
 
             if (_unlockedItems == null)
                 _unlockedItems = new List<string>();
@@ -398,7 +398,7 @@ namespace WelbeVel.Customization
             if (!_unlockedItems.Contains(id))
             {
                 _unlockedItems.Add(id);
-                SecurePlayerPrefs.SetString(unLockSaveId, Serialize.XmlSerializeToString(_unlockedItems));
+                SecurePlayerPrefs.SetString(unLockSaveId, Serialize.SerializeToString.XmlSerializeToString(_unlockedItems));
             }
         }
 

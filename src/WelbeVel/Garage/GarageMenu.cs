@@ -7,13 +7,17 @@ using WelbeVel.IAP;
 using WelbeVel.Utility;
 using I2.Loc;
 
-namespace WelbeVel.Garage
+namespace WelbeVel.UI
 {
     [System.Serializable]
     public class BoolEvent : UnityEngine.Events.UnityEvent<bool> 
     {
     
     }
+}
+
+namespace WelbeVel.Garage
+{
 
     /// <summary>
     /// Garage browser: one spawned GaragePlayer per shop vehicle, with purchase buttons and

@@ -20,5 +20,14 @@ namespace WelbeVel.Utility {
         public static string ConvertToMoney(this int value) {
             return "$" + value.ToString("N0", CultureInfo.InvariantCulture);
         }
+
+        /// <summary>
+        /// Puts a new UI child at its parent's origin, unrotated and at scale 1.
+        /// </summary>
+        public static void ResetLocalRectTransform(RectTransform rect) {
+            rect.localPosition = Vector3.zero;
+            rect.localRotation = Quaternion.identity;
+            rect.localScale = Vector3.one;
+        }
     }
 }
