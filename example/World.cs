@@ -21,6 +21,7 @@ namespace Example {
             SceneBuilders.Clear();
             Build.Pending.Clear();
             GuiScene.Register();
+            ShopScene.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
             EventManager.LoadMenu();
@@ -51,6 +52,9 @@ namespace Example {
             Lasting<LevelManager>("LevelManager");
             CreateMenuManager();
             CreateLoadingScreen();
+            Lasting<WelbeVel.IAP.IAPManager>("IAPManager");
+            Lasting<AdMobHandler>("AdMobHandler");
+            Lasting<VideoAdHandler>("VideoAdHandler");
         }
 
         private static T Lasting<T>(string name) where T : Component {

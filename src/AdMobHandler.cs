@@ -155,7 +155,7 @@ public class AdMobHandler : AAdsHandler
 
     private AdPosition ConvertBannerPositionToAdPosition(BannerPosition position)
     {
-        return null;
+        return position == BannerPosition.Top ? AdPosition.Top : AdPosition.Bottom;
     }
 
     private void OnRewardedVideoSuccessfullyWatched()

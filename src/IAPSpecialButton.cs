@@ -11,7 +11,7 @@ using WelbeVel.IAP.UI;
 /// Special-offer button for the selected ship. It shows the ship's reward bonus or special label
 /// and hides itself once the ship is bought.
 /// </summary>
-public class IAPSpecialButton : IAPButtonSpecialOffer
+public class IAPSpecialButton : IAPButtonCurrentSpecialOffer
 {
     public GarageMenu GarageMenu;
 

@@ -67,24 +67,8 @@ namespace GoogleMobileAds.Api
         public static readonly AdSize SmartBanner = new AdSize(true);
     }
 
-    /// <summary>
-    /// Where a banner sits. An enum in the plug-in; a class here because the game's AdMobHandler
-    /// returns null for it (ConvertBannerPositionToAdPosition). Compare with ==, not switch.
-    /// </summary>
-    public sealed class AdPosition
-    {
-        readonly string _name;
-        AdPosition(string name) { _name = name; }
-        public override string ToString() { return _name; }
-
-        public static readonly AdPosition Top = new AdPosition("Top");
-        public static readonly AdPosition Bottom = new AdPosition("Bottom");
-        public static readonly AdPosition TopLeft = new AdPosition("TopLeft");
-        public static readonly AdPosition TopRight = new AdPosition("TopRight");
-        public static readonly AdPosition BottomLeft = new AdPosition("BottomLeft");
-        public static readonly AdPosition BottomRight = new AdPosition("BottomRight");
-        public static readonly AdPosition Center = new AdPosition("Center");
-    }
+    /// <summary>Where a banner sits.</summary>
+    public enum AdPosition { Top, Bottom, TopLeft, TopRight, BottomLeft, BottomRight, Center }
 
     public class BannerView
     {

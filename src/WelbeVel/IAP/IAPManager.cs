@@ -93,3 +93,112 @@ public class IAPInfo : ScriptableObject{
     }
 }
 }
+namespace WelbeVel.IAP
+{
+    /// <summary>
+    /// The in-app store and the ads: sets up the store with the IAPInfo's products, buys them and
+    /// has the products pay out, drives the special offers, and passes ad requests to AAdsHandler.
+    /// </summary>
+    public class IAPManager : Singleton<IAPManager>, IStoreListener {
+        public OnProductPurchaseEvent OnPurchase = new OnProductPurchaseEvent();
+
+        private IAPInfo iapInfo;
+        private IStoreController storeController;
+
+        protected override void Ini() {
+            iapInfo = IAPInfo.LoadIAPInfo();
+            ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+            foreach (IAPProduct product in iapInfo.IAPProducts) {
+                builder.AddProduct(product.ID, product.productType, Stores.StoreIds.Of(product));
+            }
+            foreach (SpecialOffers.SpecialOfferBase offer in iapInfo.SpecialOffers) {
+                offer.IAPInfo = iapInfo;
+            }
+            UnityPurchasing.Initialize(this, builder);
+        }
+
+        private void Update() {
+            if (storeController == null) return;
+            foreach (SpecialOffers.SpecialOfferBase offer in iapInfo.SpecialOffers) {
+                offer.Update();
+            }
+        }
+
+        public void OnInitialized(IStoreController controller, IExtensionProvider extensions) {
+            storeController = controller;
+            foreach (IAPProduct product in iapInfo.IAPProducts) {
+                product.product = controller.products.WithID(product.ID);
+                product.Initialize();
+            }
+            foreach (SpecialOffers.SpecialOfferBase offer in iapInfo.SpecialOffers) {
+                offer.Initialize();
+            }
+        }
+
+        public void OnInitializeFailed(InitializationFailureReason error) {
+            Debug.LogWarning("IAP: the store did not initialise: " + error);
+        }
+
+        public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e) {
+            IAPProduct product = GetProduct(e.purchasedProduct.definition.id);
+            product.OnProductPurchase();
+            AnalyticsFacilitator.LogPurchase(product.ID);
+            OnPurchase.Invoke(product);
+            return PurchaseProcessingResult.Complete;
+        }
+
+        public void OnPurchaseFailed(Product product, PurchaseFailureReason reason) {
+            Debug.Log("IAP: purchase " + (product == null ? "" : product.definition.id) + " failed: " + reason);
+            IAPProduct iapProduct = product == null ? null : GetProduct(product.definition.id);
+            if (iapProduct != null) iapProduct.OnFailPurchaseProductEvent(reason.ToString());
+        }
+
+        public IAPProduct GetProduct(string id) {
+            return iapInfo.GetIAPProduct(id);
+        }
+
+        public IAPProduct[] GetProductGroup(string groupName) {
+            return iapInfo.GetProductGroup(groupName);
+        }
+
+        public SpecialOffers.SpecialOfferBase GetSpecialOffer(string id) {
+            return iapInfo.GetSpecialOffer(id);
+        }
+
+        public void BuyProduct(string id) {
+            if (storeController == null) {
+                Debug.LogWarning("IAP: the store is not ready to buy " + id);
+                return;
+            }
+            storeController.InitiatePurchase(id);
+        }
+
+        /// <summary>
+        /// The way the shop's paid packs go; they are bought like any other product.
+        /// </summary>
+        public void BuyProduct1(string id) {
+            BuyProduct(id);
+        }
+
+        public void ShowInterstitialAd() {
+            AAdsHandler.Instance.ShowInterstitialAd();
+        }
+
+        public void ShowInterstitialAd1() {
+            AAdsHandler.Instance.ShowInterstitialAd("1");
+        }
+
+        public void ShowRewardedVideoAds() {
+            AAdsHandler.Instance.ShowRewardedVideoAds();
+        }
+
+        /// <summary>
+        /// The ad handler plays the video to its end and sends no result back, so the reward
+        /// follows the show.
+        /// </summary>
+        public void ShowRewardedVideoAds(Action onRewarded) {
+            ShowRewardedVideoAds();
+            onRewarded();
+        }
+    }
+}

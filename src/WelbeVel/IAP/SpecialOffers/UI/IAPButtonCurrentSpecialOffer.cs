@@ -51,12 +51,10 @@ namespace WelbeVel.IAP.SpecialOffers.UI
         {
             base.OnEnable();
 
-            // This deactivates the button's own object, which runs OnDisable and unsubscribes from
-            // OnNewOffer.
-            SetSpecialOffer();
-
             //Disable Timer
             TimerText.transform.parent.gameObject.SetActive(false);
+
+            SetSpecialOffer();
         }
         protected override void OnDisable()
         {
@@ -68,12 +66,16 @@ namespace WelbeVel.IAP.SpecialOffers.UI
         }
 
         /// <summary>
-        /// Hides both the offer panel and this button until an offer is applied.
+        /// Hides the offer panel, then follows the offer that ProductId names and applies its
+        /// current state.
         /// </summary>
         protected virtual void SetSpecialOffer()
         {
             SpecialOfferGameObject.SetActive(false);
-            gameObject.SetActive(false);
+            specialOfferBase = IAPManager.Instance.GetSpecialOffer(ProductId);
+            if (specialOfferBase == null) return;
+            specialOfferBase.OnNewOffer += SetButtonInformation;
+            SetButtonInformation(specialOfferBase, specialOfferBase.IsSpecialOffer);
         }
 
         /// <summary>
@@ -189,8 +191,13 @@ namespace WelbeVel.IAP.SpecialOffers.UI
                 TimeSpan remaining = OfferEndTime.Subtract(DateTime.Now);
                 if (remaining.Ticks < 0) { remaining = new TimeSpan(); }
                 // Hours leaves out whole days, so 1 day 2 h 3 min 4 s shows as "02:03:04".
-                TimerText.text = string.Format("{0:D2}:{1:D2}:{2:D2}", remaining.Hours, remaining.Minutes, remaining.Seconds);
+                SetTimeText(string.Format("{0:D2}:{1:D2}:{2:D2}", remaining.Hours, remaining.Minutes, remaining.Seconds));
             }
+        }
+
+        protected virtual void SetTimeText(string time)
+        {
+            TimerText.text = time;
         }
 
         /// <summary>
