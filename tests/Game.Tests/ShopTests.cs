@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using WelbeVel.IAP;
+using Xunit;
+
+namespace Game.Tests {
+    public class ShopTests : GameTest {
+        private readonly List<string> log = new List<string>();
+
+        public ShopTests() {
+            StandInStore.Reset();
+        }
+
+        private void OpenShop() {
+            StartGame();
+            Application.logMessageReceived += (text, stack, type) => log.Add(text);
+            Tap("Canvas/Hub/Shop_BTN");
+        }
+
+        [Fact]
+        public void EachCardShowsTheTitleAndPriceOfItsPack() {
+            OpenShop();
+
+            string shop = Run("show Canvas/Shop/Products");
+
+            Assert.Contains("Hardcurrency3\n    Title \"少许黄金\"\n    Price \"价格：15元\"", shop.Replace("\r", ""));
+            Assert.Contains("Hardcurrency1\n    Title \"免费黄金\"\n    Price \"免费获得\"", shop.Replace("\r", ""));
+        }
+
+        [Fact]
+        public void AnUnpaidPurchaseChangesNothing() {
+            OpenShop();
+
+            Run("tap Canvas/Shop/Products/Hardcurrency3", "wait 0.5");
+
+            Assert.Contains("IAP: purchase Hardcurrency3 failed: PaymentDeclined", log);
+            Assert.Equal(0, Account.Instance.HardCurrency);
+            Assert.False(IAPManager.Instance.GetProduct("Hardcurrency3").IsPurchased);
+            Assert.Equal(0, PlayerPrefs.GetInt("IAPProduct_Hardcurrency3", 0));
+        }
+
+        [Fact]
+        public void APaidPurchasePaysTheAmountOfThePackAndIsSaved() {
+            OpenShop();
+            StandInStore.PayNextPurchaseForTests();
+
+            Run("tap Canvas/Shop/Products/Hardcurrency3", "wait 0.5");
+
+            Assert.Equal(150, Account.Instance.HardCurrency);
+            Assert.Contains("Hardcurrency3 (off)", Run("show Canvas/Shop/Products"));
+            Restart();
+            Assert.Equal(150, Account.Instance.HardCurrency);
+            Assert.True(IAPManager.Instance.GetProduct("Hardcurrency3").IsPurchased);
+        }
+
+        [Fact]
+        public void TheRewardMessageBoxGoesOnToThePurchaseOnOk() {
+            OpenShop();
+            StandInStore.PayNextPurchaseForTests();
+
+            string box = Run("tap Canvas/Shop/Products/Hardcurrency4/Reward", "show MenuManager/MessageBox");
+            Assert.Contains("Title \"奖励\"", box);
+            Assert.Contains("亲爱的团长~点击安装或者观看完整视频广告获得丰厚金币奖励哦!", box);
+            Assert.Equal(0, Account.Instance.HardCurrency);
+
+            Run("tap MenuManager/MessageBox/OK", "wait 0.5");
+
+            Assert.Null(Host.Find("MenuManager/MessageBox"));
+            Assert.Equal(350, Account.Instance.HardCurrency);
+        }
+
+        [Fact]
+        public void TheFreeMoneyButtonPaysItsAmountAfterTheRewardedAd() {
+            OpenShop();
+
+            Run("tap Canvas/Shop/FreeMoney_BTN");
+
+            Assert.Contains("AndroidJava com.unity3d.player.UnityPlayer.currentActivity.showRewardedAd()", log);
+            Assert.Equal(5, Account.Instance.HardCurrency);
+            Assert.Contains("Gold \"5\"", Run("show Canvas/Hub"));
+        }
+
+        [Fact]
+        public void AdsAskedOfIAPManagerReachTheAdHandlerAndComplete() {
+            OpenShop();
+            bool rewarded = false;
+
+            IAPManager.Instance.ShowInterstitialAd();
+            IAPManager.Instance.ShowInterstitialAd1();
+            IAPManager.Instance.ShowRewardedVideoAds(() => rewarded = true);
+
+            Assert.Contains("执行到 AdMobHandler::ShowInterstitialAd", log);
+            Assert.Contains("AndroidJava com.unity3d.player.UnityPlayer.currentActivity.showInterstitialAd1()", log);
+            Assert.Contains("AndroidJava com.unity3d.player.UnityPlayer.currentActivity.showRewardedAd()", log);
+            Assert.True(rewarded);
+        }
+
+        [Theory]
+        [InlineData("Hardcurrency1", 1, 0)]
+        [InlineData("Hardcurrency2", 0, 1)]
+        [InlineData("Hardcurrency3", 150, 0)]
+        [InlineData("Hardcurrency4", 350, 0)]
+        [InlineData("Hardcurrency5", 750, 0)]
+        [InlineData("Hardcurrency6", 1200, 0)]
+        [InlineData("Hardcurrency6_Sale", 1200, 0)]
+        public void EachPackPaysByItsId(string id, int gold, int cash) {
+            StartGame();
+
+            IAPManager.Instance.GetProduct(id).OnProductPurchase();
+
+            Assert.Equal(gold, Account.Instance.HardCurrency);
+            Assert.Equal(cash, Account.Instance.SoftCurrency);
+            Assert.Equal(1, PlayerPrefs.GetInt("IAPProduct_" + id, 0));
+        }
+    }
+}
