@@ -22,6 +22,7 @@ namespace Example {
             Build.Pending.Clear();
             GuiScene.Register();
             ShopScene.Register();
+            GemMineScene.Register();
             SocialScene.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();

@@ -20,5 +20,14 @@ namespace WelbeVel.Utility {
         public static string ConvertToMoney(this int value) {
             return "$" + value.ToString("N0", CultureInfo.InvariantCulture);
         }
+
+        /// <summary>
+        /// Puts the transform at its parent's origin, unrotated and unscaled.
+        /// </summary>
+        public static void ResetLocalTransform(Transform transform) {
+            transform.localPosition = Vector3.zero;
+            transform.localRotation = Quaternion.identity;
+            transform.localScale = Vector3.one;
+        }
     }
 }
