@@ -23,6 +23,8 @@ namespace Example {
             GuiScene.Register();
             CommandersScene.Register();
             EssentialsScene.Register();
+            ShopScene.Register();
+            GemMineScene.Register();
             SocialScene.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
@@ -54,6 +56,9 @@ namespace Example {
             Lasting<LevelManager>("LevelManager");
             CreateMenuManager();
             CreateLoadingScreen();
+            Lasting<WelbeVel.IAP.IAPManager>("IAPManager");
+            Lasting<AdMobHandler>("AdMobHandler");
+            Lasting<VideoAdHandler>("VideoAdHandler");
         }
 
         private static T Lasting<T>(string name) where T : Component {
