@@ -22,12 +22,19 @@ namespace WelbeVel.Utility {
         }
 
         /// <summary>
-        /// Puts a new UI child at its parent's origin, unrotated and at scale 1.
+        /// Puts the transform at its parent's origin, unrotated and unscaled.
+        /// </summary>
+        public static void ResetLocalTransform(Transform transform) {
+            transform.localPosition = Vector3.zero;
+            transform.localRotation = Quaternion.identity;
+            transform.localScale = Vector3.one;
+        }
+
+        /// <summary>
+        /// Puts a new UI child at its parent's origin, unrotated and unscaled.
         /// </summary>
         public static void ResetLocalRectTransform(RectTransform rect) {
-            rect.localPosition = Vector3.zero;
-            rect.localRotation = Quaternion.identity;
-            rect.localScale = Vector3.one;
+            ResetLocalTransform(rect);
         }
     }
 }
