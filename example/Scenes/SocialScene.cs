@@ -44,6 +44,10 @@ namespace Example {
             GameObject menu = Build.Obj("Menu", hub);
             GameObject moreGames = Build.Obj("MoreGames", menu);
             Build.UIButton(moreGames, "MoreGames_BTN", "更多游戏").gameObject.AddComponent<MoreGamesButtonVGUI>();
+            Build.Button(menu, "ShipShop_BTN", "SHIPS");
+            Build.Button(menu, "StarterPacks", "STARTER");
+            Build.Button(menu, "GoldShop_BTN", "PURCHASE Pack");
+            Build.Label(menu, "Offer", "PURCHASE Pack");
             GameObject panel = Build.Root("MoreGamesScreen");
             panel.AddComponent<MoreGamesManager>().Panel = Build.Obj("Panel", panel, false);
 

@@ -24,6 +24,22 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void MoreGamesRewritesItsMenuAndOpensTheMoreGamesScreen() {
+            StartGame();
+
+            string menu = Run("show Canvas/Hub/Menu");
+            Assert.DoesNotContain("ShipShop_BTN", menu);
+            Assert.DoesNotContain("GoldShop_BTN", menu);
+            Assert.DoesNotContain("StarterPacks", menu);
+            Assert.Contains("Offer \"获得 黄金\"", menu);
+            Assert.Null(Host.Find("MoreGamesScreen/Panel"));
+
+            Tap("Canvas/Hub/Menu/MoreGames/MoreGames_BTN");
+
+            Assert.NotNull(Host.Find("MoreGamesScreen/Panel"));
+        }
+
+        [Fact]
         public void RateAndNotNowStoreTheChoiceAndThePromptStaysHidden() {
             PlayerPrefs.SetInt("AskToRate", 3);
             StartGame();
