@@ -39,4 +39,8 @@ public class PlayerShipData : ShipDataObject {
         public int Currency;
         public CurrencyType CurrencyType;
     }
+
+    public string IAPId;
+    public float RewardMultiplier = 1f;
+    public bool SpecialBuyMessage;
 }

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using WelbeVel.IAP;
+using WelbeVel.Serialize;
 using Xunit;
 
 namespace Game.Tests {
@@ -94,6 +95,59 @@ namespace Game.Tests {
             Assert.Contains("AndroidJava com.unity3d.player.UnityPlayer.currentActivity.showInterstitialAd1()", log);
             Assert.Contains("AndroidJava com.unity3d.player.UnityPlayer.currentActivity.showRewardedAd()", log);
             Assert.True(rewarded);
+        }
+
+        private static readonly string[] Ships = { "DWN.016-ELM", "978-AZQEE_Red_Sun", "Babylon", "Archangel" };
+        private static readonly string[] Tanks = { "German_Tiger", "Russian_IS2", "German_KingTiger", "German_Maus" };
+
+        private static int Today() {
+            return System.DateTime.Today.DayOfYear % Ships.Length;
+        }
+
+        private static string Timer() {
+            return Host.Find("Canvas/Shop/SpecialOffer/Timer/Text").GetComponent<UnityEngine.UI.Text>().text;
+        }
+
+        [Fact]
+        public void TheSpecialOfferShowsDiscountOldPriceAndTheTimeLeftCountingDown() {
+            StandInStore.LocalizedPrices["Hardcurrency6"] = "¥100.00";
+            OpenShop();
+
+            string offer = Run("show Canvas/Shop/SpecialOffer");
+            Assert.Contains("Discount\n    Text \"50%\"", offer.Replace("\r", ""));
+            Assert.Contains("OldPrice\n    Text \"¥100.00\"", offer.Replace("\r", ""));
+            Assert.DoesNotContain("SpecialOffer (off)", offer);
+            System.TimeSpan left = System.TimeSpan.Parse(Timer());
+            Assert.InRange((System.DateTime.Today.AddDays(1) - System.DateTime.Now - left).TotalSeconds, -1, 2);
+
+            System.Threading.Thread.Sleep(1100);
+            Host.Step();
+            Assert.True(System.TimeSpan.Parse(Timer()) < left);
+
+            Run("tap Canvas/Shop/SpecialOffer", "wait 0.5");
+            Assert.Contains("IAP: purchase " + Ships[Today()] + " failed: PaymentDeclined", log);
+        }
+
+        [Fact]
+        public void TheDailyOfferEndsOnceItsShipIsBought() {
+            PlayerPrefs.SetInt("IAPProduct_" + Ships[Today()], 1);
+            OpenShop();
+
+            Assert.Contains("SpecialOffer (off)", Run("show Canvas/Shop"));
+        }
+
+        [Fact]
+        public void APaidOfferUnlocksItsShipFullyUpgraded() {
+            OpenShop();
+            StandInStore.PayNextPurchaseForTests();
+
+            Run("tap Canvas/Shop/SpecialOffer", "wait 0.5");
+
+            ShipStats stats = SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString(Tanks[Today()] + "_Stats"));
+            Assert.True(stats.Unlocked);
+            Assert.All(stats.Upgrades, upgrade => Assert.Equal(Account.MaxUpgradeLevel, upgrade.Level));
+            Assert.True(IAPManager.Instance.GetProduct(Ships[Today()]).IsPurchased);
+            Assert.Contains("SpecialOffer (off)", Run("show Canvas/Shop"));
         }
 
         [Theory]
