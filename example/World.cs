@@ -27,6 +27,9 @@ namespace Example {
             GemMineScene.Register();
             SocialScene.Register();
             GarageScene.Register();
+            MissionsScene.Register();
+            MissionScenes.Register();
+            HudScene.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
             EventManager.LoadMenu();

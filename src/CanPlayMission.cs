@@ -128,32 +128,32 @@ public class CanPlayMission : MonoBehaviour
 
     /// <summary>
     /// The thresholds are zero-based mission indices and must match the clamp ranges in
-    /// OnMenuChanged: 0 to 3 pick tab 0, 4 to 10 pick tab 1, and so on, and anything 36 or above
+    /// OnMenuChanged: 0 to 2 pick tab 0, 3 to 9 pick tab 1, and so on, and anything 35 or above
     /// picks tab 6. The parameter hides the currentLevel field.
     /// </summary>
     protected void SetEpisode(int currentLevel)
     {
-        if (currentLevel < 4)
+        if (currentLevel < 3)
         {
             _switchMenu.SetSelection(0);
         }
-        else if (currentLevel < 11)
+        else if (currentLevel < 10)
         {
             _switchMenu.SetSelection(1);
         }
-        else if (currentLevel < 18)
+        else if (currentLevel < 17)
         {
             _switchMenu.SetSelection(2);
         }
-        else if (currentLevel < 25)
+        else if (currentLevel < 24)
         {
             _switchMenu.SetSelection(3);
         }
-        else if (currentLevel < 29)
+        else if (currentLevel < 28)
         {
             _switchMenu.SetSelection(4);
         }
-        else if (currentLevel < 36)
+        else if (currentLevel < 35)
         {
             _switchMenu.SetSelection(5);
         }

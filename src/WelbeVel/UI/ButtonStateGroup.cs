@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace WelbeVel.UI {
+    /// <summary>
+    /// A button that shows one of its state objects (active, selected, locked) and its label; a
+    /// click raises OnClick unless it is locked.
+    /// </summary>
+    public class ButtonStateGroup : MonoBehaviour, IPointerClickHandler {
+        public GameObject ActiveObject;
+        public GameObject SelectedObject;
+        public GameObject InActiveObject;
+        public Text Text;
+
+        public UnityEvent OnClick;
+
+        private State state;
+
+        public void SetState(State state) {
+            this.state = state;
+            if (ActiveObject != null) ActiveObject.SetActive(state == State.Active);
+            if (SelectedObject != null) SelectedObject.SetActive(state == State.Selected);
+            if (InActiveObject != null) InActiveObject.SetActive(state == State.InActive);
+        }
+
+        public void SetText(string text) {
+            if (Text != null) Text.text = text;
+        }
+
+        public void OnPointerClick(PointerEventData eventData) {
+            if (state != State.InActive) OnClick.Invoke();
+        }
+    }
+}
