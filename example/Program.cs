@@ -90,6 +90,7 @@ namespace Example {
             if (!go.activeInHierarchy) return;
             text.Append(' ', depth * 2).Append(go.name);
             foreach (Component component in go.GetComponents<Component>()) {
+                if (component is Behaviour && !((Behaviour)component).enabled) continue;
                 if (component is Text) text.Append(" \"").Append(((Text)component).text).Append('"');
                 else if (component is Image && ((Image)component).type == Image.Type.Filled) text.Append(" fill=").Append(((Image)component).fillAmount.ToString("0.##", CultureInfo.InvariantCulture));
                 else if (component is Slider) text.Append(" value=").Append(((Slider)component).value.ToString("0.##", CultureInfo.InvariantCulture));

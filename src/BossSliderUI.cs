@@ -42,9 +42,8 @@ public class BossSliderUI : MonoBehaviour {
                 // value.
                 BossSlider.fillAmount = Mathf.Clamp01(_BossEnemyHealth.CurrentHealth / _BossEnemyHealth.StartHealth);
                 BossName.text="巨型机甲: "+_BossEnemy.Data.UIFriendlyName;
-                // This overrides the line above: the object is shown only when the boss has no
-                // health left.
-                HideObject.SetActive(BossSlider.fillAmount == 0);
+                // The bar hides once the boss has no health left.
+                HideObject.SetActive(BossSlider.fillAmount != 0);
             }
         }
     }

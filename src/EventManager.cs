@@ -68,4 +68,32 @@ public static class EventManager {
     public static void UpdateYAcceleration(float input) { if (OnYAcceleration != null) OnYAcceleration(input); }
     public static void FireInput() { if (OnFireInput != null) OnFireInput(); }
     public static void ToggleTargeting(bool on) { if (OnToggleTargeting != null) OnToggleTargeting(on); }
+
+    // Mission play
+    public delegate void GenericDelegate<T>(T item);
+
+    public static event GenericDelegate<UnityEngine.Transform> OnRegisterPlayer;
+    public static event Action<UnityEngine.Transform> OnRegisterEnemy;
+    public static event Action<UnityEngine.Transform> OnRegisterAlly;
+    public static event Action<float> OnPlayerHealthChanged;
+    public static event Action<float> OnPlayerSpeedChanged;
+    public static event Action<int> OnWaveStart;
+    public static event Action<float, float, string> OnSetObjectiveTimeLimit;
+    public static event Action OnHideObjectiveTimeLimit;
+    public static event Action<float> OnBoost;
+    public static event Action OnFootHitTheFloor;
+    public static event Action<float> OnGunsFired;
+    public static event Action OnZoomInput;
+    public static event Func<SpecialType, float> OnRequestSpecialDamage;
+    public static event Func<UnityEngine.GameObject, UnityEngine.GameObject> OnRequestSpawnProjectile;
+
+    public static void RegisterPlayer(UnityEngine.Transform player) { if (OnRegisterPlayer != null) OnRegisterPlayer(player); }
+    public static void RegisterEnemy(UnityEngine.Transform enemy) { if (OnRegisterEnemy != null) OnRegisterEnemy(enemy); }
+    public static void RegisterAlly(UnityEngine.Transform ally) { if (OnRegisterAlly != null) OnRegisterAlly(ally); }
+    public static void PlayerHealthChanged(float health) { if (OnPlayerHealthChanged != null) OnPlayerHealthChanged(health); }
+    public static void SetObjectiveTimeLimit(float timeLimit, float remainingTime, string description) { if (OnSetObjectiveTimeLimit != null) OnSetObjectiveTimeLimit(timeLimit, remainingTime, description); }
+    public static void HideObjectiveTimeLimit() { if (OnHideObjectiveTimeLimit != null) OnHideObjectiveTimeLimit(); }
+    public static void DoBoost(float duration) { if (OnBoost != null) OnBoost(duration); }
+    public static float RequestSpecialDamage(SpecialType type) { return OnRequestSpecialDamage != null ? OnRequestSpecialDamage(type) : 0f; }
+    public static UnityEngine.GameObject RequestSpawnProjectile(UnityEngine.GameObject prefab) { return OnRequestSpawnProjectile != null ? OnRequestSpawnProjectile(prefab) : null; }
 }

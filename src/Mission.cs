@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The mission of a MissionN scene: when the player starts the battle it hands its data to the
-/// finish screens and begins.
+/// finish screens, begins, and runs its objectives one after another. All of them done completes
+/// the mission; a failed one fails it.
 /// </summary>
 public class Mission : MonoBehaviour {
     [System.Serializable]
@@ -33,6 +35,19 @@ public class Mission : MonoBehaviour {
     }
 
     public MissionData Data;
+    public List<MissionObjective> Objectives = new List<MissionObjective>();
+
+    private bool ended;
+
+    public MissionObjective CurrentMissionObjective {
+        get { return Objectives[CurrentObjectiveIndex]; }
+    }
+
+    public int CurrentObjectiveIndex { get; private set; }
+
+    public int TotalObjectives {
+        get { return Objectives.Count; }
+    }
 
     protected virtual void OnEnable() {
         LoadInScenes.OnDoneHandler += Begin;
@@ -45,9 +60,45 @@ public class Mission : MonoBehaviour {
     protected virtual void Begin() {
         RegisterData();
         MissionEvents.MissionBegin();
+        BeginObjective(0);
     }
 
     protected virtual void RegisterData() {
         MissionEvents.RegisterMissionData(Data);
+    }
+
+    protected virtual void Complete() {
+        MissionEvents.MissionComplete();
+    }
+
+    private void BeginObjective(int index) {
+        CurrentObjectiveIndex = index;
+        foreach (ObjectiveCondition condition in CurrentMissionObjective.objectiveConditions) {
+            condition.OnStateChanged += CheckObjective;
+            condition.Begin();
+        }
+        MissionEvents.NewObjectiveBegin();
+        CheckObjective();
+    }
+
+    private void CheckObjective() {
+        if (ended) return;
+        List<ObjectiveCondition> conditions = CurrentMissionObjective.objectiveConditions;
+        bool failed = conditions.Exists(x => x.IsFailed);
+        if (!failed && !conditions.TrueForAll(x => x.IsMet)) return;
+
+        foreach (ObjectiveCondition condition in conditions) {
+            condition.OnStateChanged -= CheckObjective;
+            condition.End();
+        }
+        if (failed) {
+            ended = true;
+            MissionEvents.MissionFail();
+        } else if (CurrentObjectiveIndex + 1 < TotalObjectives) {
+            BeginObjective(CurrentObjectiveIndex + 1);
+        } else {
+            ended = true;
+            Complete();
+        }
     }
 }

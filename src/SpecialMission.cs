@@ -5,4 +5,8 @@ public class SpecialMission : Mission {
     protected override void RegisterData() {
         MissionEvents.RegisterspecialMissionData(Data);
     }
+
+    protected override void Complete() {
+        MissionEvents.SpecialMissionComplete();
+    }
 }

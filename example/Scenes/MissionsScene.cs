@@ -29,6 +29,10 @@ namespace Example {
             CanPlayMission campaign = missions.transform.Find("Episodes").gameObject.AddComponent<CanPlayMission>();
             Wire(campaign, missions, buttons);
             Build.Button(missions, "MISSIONS_BTN (1)", "Start", campaign.StartMission);
+            GameObject powerUps = Build.Obj("PowerUps", missions);
+            PowerUp(powerUps, SpecialType.Repair, "维修", 50);
+            PowerUp(powerUps, SpecialType.Airstrike, "空袭", 80);
+            PowerUp(powerUps, SpecialType.Flamethrower, "火焰喷射器", 60);
 
             GameObject specials = Menu("SpecialMissions", new[] { 1 }, 5, 1, out buttons);
             CanPlaySpecialMission special = specials.transform.Find("Episodes").gameObject.AddComponent<CanPlaySpecialMission>();
@@ -94,6 +98,20 @@ namespace Example {
 
             Build.UIButton(menu, "Unlock difficulty", "UNLOCK DIFFICULTY");
             return menu;
+        }
+
+        /// <summary>
+        /// A special power for sale (the price is ten times the one given) with its stock.
+        /// </summary>
+        private static void PowerUp(GameObject parent, SpecialType type, string name, int price) {
+            UIButton button = Build.UIButton(parent, type.ToString(), name);
+            PurchaseSpecialPower purchase = button.gameObject.AddComponent<PurchaseSpecialPower>();
+            purchase.SpecialType = type;
+            purchase.Price = price;
+            purchase.PriceText = Build.Label(button.gameObject, "Price");
+            SpecialPowerNotification stock = Build.Add<SpecialPowerNotification>(button.gameObject, "Stock");
+            stock.SpecialType = type;
+            stock.NotificationText = stock.gameObject.AddComponent<Text>();
         }
 
         private static ButtonStateGroup MissionButton(GameObject panel, int number) {

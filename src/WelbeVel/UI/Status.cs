@@ -6,6 +6,7 @@ using System.Globalization;
 
 namespace WelbeVel.UI
 {
+    using Player = global::Player;
     public class Status : MonoBehaviour
     {
         [Header("Health")]
