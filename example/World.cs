@@ -30,6 +30,7 @@ namespace Example {
             MissionsScene.Register();
             MissionScenes.Register();
             HudScene.Register();
+            FinishScenes.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
             EventManager.LoadMenu();

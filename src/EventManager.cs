@@ -96,4 +96,18 @@ public static class EventManager {
     public static void DoBoost(float duration) { if (OnBoost != null) OnBoost(duration); }
     public static float RequestSpecialDamage(SpecialType type) { return OnRequestSpecialDamage != null ? OnRequestSpecialDamage(type) : 0f; }
     public static UnityEngine.GameObject RequestSpawnProjectile(UnityEngine.GameObject prefab) { return OnRequestSpawnProjectile != null ? OnRequestSpawnProjectile(prefab) : null; }
+
+    // Mission end
+    public static event Action OnMissionFail;
+    public static event Action OnShowWinScreen;
+    public static event Action OnShowFailScreen;
+    public static event Action OnDifficultyCompleted;
+    public static event Action<int> OnWaveFailed;
+
+    public static void MissionFail() { if (OnMissionFail != null) OnMissionFail(); }
+    public static void ShowWinScreen() { if (OnShowWinScreen != null) OnShowWinScreen(); }
+    public static void ShowFailScreen() { if (OnShowFailScreen != null) OnShowFailScreen(); }
+    public static void DifficultyCompleted() { if (OnDifficultyCompleted != null) OnDifficultyCompleted(); }
+    public static void WaveStart(int wave) { if (OnWaveStart != null) OnWaveStart(wave); }
+    public static void WaveFailed(int wave) { if (OnWaveFailed != null) OnWaveFailed(wave); }
 }

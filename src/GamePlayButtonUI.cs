@@ -56,8 +56,8 @@ using WelbeVel.UI;
                     else
                     {
                         int i = LoadInScenes.Instance.CurrentSpecialMission;
-                        // With five special missions, index 4 is the last one.
-                        if (i + 1 == 5)
+                        // With five special missions, number 5 is the last one.
+                        if (i == 5)
                         {
                             Type = ButtonType.CompletedDifficulty;
                         }

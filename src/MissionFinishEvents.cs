@@ -33,9 +33,6 @@ public class MissionFinishEvents : MonoBehaviour
         MissionEvents.OnSpecialMissionComplete += MissionEvents_OnSpecialMissionComplete;
         MissionEvents.OnMissionFail += MissionEvents_OnMissionFail;
 
-        EventManager.OnMissionComplete += EventManager_OnMissionComplete;
-        EventManager.OnMissionFail += EventManager_OnMissionFail;
-
         for (int i = 0; i < enableOnMissionComplete.Length; i++)
             enableOnMissionComplete[i].SetActive(false);
 

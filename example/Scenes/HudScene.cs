@@ -108,7 +108,16 @@ namespace Example {
             Build.Obj("Markers", hud).AddComponent<HudObjective>();
 
             AbortMission abort = hud.AddComponent<AbortMission>();
-            Build.Button(hud, "Abort", "放弃任务", abort.OnAbortButton);
+            GameObject abortButton = Build.Button(hud, "Abort", "放弃任务", abort.OnAbortButton).gameObject;
+            MissionEndStatusEvent end = hud.AddComponent<MissionEndStatusEvent>();
+            end.OnVictory.AddListener(() => abortButton.SetActive(false));
+            end.OnDefeat.AddListener(() => abortButton.SetActive(false));
+
+            MissionEndScreenHandler endScreens = hud.AddComponent<MissionEndScreenHandler>();
+            endScreens.WinScreen = Build.Obj("MissionComplete", hud, false);
+            Build.Label(endScreens.WinScreen, "Text", "胜利");
+            endScreens.FailScreen = Build.Obj("MissionFailed", hud, false);
+            Build.Label(endScreens.FailScreen, "Text", "失败");
         }
 
         private static SpecialPowers.Power Power(GameObject parent, SpecialType type, string name) {
