@@ -65,7 +65,7 @@ namespace Example {
                 return;
             }
             GameObject target = Host.Find(argument.Substring(0, split));
-            Component health = target == null ? null : target.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == "Health");
+            Component health = target == null ? null : target.GetComponents<Component>().FirstOrDefault(c => c is Health);
             if (health == null) {
                 output.WriteLine("No object with Health at " + argument.Substring(0, split));
                 return;

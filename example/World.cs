@@ -31,6 +31,7 @@ namespace Example {
             MissionScenes.Register();
             HudScene.Register();
             FinishScenes.Register();
+            EndlessScenes.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
             EventManager.LoadMenu();

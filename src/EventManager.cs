@@ -110,4 +110,17 @@ public static class EventManager {
     public static void DifficultyCompleted() { if (OnDifficultyCompleted != null) OnDifficultyCompleted(); }
     public static void WaveStart(int wave) { if (OnWaveStart != null) OnWaveStart(wave); }
     public static void WaveFailed(int wave) { if (OnWaveFailed != null) OnWaveFailed(wave); }
+
+    // Endless
+    public static event Action<int> OnWaveClear;
+    public static event Action OnWaveClearAnimationFinished;
+    public static event Action OnWaveFailAnimationFinished;
+    public static event Action OnEmergencyRepairShip;
+    public static event Action OnPlayerKilled;
+
+    public static void WaveClear(int wave) { if (OnWaveClear != null) OnWaveClear(wave); }
+    public static void WaveClearAnimationFinished() { if (OnWaveClearAnimationFinished != null) OnWaveClearAnimationFinished(); }
+    public static void WaveFailAnimationFinished() { if (OnWaveFailAnimationFinished != null) OnWaveFailAnimationFinished(); }
+    public static void EmergencyRepairShip() { if (OnEmergencyRepairShip != null) OnEmergencyRepairShip(); }
+    public static void PlayerKilled() { if (OnPlayerKilled != null) OnPlayerKilled(); }
 }

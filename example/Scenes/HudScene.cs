@@ -29,7 +29,7 @@ namespace Example {
             fx.BoostCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.5f, 1f), new Keyframe(1f, 0f));
 
             GameObject player = Build.Root("Player");
-            player.AddComponent<Health>().StartHealth = 400f;
+            player.AddComponent<PlayerHealth>().StartHealth = 400f;
             player.AddComponent<Player>();
             Build.Root("GameStats").AddComponent<GameStats>();
             Build.Root("Audio").AddComponent<AudioManager>();
