@@ -32,6 +32,7 @@ namespace Example {
             HudScene.Register();
             FinishScenes.Register();
             EndlessScenes.Register();
+            DailyScene.Register();
             SceneManager.sceneLoaded += BuildScene;
             CreateLasting();
             EventManager.LoadMenu();

@@ -101,6 +101,12 @@ public class DailyMissionsHandler : MonoBehaviour
 			refreshText.SetActive(false);
 		}
 
+		CheckSceneLoaded();
+	}
+
+	// Also run by ProcessSceneLoading on LoadInScenes, since this menu goes with the GUI scene.
+	private void CheckSceneLoaded()
+	{
 		// The flag stays set until the additively loaded mission scene shows up in the loaded
 		// scene list. Only then does loading get marked ready and the run flagged as a daily
 		// mission.
@@ -412,10 +418,11 @@ public class DailyMissionsHandler : MonoBehaviour
 
 		Singleton<LoadInScenes>.Instance.ShowAdvertisement = false;
 
-		// Update checks this flag to spot when "Mission"+number has loaded.
+		// CheckSceneLoaded checks this flag to spot when "Mission"+number has loaded.
 		startLoading1 = true;
 
-		StartCoroutine(ProcessSceneLoading());
+		// The Single load unloads this menu, so the wait runs on the lasting LoadInScenes.
+		Singleton<LoadInScenes>.Instance.StartCoroutine(ProcessSceneLoading());
     }
 
 	public void StartMission2()
@@ -468,7 +475,7 @@ public class DailyMissionsHandler : MonoBehaviour
 
 		startLoading2 = true;
 
-		StartCoroutine(ProcessSceneLoading());
+		Singleton<LoadInScenes>.Instance.StartCoroutine(ProcessSceneLoading());
 	}
 	private IEnumerator ProcessSceneLoading()
 	{
@@ -482,7 +489,11 @@ public class DailyMissionsHandler : MonoBehaviour
 			Singleton<LoadingScreen>.Instance.ShowLoadingScreen();
 		}
 
-		yield return null;
+		while (startLoading1 || startLoading2)
+		{
+			yield return null;
+			CheckSceneLoaded();
+		}
 	}
 
 	public void WatchAdForRefresh(int i)
@@ -528,7 +539,7 @@ public class DailyMissionsHandler : MonoBehaviour
 
 	/// <summary>
 	/// Starts a new day: new picks, cleared flags, a reset time at the next UTC midnight, and 3
-	/// rerolls. The missionRerolls field itself is not reset here.
+	/// rerolls with their buttons shown again.
 	/// </summary>
 	public void RefreshDay()
 	{
@@ -562,10 +573,15 @@ public class DailyMissionsHandler : MonoBehaviour
 		this.tomorrow = DateTime.FromBinary(Convert.ToInt64(tomorrowString2));
 
 		SecurePlayerPrefs.SetInt("missionRerolls", 3);
+		missionRerolls = 3;
+		for (int i = 0; i < rerollCounters.Length; i++)
+		{
+			rerollCounters[i].text = missionRerolls.ToString();
+		}
 		
 		for (int i = 0; i < rerollObj.Length; i++)
 		{
-			rerollObj[i].SetActive(false);
+			rerollObj[i].SetActive(true);
 		}
 	}
 }
