@@ -4,7 +4,7 @@ using UnityEngine;
 /// <summary>
 /// The mission of a MissionN scene: when the player starts the battle it hands its data to the
 /// finish screens, begins, and runs its objectives one after another. All of them done completes
-/// the mission; a failed one fails it.
+/// the mission; a failed one, or the player's vehicle destroyed, fails it.
 /// </summary>
 public class Mission : MonoBehaviour {
     [System.Serializable]
@@ -51,10 +51,18 @@ public class Mission : MonoBehaviour {
 
     protected virtual void OnEnable() {
         LoadInScenes.OnDoneHandler += Begin;
+        EventManager.OnPlayerHealthChanged += OnPlayerHealthChanged;
     }
 
     protected virtual void OnDisable() {
         LoadInScenes.OnDoneHandler -= Begin;
+        EventManager.OnPlayerHealthChanged -= OnPlayerHealthChanged;
+    }
+
+    private void OnPlayerHealthChanged(float health) {
+        if (ended || health > 0f) return;
+        ended = true;
+        MissionEvents.MissionFail();
     }
 
     protected virtual void Begin() {

@@ -149,6 +149,20 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void ThePlayersVehicleDestroyedFailsTheMission() {
+            PlayMission();
+            Run("damage Player 399");
+            Assert.False(failed);
+
+            Run("damage Player 1");
+
+            Assert.True(failed);
+            KillEnemies();
+            Run("damage Mission/Boss 600");
+            Assert.False(completed);
+        }
+
+        [Fact]
         public void ObjectivesRunInOrderAndAFailEndsTheMission() {
             PlayMission();
             // The boss destroyed early counts when its objective begins.
