@@ -69,6 +69,7 @@ namespace Example {
             screen.RepairBar = Bar(screen.gameObject, "Repair");
             EndButton(screen.gameObject, "Restart", "重新开始", GamePlayButtonUI.ButtonType.ReplayEndless);
             EndButton(screen.gameObject, "Menu", "主菜单", GamePlayButtonUI.ButtonType.LoadMenu);
+            SocialScene.Leaderboard(screen.gameObject, true);
         }
 
         /// <summary>

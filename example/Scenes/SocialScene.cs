@@ -15,12 +15,38 @@ namespace Example {
             World.AddBuilder("GUI", BuildSocial);
         }
 
+        /// <summary>
+        /// The endless leaderboard panel: sign-in, the world and social ranks of the current tank's
+        /// board and the button that shows the board.
+        /// </summary>
+        public static LeaderboardHighscore Leaderboard(GameObject parent, bool postScoreOnStart) {
+            LeaderboardHighscore board = Build.Obj("Leaderboard", parent).AddComponent<LeaderboardHighscore>();
+            board.PostScoreOnStart = postScoreOnStart;
+            board.LeaderboardIDs = new[] {
+                new LeaderboardHighscore.LeaderboardData { TankType = TankType.Light, LeaderBoardID = "Endless_Light" },
+                new LeaderboardHighscore.LeaderboardData { TankType = TankType.Medium, LeaderBoardID = "Endless_Medium" },
+                new LeaderboardHighscore.LeaderboardData { TankType = TankType.Heavy, LeaderBoardID = "Endless_Heavy" }
+            };
+            board.TankName = Build.Label(board.gameObject, "TankName");
+            board.NotLoggedInState = Build.Obj("NotLoggedIn", board.gameObject);
+            Build.Button(board.NotLoggedInState, "LogIn", "登录", board.LogIn);
+            board.LoggedInState = Build.Obj("LoggedIn", board.gameObject);
+            board.WorldRank = Build.Label(board.LoggedInState, "WorldRank");
+            board.SocialRank = Build.Label(board.LoggedInState, "SocialRank");
+            Build.Button(board.LoggedInState, "Show", "排行榜", board.ShowLeaderboard);
+            return board;
+        }
+
         private static void BuildSocial(Scene scene) {
             GameObject hub = GuiScene.Canvas.transform.Find("Hub").gameObject;
             GameObject social = Build.Obj("Social", hub);
             Build.UIButton(social, "Leaderboard_BTN", "排行榜").gameObject.AddComponent<ShowLeaderboardsUI>();
             Build.UIButton(social, "Achievements_BTN", "成就").gameObject.AddComponent<ShowAchievementsUI>();
             Build.UIButton(social, "Facebook_BTN", "Facebook").gameObject.AddComponent<FacebookButton>();
+            Build.Button(social, "Ranks_BTN", "排名", () => MenuManager.Instance.OpenMenu("Leaderboard", false, true));
+            GameObject ranks = Leaderboard(GuiScene.Canvas, false).gameObject;
+            ranks.SetActive(false);
+            Build.Button(ranks, "Back", "返回", () => MenuManager.Instance.CloseMenu("Leaderboard"));
 
             Text title = Build.Label(hub, "Title", "Hub/Title");
             ReplaceTextAfterLocalisation replace = title.gameObject.AddComponent<ReplaceTextAfterLocalisation>();

@@ -50,7 +50,7 @@ namespace Game.Tests {
             StartGame();
 
             string garage = Garage();
-            Assert.Contains("Name \"鳄鱼\"", garage);
+            Assert.Contains("Name \"特兰普勒 LQ-84i\"", garage);
             Assert.Contains("Gold \"120\"", garage);
             Assert.Contains("Cash \"$5,000\"", garage);
             Assert.Contains("Locked", garage);
@@ -58,17 +58,17 @@ namespace Game.Tests {
 
             Tap("Canvas/Garage/Next");
             garage = Garage();
-            Assert.Contains("Name \"四号坦克\"", garage);
+            Assert.Contains("Name \"安姆 010\"", garage);
             Assert.Contains("Cash \"$8,000\"", garage);
             Assert.Null(Host.Find("Showroom/Vehicles/UK_Crocodile"));
             Assert.NotNull(Host.Find("Showroom/Vehicles/German_PanzerIV"));
 
             Tap("Canvas/Garage/Previous");
             Tap("Canvas/Garage/Previous");
-            Assert.Contains("Name \"谢尔曼\"", Garage());
+            Assert.Contains("Name \"机甲 E-102\"", Garage());
             Assert.DoesNotContain("Locked", Garage());
             Tap("Canvas/Garage/Previous");
-            Assert.Contains("Name \"鼠式机甲\"", Garage());
+            Assert.Contains("Name \"阿尔汉格尔\"", Garage());
             Assert.Empty(Host.Exceptions);
         }
 
@@ -104,7 +104,7 @@ namespace Game.Tests {
             Restart();
 
             Assert.Equal(2, Account.Instance.CurrentShipIndex);
-            Assert.Contains("Name \"四号坦克\"", Garage());
+            Assert.Contains("Name \"安姆 010\"", Garage());
             Assert.NotNull(Host.Find("Showroom/Vehicles/German_PanzerIV"));
         }
 

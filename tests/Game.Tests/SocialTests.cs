@@ -12,6 +12,24 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void TheLeaderboardSignsInShowsThePlayersRankAndTheBoard() {
+            Social.ReportScore(12, "Endless_Light", null);
+            StartGame();
+            Listen();
+            Tap("Canvas/Hub/Social/Ranks_BTN");
+            Assert.Contains("NotLoggedIn", Run("show Canvas/Leaderboard"));
+
+            Tap("Canvas/Leaderboard/NotLoggedIn/LogIn");
+            string board = Run("show Canvas/Leaderboard");
+            Assert.Contains("WorldRank \"1\"", board);
+            Assert.Contains("SocialRank \"1\"", board);
+            Assert.Contains("TankName \"机甲 E-102\"", board);
+
+            Tap("Canvas/Leaderboard/LoggedIn/Show");
+            Assert.Contains("Social: ShowLeaderboardUI", log);
+        }
+
+        [Fact]
         public void AchievementsAndFacebookButtonsGoThroughSocialAndTheUrl() {
             StartGame();
             Listen();
