@@ -30,7 +30,6 @@ namespace BehaviorDesigner.Runtime
 
     public class SharedGameObject : SharedVariable<GameObject>
     {
-        public static implicit operator SharedGameObject(GameObject value) { return new SharedGameObject { mValue = value }; }
     }
 
     /// <summary>The global variables every tree can read. SetVariable stores the given object itself.</summary>
@@ -44,23 +43,11 @@ namespace BehaviorDesigner.Runtime
             get { if (s_instance == null) s_instance = new GlobalVariables(); return s_instance; }
         }
 
-        public SharedVariable GetVariable(string name)
-        {
-            SharedVariable v;
-            return name != null && _variables.TryGetValue(name, out v) ? v : null;
-        }
-
         public void SetVariable(string name, SharedVariable item)
         {
             if (name == null) return;
             if (item != null) item.Name = name;
             _variables[name] = item;
-        }
-
-        public void SetVariableValue(string name, object value)
-        {
-            var v = GetVariable(name);
-            if (v != null) v.SetValue(value);
         }
     }
 
@@ -69,23 +56,11 @@ namespace BehaviorDesigner.Runtime
     {
         readonly Dictionary<string, SharedVariable> _variables = new Dictionary<string, SharedVariable>();
 
-        public SharedVariable GetVariable(string name)
-        {
-            SharedVariable v;
-            return name != null && _variables.TryGetValue(name, out v) ? v : null;
-        }
-
         public void SetVariable(string name, SharedVariable item)
         {
             if (name == null) return;
             if (item != null) item.Name = name;
             _variables[name] = item;
-        }
-
-        public void SetVariableValue(string name, object value)
-        {
-            var v = GetVariable(name);
-            if (v != null) v.SetValue(value);
         }
     }
 }

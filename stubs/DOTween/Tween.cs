@@ -59,9 +59,6 @@ namespace DG.Tweening
         /// <summary>True while the tween is alive, not paused and not complete (false, without error, once killed).</summary>
         public bool IsPlaying() { return active && isPlaying && !isComplete; }
 
-        /// <summary>True until the tween is killed.</summary>
-        public bool IsActive() { return active; }
-
         /// <summary>Sends the tween to its end, firing OnComplete (no effect with infinite loops).</summary>
         public void Complete()
         {

@@ -21,29 +21,10 @@ namespace GooglePlayGames
     {
         static PlayGamesPlatform s_instance;
 
-        /// <summary>Whether the plug-in logs (kept only).</summary>
-        public static bool DebugLogEnabled { get; set; }
-
         public static PlayGamesPlatform Instance
         {
             get { if (s_instance == null) s_instance = new PlayGamesPlatform(); return s_instance; }
         }
-
-        /// <summary>Makes the instance Social.Active; it starts with a signed-out user and no scores unless it already was active.</summary>
-        public static PlayGamesPlatform Activate()
-        {
-            var p = Instance;
-            if (!ReferenceEquals(Social.Active, p))
-            {
-                p._user = new PlayGamesLocalUser(p);
-                p._scores.Clear();
-                p._achievements.Clear();
-                Social.Active = p;
-            }
-            return p;
-        }
-
-        public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
 
         PlayGamesLocalUser _user;
         readonly Dictionary<string, long> _scores = new Dictionary<string, long>();
@@ -52,12 +33,6 @@ namespace GooglePlayGames
         PlayGamesPlatform() { _user = new PlayGamesLocalUser(this); }
 
         public ILocalUser localUser { get { return _user; } }
-
-        public void Authenticate(Action<bool> callback) { _user.Authenticate(callback); }
-        public bool IsAuthenticated() { return _user.authenticated; }
-        public void SignOut() { _user.authenticated = false; }
-        public string GetUserId() { return _user.id; }
-        public string GetUserDisplayName() { return _user.userName; }
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
@@ -124,7 +99,6 @@ namespace GooglePlayGames
 
         public void ShowAchievementsUI() { Debug.Log("GooglePlayGames: ShowAchievementsUI"); }
         public void ShowLeaderboardUI() { Debug.Log("GooglePlayGames: ShowLeaderboardUI"); }
-        public void ShowLeaderboardUI(string leaderboardId) { Debug.Log("GooglePlayGames: ShowLeaderboardUI " + leaderboardId); }
     }
 
     /// <summary>The signed-in player: authentication always succeeds, at once.</summary>
@@ -204,22 +178,11 @@ namespace GooglePlayGames.BasicApi
             Scores = new IScore[0];
         }
 
-        public bool Valid { get { return Status == ResponseStatus.Success || Status == ResponseStatus.SuccessWithStale; } }
         public ResponseStatus Status { get; internal set; }
         public ulong ApproximateCount { get; internal set; }
         public string Title { get; internal set; }
         public string Id { get; internal set; }
         public IScore PlayerScore { get; internal set; }
         public IScore[] Scores { get; internal set; }
-    }
-
-    public struct PlayGamesClientConfiguration
-    {
-        public static readonly PlayGamesClientConfiguration DefaultConfiguration = new Builder().Build();
-
-        public class Builder
-        {
-            public PlayGamesClientConfiguration Build() { return new PlayGamesClientConfiguration(); }
-        }
     }
 }

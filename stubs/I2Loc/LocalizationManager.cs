@@ -58,22 +58,12 @@ namespace I2.Loc
             }
         }
 
-        /// <summary>The languages listed in the data, in order.</summary>
-        public static List<string> GetAllLanguages(bool SkipDisabled = true)
-        {
-            EnsureLoaded();
-            return new List<string>(s_languages);
-        }
-
         /// <summary>The translation of Term in the current language; string.Empty when the term is missing.</summary>
         public static string GetTranslation(string Term)
         {
             string t;
             return TryGetTranslation(Term, out t) ? t : string.Empty;
         }
-
-        /// <summary>The old name of GetTranslation.</summary>
-        public static string GetTermTranslation(string Term) { return GetTranslation(Term); }
 
         public static bool TryGetTranslation(string Term, out string Translation)
         {
@@ -101,13 +91,6 @@ namespace I2.Loc
             }
             var e = OnLocalizeEvent;
             if (e != null) e();
-        }
-
-        /// <summary>Reads Resources/I2Languages again.</summary>
-        public static void UpdateSources()
-        {
-            s_loaded = false;
-            EnsureLoaded();
         }
 
         static void EnsureLoaded()

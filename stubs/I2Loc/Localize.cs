@@ -21,18 +21,6 @@ namespace I2.Loc
         /// <summary>The translation written by the last localisation.</summary>
         public string FinalTerm { get; private set; }
 
-        public string Term
-        {
-            get { return mTerm; }
-            set { SetTerm(value); }
-        }
-
-        public void SetTerm(string primary)
-        {
-            mTerm = primary ?? string.Empty;
-            OnLocalize(true);
-        }
-
         void OnEnable()
         {
             OnLocalize();

@@ -39,7 +39,6 @@ namespace UnityEngine.Purchasing
         public string id { get; private set; }
         public string storeSpecificId { get; private set; }
         public ProductType type { get; private set; }
-        public bool enabled { get { return true; } }
 
         public ProductDefinition(string id, string storeSpecificId, ProductType type)
         {
@@ -47,8 +46,6 @@ namespace UnityEngine.Purchasing
             this.storeSpecificId = storeSpecificId ?? id;
             this.type = type;
         }
-
-        public ProductDefinition(string id, ProductType type) : this(id, id, type) { }
 
         public override bool Equals(object obj) { var o = obj as ProductDefinition; return o != null && o.id == id; }
         public override int GetHashCode() { return id == null ? 0 : id.GetHashCode(); }
@@ -97,11 +94,7 @@ namespace UnityEngine.Purchasing
 
         internal ProductCollection(Product[] products) { _products = products; }
 
-        public Product[] all { get { return _products; } }
-        public HashSet<Product> set { get { return new HashSet<Product>(_products); } }
-
         public Product WithID(string id) { return _products.FirstOrDefault(p => p.definition.id == id); }
-        public Product WithStoreSpecificID(string id) { return _products.FirstOrDefault(p => p.definition.storeSpecificId == id); }
     }
 
     public class PurchaseEventArgs
@@ -146,11 +139,6 @@ namespace UnityEngine.Purchasing
             foreach (var s in stores) _byStore[s] = id;
         }
 
-        public void Add(string id, params object[] stores)
-        {
-            foreach (var s in stores) _byStore[s.ToString()] = id;
-        }
-
         internal string For(string store, string fallback)
         {
             string id;
@@ -172,14 +160,7 @@ namespace UnityEngine.Purchasing
             return new ConfigurationBuilder();
         }
 
-        public HashSet<ProductDefinition> products { get { return _products; } }
-
         internal readonly List<ProductDefinition> ordered = new List<ProductDefinition>();
-
-        public ConfigurationBuilder AddProduct(string id, ProductType type)
-        {
-            return AddProduct(id, type, null);
-        }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type, IDs storeIDs)
         {
@@ -202,12 +183,7 @@ namespace UnityEngine.Purchasing
             if (s_instance == null) s_instance = new StandardPurchasingModule();
             return s_instance;
         }
-
-        public bool useFakeStoreAlways { get; set; }
-        public FakeStoreUIMode useFakeStoreUIMode { get; set; }
     }
-
-    public enum FakeStoreUIMode { Default, StandardUser, DeveloperUser }
 
     public static class UnityPurchasing
     {

@@ -26,15 +26,7 @@ namespace UnityEngine
         }
 
         public void Call(string methodName, params object[] args) { Log(methodName, args); }
-        public ReturnType Call<ReturnType>(string methodName, params object[] args) { Log(methodName, args); return Default<ReturnType>(m_ClassName + "." + methodName); }
-        public void CallStatic(string methodName, params object[] args) { Log(methodName, args); }
-        public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { Log(methodName, args); return Default<ReturnType>(m_ClassName + "." + methodName); }
-        public FieldType Get<FieldType>(string fieldName) { Log("get " + fieldName, null); return Default<FieldType>(m_ClassName + "." + fieldName); }
-        public void Set<FieldType>(string fieldName, FieldType val) { Log("set " + fieldName, new object[] { val }); }
         public FieldType GetStatic<FieldType>(string fieldName) { Log("get " + fieldName, null); return Default<FieldType>(m_ClassName + "." + fieldName); }
-        public void SetStatic<FieldType>(string fieldName, FieldType val) { Log("set " + fieldName, new object[] { val }); }
-        public IntPtr GetRawObject() { return IntPtr.Zero; }
-        public IntPtr GetRawClass() { return IntPtr.Zero; }
         public void Dispose() { }
     }
 
@@ -42,13 +34,4 @@ namespace UnityEngine
     {
         public AndroidJavaClass(string className) : base(className) { }
     }
-
-    public class AndroidJavaProxy
-    {
-        public readonly string javaInterface;
-        public AndroidJavaProxy(string javaInterface) { this.javaInterface = javaInterface; }
-        public virtual AndroidJavaObject Invoke(string methodName, object[] args) { return null; }
-    }
-
-    public delegate void AndroidJavaRunnable();
 }

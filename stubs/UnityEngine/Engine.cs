@@ -74,19 +74,6 @@ namespace UnityEngine
             return null;
         }
 
-        internal static int RootSiblingIndex(Transform t)
-        {
-            var s = t.gameObject._scene;
-            int i = 0;
-            foreach (var g in s_objects)
-            {
-                if (g._destroyed || g._transform._parent != null || !ReferenceEquals(g._scene, s)) continue;
-                if (ReferenceEquals(g._transform, t)) return i;
-                i++;
-            }
-            return 0;
-        }
-
         // ---------- reflection of messages ----------
         static readonly Dictionary<(Type, string, int), MethodInfo> s_methods = new Dictionary<(Type, string, int), MethodInfo>();
         static bool IsEngineBase(Type x)
@@ -135,7 +122,6 @@ namespace UnityEngine
             var m = FindMethodByName(target.GetType(), name, 0);
             return m == null ? null : Call(target, m, null);
         }
-        internal static bool Has(object target, string name) { return FindMethodByName(target.GetType(), name, 0) != null; }
 
         internal static bool SendMessageTo(GameObject go, string method, object value)
         {
@@ -280,17 +266,9 @@ namespace UnityEngine
         }
 
         // ---------- invoke ----------
-        internal static void AddInvoke(MonoBehaviour mb, string method, float time, float repeat)
-        {
-            s_invokes.Add(new InvokeEntry { Target = mb, Method = method, Due = Time.time + Math.Max(0f, time), Repeat = repeat });
-        }
         internal static void CancelInvokes(MonoBehaviour mb, string method)
         {
             s_invokes.RemoveAll(e => ReferenceEquals(e.Target, mb) && (method == null || e.Method == method));
-        }
-        internal static bool IsInvoking(MonoBehaviour mb, string method)
-        {
-            return s_invokes.Any(e => ReferenceEquals(e.Target, mb) && (method == null || e.Method == method));
         }
         static void ProcessInvokes()
         {

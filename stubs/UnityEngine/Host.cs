@@ -20,8 +20,6 @@ namespace UnityEngine
         // Set by Application.Quit.
         public static bool QuitRequested { get; internal set; }
 
-        public static bool InFrame { get { return Engine.InFrame; } }
-
         // A fresh engine state: every object gone (no callbacks), one empty active scene "Main", no scene event
         // subscribers, time at 0 with timeScale 1, no coroutines/invokes, empty Resources caches, input neutral,
         // PlayerPrefs reloaded from the current PERSISTENT_DATA_PATH.
@@ -114,45 +112,6 @@ namespace UnityEngine
             if (e.pointerPress != null) ExecuteEvents.Execute(target, e, ExecuteEvents.pointerUpHandler);
             else ExecuteEvents.ExecuteHierarchy(target, e, ExecuteEvents.pointerUpHandler);
             return true;
-        }
-
-        // A drag from `from` to `to` in `steps` moves: pointer down, begin drag, drags, pointer up, end drag (no click).
-        public static void Drag(GameObject go, Vector2 from, Vector2 to, int steps = 5)
-        {
-            if (go == null || !go.activeInHierarchy) return;
-            if (steps < 1) steps = 1;
-            var e = NewEvent(from);
-            e.pointerPressRaycast = e.pointerCurrentRaycast = new RaycastResult { gameObject = go, screenPosition = from };
-            e.pointerPress = ExecuteEvents.ExecuteHierarchy(go, e, ExecuteEvents.pointerDownHandler);
-            e.rawPointerPress = go;
-            var drag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
-            e.pointerDrag = drag;
-            if (drag != null) ExecuteEvents.Execute(drag, e, ExecuteEvents.initializePotentialDrag);
-            var begin = drag ?? ExecuteEvents.GetEventHandler<IBeginDragHandler>(go);
-            if (begin != null) ExecuteEvents.Execute(begin, e, ExecuteEvents.beginDragHandler);
-            e.dragging = true;
-            e.eligibleForClick = false;
-            Vector2 last = from;
-            for (int i = 1; i <= steps; i++)
-            {
-                var p = Vector2.Lerp(from, to, (float)i / steps);
-                e.delta = p - last;
-                e.position = p;
-                last = p;
-                if (drag != null) ExecuteEvents.Execute(drag, e, ExecuteEvents.dragHandler);
-            }
-            ExecuteEvents.Execute(e.pointerPress ?? go, e, ExecuteEvents.pointerUpHandler);
-            e.dragging = false;
-            var end = drag ?? ExecuteEvents.GetEventHandler<IEndDragHandler>(go);
-            if (end != null) ExecuteEvents.Execute(end, e, ExecuteEvents.endDragHandler);
-        }
-
-        // OnApplicationPause(paused) and OnApplicationFocus(!paused) on the active behaviours.
-        public static void Pause(bool paused)
-        {
-            Engine.ApplicationMessage("OnApplicationPause", paused);
-            Application.SetFocus(!paused);
-            Engine.ApplicationMessage("OnApplicationFocus", !paused);
         }
 
         static PointerEventData s_down;

@@ -40,8 +40,6 @@ namespace UnityEngine
         public TextAsset() : this("") { }
         public TextAsset(string text) { m_Text = text ?? ""; }
         public string text { get { return m_Text; } }
-        public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(m_Text); } }
-        public long dataSize { get { return bytes.Length; } }
         public override string ToString() { return m_Text; }
     }
 
@@ -53,7 +51,6 @@ namespace UnityEngine
 
         public static string Root { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
         public static Object Load(string path, Type systemTypeInstance)
         {
@@ -72,35 +69,6 @@ namespace UnityEngine
             if (art != null) return Cached(art.Name + ":" + path, () => Placeholder(art, LastSegment(path)));
             return null;
         }
-
-        public static T[] LoadAll<T>(string path) where T : Object { return LoadAll(path, typeof(T)).Cast<T>().ToArray(); }
-        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
-        public static Object[] LoadAll(string path, Type type)
-        {
-            var dir = Path.Combine(Root, (path ?? "").Replace('\\', '/').Trim('/'));
-            if (!Directory.Exists(dir)) return new Object[0];
-            var res = new List<Object>();
-            foreach (var f in Directory.GetFiles(dir).OrderBy(x => x, StringComparer.Ordinal))
-            {
-                var rel = Path.GetRelativePath(Root, f).Replace('\\', '/');
-                rel = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
-                var o = Load(rel, type);
-                if (o != null && type.IsInstanceOfType(o)) res.Add(o);
-            }
-            return res.ToArray();
-        }
-
-        public static ResourceRequest LoadAsync(string path) { return LoadAsync(path, typeof(Object)); }
-        public static ResourceRequest LoadAsync<T>(string path) where T : Object { return LoadAsync(path, typeof(T)); }
-        public static ResourceRequest LoadAsync(string path, Type type)
-        {
-            var r = new ResourceRequest { m_Asset = Load(path, type) };
-            r.Finish();
-            return r;
-        }
-        public static AsyncOperation UnloadUnusedAssets() { var op = new AsyncOperation(); op.Finish(); return op; }
-        public static void UnloadAsset(Object assetToUnload) { }
-        public static T GetBuiltinResource<T>(string path) where T : Object { return (T)Placeholder(typeof(T), path); }
 
         internal static void Reset() { s_cache.Clear(); s_loading.Clear(); }
 

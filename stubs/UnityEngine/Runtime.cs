@@ -16,17 +16,9 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float realtimeSinceStartup { get; private set; }
-        public static double realtimeSinceStartupAsDouble { get { return realtimeSinceStartup; } }
-        public static float timeSinceLevelLoad { get { return time - s_levelLoadTime; } }
-        public static float fixedTime { get { return time; } }
-        public static float fixedUnscaledTime { get { return unscaledTime; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float fixedUnscaledDeltaTime { get { return fixedDeltaTime; } }
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
-        public static bool inFixedTimeStep { get { return false; } }
         public static float timeScale
         {
             get { return s_timeScale; }
@@ -51,11 +43,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
-    public enum NetworkReachability { NotReachable = 0, ReachableViaCarrierDataNetwork = 1, ReachableViaLocalAreaNetwork = 2 }
-    public enum SystemLanguage { Afrikaans = 0, Arabic = 1, Chinese = 6, Dutch = 9, English = 10, French = 14, German = 15, Italian = 21, Japanese = 22, Korean = 23, Portuguese = 28, Russian = 30, Spanish = 34, Turkish = 37, ChineseSimplified = 40, ChineseTraditional = 41, Unknown = 42 }
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
-    public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
 
     public static class Application
     {
@@ -64,24 +52,10 @@ namespace UnityEngine
         public static event Action quitting;
         public static event Action<bool> focusChanged;
 
-        public static bool isPlaying { get { return true; } }
         public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return true; } }
-        public static bool isConsolePlatform { get { return false; } }
         public static bool isFocused { get; internal set; } = true;
-        public static bool runInBackground { get; set; }
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.ChineseSimplified;
-        public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
-        public static int targetFrameRate { get; set; } = -1;
         public static string version { get; set; } = "1.0";
         public static string identifier { get; set; } = "com.welbevel.wargame";
-        public static string productName { get; set; } = "WarGame";
-        public static string companyName { get; set; } = "WelbeVel";
-        public static string unityVersion { get { return "2019.4.0f1"; } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static string temporaryCachePath { get { return Path.GetTempPath(); } }
         public static string persistentDataPath
         {
             get
@@ -102,11 +76,6 @@ namespace UnityEngine
             Engine.ApplicationMessage("OnApplicationQuit", null);
             try { quitting?.Invoke(); } catch (Exception e) { Engine.Report(e); }
         }
-        internal static void SetFocus(bool f)
-        {
-            isFocused = f;
-            try { focusChanged?.Invoke(f); } catch (Exception e) { Engine.Report(e); }
-        }
         internal static void RaiseLog(string msg, string stack, LogType t)
         {
             var h = logMessageReceived;
@@ -119,7 +88,6 @@ namespace UnityEngine
     // All log output goes to standard error so standard output stays the game's own.
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         static void Write(LogType t, string msg, string stack = "")
         {
             string prefix = t == LogType.Log ? "" : t == LogType.Warning ? "Warning: " : t == LogType.Exception ? "Exception: " : "Error: ";
@@ -128,28 +96,10 @@ namespace UnityEngine
         }
         static string Str(object o) { return o == null ? "Null" : Convert.ToString(o, CultureInfo.InvariantCulture); }
         public static void Log(object message) { Write(LogType.Log, Str(message)); }
-        public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(CultureInfo.InvariantCulture, format, args)); }
-        public static void LogFormat(Object context, string format, params object[] args) { LogFormat(format, args); }
         public static void LogWarning(object message) { Write(LogType.Warning, Str(message)); }
-        public static void LogWarning(object message, Object context) { LogWarning(message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(CultureInfo.InvariantCulture, format, args)); }
         public static void LogError(object message) { Write(LogType.Error, Str(message)); }
-        public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(CultureInfo.InvariantCulture, format, args)); }
         public static void LogException(Exception exception) { Write(LogType.Exception, exception == null ? "Null" : exception.ToString(), exception?.StackTrace ?? ""); }
-        public static void LogException(Exception exception, Object context) { LogException(exception); }
-        public static void LogAssertion(object message) { Write(LogType.Assert, Str(message)); }
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, Str(message)); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
     }
 
     // Kept in <persistentDataPath>/PlayerPrefs.json: {"ints":{..},"floats":{..},"strings":{..}}, written on every change.
@@ -219,62 +169,23 @@ namespace UnityEngine
         public static float GetFloat(string key, float defaultValue) { Ensure(); return s_floats.TryGetValue(key, out var v) ? v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { Ensure(); return s_strings.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static bool HasKey(string key) { Ensure(); return s_ints.ContainsKey(key) || s_floats.ContainsKey(key) || s_strings.ContainsKey(key); }
-        public static void DeleteKey(string key) { Ensure(); Remove(key); Write(); }
-        public static void DeleteAll() { Ensure(); s_ints.Clear(); s_floats.Clear(); s_strings.Clear(); Write(); }
         public static void Save() { Ensure(); Write(); }
     }
 
     public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
-    public enum FullScreenMode { ExclusiveFullScreen = 0, FullScreenWindow = 1, MaximizedWindow = 2, Windowed = 3 }
-
-    public struct Resolution
-    {
-        public int width, height, refreshRate;
-        public override string ToString() { return width + " x " + height + " @ " + refreshRate + "Hz"; }
-    }
-
-    public static class SleepTimeout
-    {
-        public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
-    }
 
     public static class Screen
     {
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static float dpi { get; set; } = 320f;
-        public static bool fullScreen { get; set; } = true;
-        public static FullScreenMode fullScreenMode { get; set; } = FullScreenMode.FullScreenWindow;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
-        public static Rect safeArea { get { return new Rect(0, 0, width, height); } }
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
-        public static Resolution[] resolutions { get { return new[] { currentResolution }; } }
-        public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-        public static void SetResolution(int w, int h, FullScreenMode mode) { width = w; height = h; fullScreenMode = mode; }
         internal static void Reset() { width = 1920; height = 1080; orientation = ScreenOrientation.LandscapeLeft; }
     }
 
-    public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
     public enum TouchType { Direct = 0, Indirect = 1, Stylus = 2 }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 rawPosition { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
-        public TouchPhase phase { get; set; }
-        public float pressure { get; set; }
-        public float radius { get; set; }
         public TouchType type { get; set; }
     }
 
@@ -303,45 +214,9 @@ namespace UnityEngine
         public static Vector3 acceleration { get; set; } = new Vector3(0f, 0f, -1f);
         public static Vector3 mousePosition { get; set; }
         public static Vector2 mouseScrollDelta { get; set; }
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool touchSupported { get { return true; } }
-        public static bool mousePresent { get { return false; } }
-        public static bool simulateMouseWithTouches { get; set; } = true;
-        public static bool anyKey { get { return s_keys.Count > 0 || s_buttons.Count > 0; } }
-        public static bool anyKeyDown { get { foreach (var f in s_keys.Values) if (f == Time.frameCount) return true; return false; } }
         public static int touchCount { get { return Touches.Count; } }
-        public static Touch[] touches { get { return Touches.ToArray(); } }
-        public static Touch GetTouch(int index) { return Touches[index]; }
-
-        static int PressFrame() { return Engine.InFrame ? Time.frameCount : Time.frameCount + 1; }
-        public static void SetAxis(string name, float value) { s_axes[name] = value; }
-        public static void SetButton(string name, bool down)
-        {
-            if (down) { if (!s_buttons.ContainsKey(name)) s_buttons[name] = PressFrame(); }
-            else if (s_buttons.Remove(name)) s_released["b:" + name] = PressFrame();
-        }
-        public static void SetKey(KeyCode key, bool down)
-        {
-            if (down) { if (!s_keys.ContainsKey(key)) s_keys[key] = PressFrame(); }
-            else if (s_keys.Remove(key)) s_released["k:" + key] = PressFrame();
-        }
-        public static void SetMouseButton(int button, bool down) { SetKey(KeyCode.Mouse0 + button, down); }
 
         public static float GetAxis(string axisName) { return s_axes.TryGetValue(axisName, out var v) ? v : 0f; }
-        public static float GetAxisRaw(string axisName) { var v = GetAxis(axisName); return v > 0 ? 1f : v < 0 ? -1f : 0f; }
-        public static bool GetButton(string buttonName) { return s_buttons.ContainsKey(buttonName); }
-        public static bool GetButtonDown(string buttonName) { return s_buttons.TryGetValue(buttonName, out var f) && f == Time.frameCount; }
-        public static bool GetButtonUp(string buttonName) { return s_released.TryGetValue("b:" + buttonName, out var f) && f == Time.frameCount; }
-        public static bool GetKey(KeyCode key) { return s_keys.ContainsKey(key); }
-        public static bool GetKeyDown(KeyCode key) { return s_keys.TryGetValue(key, out var f) && f == Time.frameCount; }
-        public static bool GetKeyUp(KeyCode key) { return s_released.TryGetValue("k:" + key, out var f) && f == Time.frameCount; }
-        public static bool GetKey(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKey(k); }
-        public static bool GetKeyDown(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k); }
-        public static bool GetKeyUp(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKeyUp(k); }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-        public static void ResetInputAxes() { s_axes.Clear(); }
 
         internal static void Reset()
         {
@@ -350,36 +225,8 @@ namespace UnityEngine
         }
     }
 
-    public static class SystemInfo
-    {
-        public static string deviceUniqueIdentifier { get { return "00000000000000000000000000000000"; } }
-        public static string deviceModel { get { return "Stand-in Device"; } }
-        public static string deviceName { get { return "Stand-in"; } }
-        public static DeviceType deviceType { get { return DeviceType.Handheld; } }
-        public static string operatingSystem { get { return "Android OS (stand-in)"; } }
-        public static int systemMemorySize { get { return 4096; } }
-        public static int graphicsMemorySize { get { return 1024; } }
-        public static string graphicsDeviceName { get { return "Stand-in GPU"; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
-        public static bool supportsGyroscope { get { return false; } }
-        public static bool supportsAccelerometer { get { return true; } }
-    }
-
     public static class Gizmos
     {
-        public static Color color { get; set; } = Color.white;
-        public static void DrawIcon(Vector3 center, string name) { }
         public static void DrawIcon(Vector3 center, string name, bool allowScaling) { }
-        public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
-        public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
-        public static void DrawCube(Vector3 center, Vector3 size) { }
-        public static void DrawWireCube(Vector3 center, Vector3 size) { }
-    }
-
-    public static class Handheld
-    {
-        public static void Vibrate() { }
     }
 }

@@ -12,15 +12,6 @@ using UnityEngine.Events;
 namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single = 0, Additive = 1 }
-    public enum LocalPhysicsMode { None = 0, Physics2D = 1, Physics3D = 2 }
-    public enum UnloadSceneOptions { None = 0, UnloadAllEmbeddedSceneObjects = 1 }
-
-    public struct LoadSceneParameters
-    {
-        public LoadSceneMode loadSceneMode;
-        public LocalPhysicsMode localPhysicsMode;
-        public LoadSceneParameters(LoadSceneMode mode) { loadSceneMode = mode; localPhysicsMode = LocalPhysicsMode.None; }
-    }
 
     internal sealed class SceneData
     {
@@ -38,19 +29,13 @@ namespace UnityEngine.SceneManagement
         internal Scene(SceneData d) { m_Data = d; }
         public int handle { get { return m_Data?.handle ?? 0; } }
         public string name { get { return m_Data?.name; } set { if (m_Data != null) m_Data.name = value; } }
-        public string path { get { return m_Data == null ? "" : "Assets/Scenes/" + m_Data.name + ".unity"; } }
-        public int buildIndex { get { return m_Data?.buildIndex ?? -1; } }
         public bool isLoaded { get { return m_Data != null && m_Data.isLoaded; } }
-        public bool isDirty { get { return false; } }
-        public bool IsValid() { return m_Data != null; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public GameObject[] GetRootGameObjects()
         {
             var d = m_Data;
             if (d == null) return new GameObject[0];
             return Engine.s_objects.Where(g => !g._destroyed && g._transform._parent == null && ReferenceEquals(g._scene, d)).ToArray();
         }
-        public void GetRootGameObjects(List<GameObject> roots) { roots.Clear(); roots.AddRange(GetRootGameObjects()); }
         public static bool operator ==(Scene a, Scene b) { return ReferenceEquals(a.m_Data, b.m_Data); }
         public static bool operator !=(Scene a, Scene b) { return !(a == b); }
         public bool Equals(Scene o) { return this == o; }
@@ -111,40 +96,13 @@ namespace UnityEngine.SceneManagement
         }
 
         public static int sceneCount { get { return s_loaded.Count; } }
-        public static int loadedSceneCount { get { return s_loaded.Count; } }
-        public static int sceneCountInBuildSettings { get { return BuildScenes.Count; } }
         public static Scene GetSceneAt(int index) { return new Scene(s_loaded[index]); }
-        public static Scene GetActiveScene() { SceneForNewObject(); return new Scene(s_active); }
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (scene.m_Data == null || !scene.m_Data.isLoaded || scene.m_Data.dontDestroy) return false;
-            if (ReferenceEquals(scene.m_Data, s_active)) return true;
-            var prev = s_active;
-            s_active = scene.m_Data;
-            RaiseActiveChanged(prev, s_active);
-            return true;
-        }
         public static Scene GetSceneByName(string name)
         {
             return new Scene(s_loaded.FirstOrDefault(s => s.name == name || s.name == System.IO.Path.GetFileNameWithoutExtension(name ?? "")));
         }
-        public static Scene GetSceneByPath(string path) { return GetSceneByName(System.IO.Path.GetFileNameWithoutExtension(path ?? "")); }
-        public static Scene GetSceneByBuildIndex(int buildIndex) { return GetSceneByName(NameOf(buildIndex)); }
-        public static Scene CreateScene(string sceneName)
-        {
-            var d = NewScene(sceneName);
-            return new Scene(d);
-        }
-        public static void MoveGameObjectToScene(GameObject go, Scene scene)
-        {
-            if (go == null || scene.m_Data == null || go.transform.parent != null) return;
-            go.SetSceneRecursive(scene.m_Data);
-        }
 
         public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex) { LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { LoadScene(NameOf(sceneBuildIndex), mode); }
-        public static Scene LoadScene(string sceneName, LoadSceneParameters parameters) { LoadScene(sceneName, parameters.loadSceneMode); return GetSceneByName(sceneName); }
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             if (Engine.InFrame) s_pending.Add(new KeyValuePair<string, LoadSceneMode>(sceneName, mode));
@@ -153,8 +111,6 @@ namespace UnityEngine.SceneManagement
 
         public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return LoadSceneAsync(NameOf(sceneBuildIndex), mode); }
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneParameters parameters) { return LoadSceneAsync(sceneName, parameters.loadSceneMode); }
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
         {
             var op = new SceneOp { name = sceneName, mode = mode, minFrame = Time.frameCount + 1 };
@@ -163,11 +119,6 @@ namespace UnityEngine.SceneManagement
         }
 
         public static AsyncOperation UnloadSceneAsync(string sceneName) { return Unload(GetSceneByName(sceneName).m_Data); }
-        public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex) { return Unload(GetSceneByBuildIndex(sceneBuildIndex).m_Data); }
-        public static AsyncOperation UnloadSceneAsync(Scene scene) { return Unload(scene.m_Data); }
-        public static AsyncOperation UnloadSceneAsync(string sceneName, UnloadSceneOptions options) { return UnloadSceneAsync(sceneName); }
-        public static AsyncOperation UnloadSceneAsync(Scene scene, UnloadSceneOptions options) { return UnloadSceneAsync(scene); }
-        [Obsolete] public static bool UnloadScene(string sceneName) { var d = GetSceneByName(sceneName).m_Data; if (d == null) return false; DoUnload(d); return true; }
 
         static AsyncOperation Unload(SceneData d)
         {

@@ -57,17 +57,6 @@ namespace UnityEngine.SocialPlatforms
         DateTime lastReportedDate { get; }
     }
 
-    public interface IAchievementDescription
-    {
-        string id { get; set; }
-        string title { get; }
-        Texture2D image { get; }
-        string achievedDescription { get; }
-        string unachievedDescription { get; }
-        bool hidden { get; }
-        int points { get; }
-    }
-
     public interface ILeaderboard
     {
         void SetUserFilter(string[] userIDs);
@@ -208,9 +197,6 @@ namespace UnityEngine
         public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
         public static void LoadScores(string leaderboardID, Action<IScore[]> callback) { Active.LoadScores(leaderboardID, callback); }
-        public static void LoadAchievements(Action<IAchievement[]> callback) { Active.LoadAchievements(callback); }
-        public static ILeaderboard CreateLeaderboard() { return new SocialPlatforms.Impl.Leaderboard(); }
-        public static IAchievement CreateAchievement() { return new SocialPlatforms.Impl.Achievement(); }
         public static void ShowAchievementsUI() { Active.ShowAchievementsUI(); }
         public static void ShowLeaderboardUI() { Active.ShowLeaderboardUI(); }
         internal static void Reset() { s_active = null; }
