@@ -115,18 +115,9 @@ namespace WelbeVel.UI {
         private static GameObject FindMenu(string name) {
             for (int i = 0; i < SceneManager.sceneCount; i++) {
                 foreach (GameObject root in SceneManager.GetSceneAt(i).GetRootGameObjects()) {
-                    Transform found = FindIn(root.transform, name);
+                    Transform found = Array.Find(root.GetComponentsInChildren<Transform>(true), x => x.name == name);
                     if (found != null) return found.gameObject;
                 }
-            }
-            return null;
-        }
-
-        private static Transform FindIn(Transform parent, string name) {
-            if (parent.name == name) return parent;
-            for (int i = 0; i < parent.childCount; i++) {
-                Transform found = FindIn(parent.GetChild(i), name);
-                if (found != null) return found;
             }
             return null;
         }
