@@ -9,7 +9,6 @@ namespace WelbeVel.UI
     public class UIToggleGroup : MonoBehaviour
     {
         public UIButton[] UIButtons = new UIButton[0];
-        [SerializeField]
         protected int _selectedIndex = -1;
 
         public System.Action<int> OnSelected;
@@ -34,15 +33,6 @@ namespace WelbeVel.UI
                 {
                     UIButtons[i].onClick.AddListener(() => SetSelection(index));
                 }
-            }
-        }
-
-        protected virtual void Start()
-        {
-            // The selection set in the scene is applied once everything is awake.
-            if (_selectedIndex >= 0)
-            {
-                SetSelection(_selectedIndex);
             }
         }
 
