@@ -25,7 +25,6 @@ public static class EventManager {
     public static void Pickup(PickupType type, float amount) { if (OnPickup != null) OnPickup(type, amount); }
     public static void SpecialClicked(SpecialType type, int amount) { if (OnSpecialClick != null) OnSpecialClick(type, amount); }
     public static void SpecialUsed(SpecialType type, int amount) { if (OnSpecialUsed != null) OnSpecialUsed(type, amount); }
-    public static void RequestSpecialAmount(Action<SpecialType, int> callback) { if (OnRequestSpecialAmount != null) OnRequestSpecialAmount(callback); }
 
     // Mission choice and scene flow
     public static event Action<int> OnSetCampaign;
