@@ -49,12 +49,12 @@ public class Mission : MonoBehaviour {
         get { return Objectives.Count; }
     }
 
-    protected virtual void OnEnable() {
+    private void OnEnable() {
         LoadInScenes.OnDoneHandler += Begin;
         EventManager.OnPlayerHealthChanged += OnPlayerHealthChanged;
     }
 
-    protected virtual void OnDisable() {
+    private void OnDisable() {
         LoadInScenes.OnDoneHandler -= Begin;
         EventManager.OnPlayerHealthChanged -= OnPlayerHealthChanged;
     }
@@ -65,7 +65,7 @@ public class Mission : MonoBehaviour {
         MissionEvents.MissionFail();
     }
 
-    protected virtual void Begin() {
+    private void Begin() {
         RegisterData();
         MissionEvents.MissionBegin();
         BeginObjective(0);

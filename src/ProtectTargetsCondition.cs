@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using I2.Loc;
-using UnityEngine;
 
 /// <summary>
 /// Holds while at least requiredAliveTargets of its targets live and fails when fewer do. The
