@@ -32,7 +32,6 @@ public class FeedBackManager : Singleton<FeedBackManager> {
             ulong amount = info.Amount / count + (i == 0 ? info.Amount % count : 0);
             int curveOffsetX = info.CurveLeft ? info.CurveOffsetX : -info.CurveOffsetX;
             icon.init(target.position, info.Type, info.Speed, amount, curveOffsetX, info.CurveOffsetY);
-            icon.addCallbacks(null, null, null);
             yield return new WaitForSeconds(info.TimeBetweenDeploy);
         }
     }
