@@ -100,11 +100,9 @@ public class DailyMissionsHandler : MonoBehaviour
 			missionsCompletedText.SetActive(false);
 			refreshText.SetActive(false);
 		}
-
-		CheckSceneLoaded();
 	}
 
-	// Also run by ProcessSceneLoading on LoadInScenes, since this menu goes with the GUI scene.
+	// Run by ProcessSceneLoading on LoadInScenes, since this menu goes with the GUI scene.
 	private void CheckSceneLoaded()
 	{
 		// The flag stays set until the additively loaded mission scene shows up in the loaded
