@@ -1,6 +1,5 @@
 using System;
 using System.Globalization;
-using System.Linq;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -65,12 +64,12 @@ namespace Example {
                 return;
             }
             GameObject target = Host.Find(argument.Substring(0, split));
-            Component health = target == null ? null : target.GetComponents<Component>().FirstOrDefault(c => c is Health);
+            Health health = target == null ? null : target.GetComponent<Health>();
             if (health == null) {
                 output.WriteLine("No object with Health at " + argument.Substring(0, split));
                 return;
             }
-            health.GetType().GetMethod("Damage", new[] { typeof(float) }).Invoke(health, new object[] { amount });
+            health.Damage(amount);
             Host.Step();
         }
 
