@@ -58,6 +58,20 @@ namespace Example {
             return button;
         }
 
+        /// <summary>
+        /// A button that opens the menu of that name.
+        /// </summary>
+        public static void MenuButton(GameObject parent, string name, string label, string menu) {
+            Button(parent, name, label, () => MenuManager.Instance.OpenMenu(menu));
+        }
+
+        /// <summary>
+        /// The back button of a menu: it closes the current menu.
+        /// </summary>
+        public static void Back(GameObject menu) {
+            Button(menu, "Back", "返回", () => MenuManager.Instance.CloseCurrentMenu());
+        }
+
         public static UIButton UIButton(GameObject parent, string name, string label = null, bool active = true) {
             UIButton button = Add<UIButton>(parent, name, active);
             if (label != null) button.Text = Label(button.gameObject, "Text", label);

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using WelbeVel.UI;
 
 namespace Example {
     /// <summary>
@@ -14,16 +13,15 @@ namespace Example {
         }
 
         private static void BuildMenus(Scene scene) {
-            GameObject hub = GuiScene.Canvas.transform.Find("Hub").gameObject;
-            Build.Button(hub, "Commanders_BTN", "指挥官", () => MenuManager.Instance.OpenMenu("Commanders"));
-            Build.Button(hub, "Settings_BTN", "设置", () => MenuManager.Instance.OpenMenu("Settings"));
+            Build.MenuButton(GuiScene.Hub, "Commanders_BTN", "指挥官", "Commanders");
+            Build.MenuButton(GuiScene.Hub, "Settings_BTN", "设置", "Settings");
             BuildCommanders();
             BuildSettings();
         }
 
         private static void BuildCommanders() {
             GameObject menu = Build.Obj("Commanders", GuiScene.Canvas, false);
-            Back(menu);
+            Build.Back(menu);
             GameObject current = Build.Obj("Current", menu);
             Panel(current.AddComponent<CurrentCommanderUI>(), current);
 
@@ -63,7 +61,7 @@ namespace Example {
 
         private static void BuildSettings() {
             GameObject menu = Build.Obj("Settings", GuiScene.Canvas, false);
-            Back(menu);
+            Build.Back(menu);
             GameObject controls = Build.Obj("Controls", menu);
             ControlsUI ui = controls.AddComponent<ControlsUI>();
             ui.PaddelsButton = Build.UIButton(controls, "Paddels", "按键");
@@ -81,10 +79,6 @@ namespace Example {
             ControlPicker picker = cycle.gameObject.AddComponent<ControlPicker>();
             picker.buttonText = cycle.transform.Find("Text").GetComponent<Text>();
             cycle.onClick.AddListener(picker.SwitchControls);
-        }
-
-        private static void Back(GameObject menu) {
-            Build.Button(menu, "Back", "返回", () => MenuManager.Instance.CloseCurrentMenu());
         }
     }
 }

@@ -17,13 +17,12 @@ namespace Example {
         }
 
         private static void BuildDaily(Scene scene) {
-            GameObject hub = GuiScene.Canvas.transform.Find("Hub").gameObject;
-            DailyRewardsUI rewards = BuildRewards(hub);
-            hub.AddComponent<DailyRewardInitialize>().DailyRewardsUI = rewards;
-            Build.UIButton(hub, "DailyBTN", "每日奖励").onClick.AddListener(() => MenuManager.Instance.OpenMenu("DailyRewards"));
+            DailyRewardsUI rewards = BuildRewards(GuiScene.Hub);
+            GuiScene.Hub.AddComponent<DailyRewardInitialize>().DailyRewardsUI = rewards;
+            Build.MenuButton(GuiScene.Hub, "DailyBTN", "每日奖励", "DailyRewards");
 
             BuildMissions();
-            Build.UIButton(hub, "DailyMissionsBTN", "每日任务").onClick.AddListener(() => MenuManager.Instance.OpenMenu("DailyMissions"));
+            Build.MenuButton(GuiScene.Hub, "DailyMissionsBTN", "每日任务", "DailyMissions");
         }
 
         private static DailyRewardsUI BuildRewards(GameObject hub) {

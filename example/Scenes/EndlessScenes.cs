@@ -19,7 +19,7 @@ namespace Example {
         }
 
         private static void BuildButton(Scene scene) {
-            GameObject modes = Build.Obj("Modes", GuiScene.Canvas.transform.Find("Hub").gameObject);
+            GameObject modes = Build.Obj("Modes", GuiScene.Hub);
             Build.UIButton(modes, "Endless", "无尽模式").gameObject.AddComponent<PlayEndless>();
         }
 

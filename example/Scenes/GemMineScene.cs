@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WelbeVel.GemMine;
-using WelbeVel.UI;
 
 namespace Example {
     /// <summary>
@@ -15,8 +14,7 @@ namespace Example {
         }
 
         private static void BuildGoldMine(Scene scene) {
-            GameObject hub = GuiScene.Canvas.transform.Find("Hub").gameObject;
-            Build.Button(hub, "GoldMine_BTN", "金矿", () => MenuManager.Instance.OpenMenu("GoldMine"));
+            Build.MenuButton(GuiScene.Hub, "GoldMine_BTN", "金矿", "GoldMine");
 
             GameObject goldMine = Build.Obj("GoldMine", GuiScene.Canvas, false);
             GoldMineManager manager = goldMine.AddComponent<GoldMineManager>();
@@ -28,7 +26,7 @@ namespace Example {
             Build.Label(rewardTab, "Text", "宝藏");
             Build.Set(manager, "tabMine", mineTab);
             Build.Set(manager, "tabReward", rewardTab);
-            Build.Button(goldMine, "Back", "返回", () => MenuManager.Instance.CloseCurrentMenu());
+            Build.Back(goldMine);
 
             GemMineUI mine = Build.Obj("GemMine", mineTab).AddComponent<GemMineUI>();
             GameObject templates = Build.Obj("Templates", mine.gameObject, false);

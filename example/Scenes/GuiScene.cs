@@ -12,6 +12,11 @@ namespace Example {
         /// </summary>
         public static GameObject Canvas;
 
+        /// <summary>
+        /// The hub under the canvas, where the areas put the buttons that open their menus.
+        /// </summary>
+        public static GameObject Hub;
+
         public static void Register() {
             World.AddBuilder("GUI", BuildHub);
         }
@@ -19,9 +24,9 @@ namespace Example {
         private static void BuildHub(Scene scene) {
             Canvas = Build.Root("Canvas");
             Canvas.AddComponent<Canvas>();
-            GameObject hub = Build.Obj("Hub", Canvas);
-            Currency(hub, "Gold", CurrencyType.HardCurrency);
-            Currency(hub, "Cash", CurrencyType.SoftCurrency);
+            Hub = Build.Obj("Hub", Canvas);
+            Currency(Hub, "Gold", CurrencyType.HardCurrency);
+            Currency(Hub, "Cash", CurrencyType.SoftCurrency);
         }
 
         private static void Currency(GameObject parent, string name, CurrencyType type) {

@@ -20,9 +20,8 @@ namespace Example {
         }
 
         private static void BuildMenus(Scene scene) {
-            GameObject hub = GuiScene.Canvas.transform.Find("Hub").gameObject;
-            Build.Button(hub, "Missions_BTN", "战役", () => MenuManager.Instance.OpenMenu("Missions"));
-            Build.Button(hub, "SpecialMissions_BTN", "特殊行动", () => MenuManager.Instance.OpenMenu("SpecialMissions"));
+            Build.MenuButton(GuiScene.Hub, "Missions_BTN", "战役", "Missions");
+            Build.MenuButton(GuiScene.Hub, "SpecialMissions_BTN", "特殊行动", "SpecialMissions");
 
             List<ButtonStateGroup> buttons;
             GameObject missions = Menu("Missions", EpisodeStarts, 39, 7, out buttons);
@@ -50,7 +49,7 @@ namespace Example {
         /// </summary>
         private static GameObject Menu(string name, int[] episodeStarts, int missionCount, int titles, out List<ButtonStateGroup> buttons) {
             GameObject menu = Build.Obj(name, GuiScene.Canvas, false);
-            Build.Button(menu, "Back", "返回", () => MenuManager.Instance.CloseCurrentMenu());
+            Build.Back(menu);
 
             GameObject episodes = Build.Obj("Episodes", menu);
             UISwitchMenu switchMenu = episodes.AddComponent<UISwitchMenu>();

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using WelbeVel.IAP.SpecialOffers.UI;
 using WelbeVel.IAP.UI;
-using WelbeVel.UI;
 
 namespace Example {
     /// <summary>
@@ -17,8 +16,7 @@ namespace Example {
         }
 
         private static void BuildShop(Scene scene) {
-            GameObject hub = GuiScene.Canvas.transform.Find("Hub").gameObject;
-            Build.Button(hub, "Shop_BTN", "商店", () => MenuManager.Instance.OpenMenu("Shop"));
+            Build.MenuButton(GuiScene.Hub, "Shop_BTN", "商店", "Shop");
 
             GameObject shop = Build.Obj("Shop", GuiScene.Canvas, false);
             GameObject products = Build.Obj("Products", shop);
@@ -37,7 +35,7 @@ namespace Example {
             offer.SpecialOfferGameObject = Build.Obj("SpecialOfferPanel", offer.gameObject);
 
             Build.UIButton(shop, "FreeMoney_BTN", "免费黄金").gameObject.AddComponent<FreeMoneyButton>().Type = CurrencyType.HardCurrency;
-            Build.Button(shop, "Back", "返回", () => MenuManager.Instance.CloseCurrentMenu());
+            Build.Back(shop);
         }
 
         private static T Card<T>(GameObject parent, string name, string productId) where T : IAPButtonDefault {

@@ -38,7 +38,7 @@ namespace Example {
         }
 
         private static void BuildSocial(Scene scene) {
-            GameObject hub = GuiScene.Canvas.transform.Find("Hub").gameObject;
+            GameObject hub = GuiScene.Hub;
             GameObject social = Build.Obj("Social", hub);
             Build.UIButton(social, "Leaderboard_BTN", "排行榜").gameObject.AddComponent<ShowLeaderboardsUI>();
             Build.UIButton(social, "Achievements_BTN", "成就").gameObject.AddComponent<ShowAchievementsUI>();
