@@ -1,7 +1,5 @@
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.SceneManagement;
-using WelbeVel.UI;
 
 namespace Example {
     /// <summary>
@@ -39,7 +37,7 @@ namespace Example {
             GameObject root = Build.Root("EndlessClear");
             root.AddComponent<Canvas>();
             EndlessEventsHandler handler = root.AddComponent<EndlessEventsHandler>();
-            GameObject banner = Banner(root, "波次完成", handler.WaveClearedAnimationFinished);
+            GameObject banner = FinishScenes.Banner(root, "波次完成", handler.WaveClearedAnimationFinished);
             handler.EnableOnWaveEnd = new[] { banner };
             handler.DisableOnWaveClearAnimationFinished = new[] { banner };
             handler.EnableOnWaveFailed = new GameObject[0];
@@ -49,15 +47,15 @@ namespace Example {
             screen.SpecialWeaponShopCurrency = Bar(screen.gameObject, "Shop");
             screen.RepairVideo = Build.UIButton(screen.gameObject, "Repair", "免费维修");
             screen.RepairPulse = Build.Obj("Pulse", screen.RepairVideo.gameObject);
-            EndButton(screen.gameObject, "NextWave", "下一波", GamePlayButtonUI.ButtonType.NextWave);
-            EndButton(screen.gameObject, "Quit", "结束", GamePlayButtonUI.ButtonType.QuitEndless);
+            FinishScenes.EndButton(screen.gameObject, "NextWave", "下一波", GamePlayButtonUI.ButtonType.NextWave);
+            FinishScenes.EndButton(screen.gameObject, "Quit", "结束", GamePlayButtonUI.ButtonType.QuitEndless);
         }
 
         private static void BuildFail(Scene scene) {
             GameObject root = Build.Root("EndlessFail");
             root.AddComponent<Canvas>();
             EndlessEventsHandler handler = root.AddComponent<EndlessEventsHandler>();
-            GameObject banner = Banner(root, "你被击败了", handler.WaveFailedAnimationFinished);
+            GameObject banner = FinishScenes.Banner(root, "你被击败了", handler.WaveFailedAnimationFinished);
             handler.EnableOnWaveFailed = new[] { banner };
             handler.DisableOnWaveFailedAnimationFinished = new[] { banner };
             handler.EnableOnWaveEnd = new GameObject[0];
@@ -67,19 +65,9 @@ namespace Example {
             screen.UnitsDestroyedBar = Bar(screen.gameObject, "UnitsDestroyed");
             screen.ItemDropsBar = Bar(screen.gameObject, "ItemDrops");
             screen.RepairBar = Bar(screen.gameObject, "Repair");
-            EndButton(screen.gameObject, "Restart", "重新开始", GamePlayButtonUI.ButtonType.ReplayEndless);
-            EndButton(screen.gameObject, "Menu", "主菜单", GamePlayButtonUI.ButtonType.LoadMenu);
+            FinishScenes.EndButton(screen.gameObject, "Restart", "重新开始", GamePlayButtonUI.ButtonType.ReplayEndless);
+            FinishScenes.EndButton(screen.gameObject, "Menu", "主菜单", GamePlayButtonUI.ButtonType.LoadMenu);
             SocialScene.Leaderboard(screen.gameObject, true);
-        }
-
-        /// <summary>
-        /// A banner whose animation, played when it is shown, ends in the animation event given.
-        /// </summary>
-        private static GameObject Banner(GameObject parent, string text, UnityAction animationEvent) {
-            GameObject banner = Build.Obj("Banner", parent, false);
-            Build.Label(banner, "Text", text);
-            banner.AddComponent<FinishScenes.EndAnimation>().OnFinished.AddListener(animationEvent);
-            return banner;
         }
 
         /// <summary>
@@ -101,10 +89,6 @@ namespace Example {
         private static MissionFinishUI.StatsBar Bar(GameObject parent, string name) {
             GameObject go = Build.Obj(name, parent);
             return new MissionFinishUI.StatsBar { CashText = Build.Label(go, "Cash"), GoldText = Build.Label(go, "Gold") };
-        }
-
-        private static void EndButton(GameObject parent, string name, string label, GamePlayButtonUI.ButtonType type) {
-            Build.UIButton(parent, name, label).gameObject.AddComponent<GamePlayButtonUI>().Type = type;
         }
     }
 }

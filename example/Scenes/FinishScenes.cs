@@ -2,7 +2,6 @@ using System.Collections;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using WelbeVel.UI;
 
 namespace Example {
@@ -62,10 +61,11 @@ namespace Example {
 
         /// <summary>
         /// The end animation: it plays when the object is switched on, and its last frame calls
-        /// the scene's animation-finished method (as the clip's animation event would).
+        /// the scene's animation-finished method (as the clip's animation event would). The
+        /// endless scenes' banners are the same.
         /// </summary>
-        private static GameObject Banner(GameObject root, string text, UnityAction onFinished) {
-            GameObject banner = Build.Obj("Banner", root, false);
+        public static GameObject Banner(GameObject parent, string text, UnityAction onFinished) {
+            GameObject banner = Build.Obj("Banner", parent, false);
             Build.Label(banner, "Text", text);
             banner.AddComponent<EndAnimation>().OnFinished.AddListener(onFinished);
             return banner;
@@ -113,7 +113,7 @@ namespace Example {
             return bar;
         }
 
-        private static void EndButton(GameObject parent, string name, string label, GamePlayButtonUI.ButtonType type) {
+        public static void EndButton(GameObject parent, string name, string label, GamePlayButtonUI.ButtonType type) {
             UIButton button = Build.UIButton(parent, name, label);
             button.gameObject.AddComponent<GamePlayButtonUI>().Type = type;
         }
