@@ -51,9 +51,9 @@ namespace Example {
             return image;
         }
 
-        public static Button Button(GameObject parent, string name, string label = null, UnityEngine.Events.UnityAction onClick = null) {
+        public static Button Button(GameObject parent, string name, string label, UnityEngine.Events.UnityAction onClick = null) {
             Button button = Add<Button>(parent, name);
-            if (label != null) Label(button.gameObject, "Text", label);
+            Label(button.gameObject, "Text", label);
             if (onClick != null) button.onClick.AddListener(onClick);
             return button;
         }
@@ -72,8 +72,8 @@ namespace Example {
             Button(menu, "Back", "返回", () => MenuManager.Instance.CloseCurrentMenu());
         }
 
-        public static UIButton UIButton(GameObject parent, string name, string label = null, bool active = true) {
-            UIButton button = Add<UIButton>(parent, name, active);
+        public static UIButton UIButton(GameObject parent, string name, string label = null) {
+            UIButton button = Add<UIButton>(parent, name);
             if (label != null) button.Text = Label(button.gameObject, "Text", label);
             return button;
         }

@@ -68,11 +68,10 @@ namespace Example {
             Lasting<VideoAdHandler>("VideoAdHandler");
         }
 
-        private static T Lasting<T>(string name) where T : Component {
+        private static void Lasting<T>(string name) where T : Component {
             GameObject go = Build.Root(name);
-            T component = go.AddComponent<T>();
+            go.AddComponent<T>();
             Keep(go);
-            return component;
         }
 
         private static void Keep(GameObject go) {
@@ -101,18 +100,14 @@ namespace Example {
             screen.OverLay = overlay;
             screen.BlackOverLay = Build.Obj("BlackOverLay", overlay, false);
             RawImage background = Build.Add<RawImage>(overlay, "Background");
-            background.gameObject.SetActive(false);
             LoadingScreenImage image = background.gameObject.AddComponent<LoadingScreenImage>();
             image.Screens = new Texture[] { Resources.Load<Texture>("LoadingScreens/Screen1"), Resources.Load<Texture>("LoadingScreens/Screen2") };
-            background.gameObject.SetActive(true);
             screen.loadingBar = Build.Fill(overlay, "LoadingBar", 0f);
             screen.loadingText = Build.Label(overlay, "LoadingText");
             screen.loadingTextClass = screen.loadingText.gameObject.AddComponent<LoadingText>();
             screen.loadingIcon = Build.Obj("LoadingIcon", overlay);
             Text tip = Build.Label(overlay, "Tip");
-            tip.gameObject.SetActive(false);
             tip.gameObject.AddComponent<LoadingScreenTips>().text = tip;
-            tip.gameObject.SetActive(true);
             screen.StartBattle = Build.UIButton(overlay, "StartBattle", "开始");
             screen.StartBattleTransform = screen.StartBattle.transform;
             Keep(root);

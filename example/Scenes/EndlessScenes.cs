@@ -26,7 +26,6 @@ namespace Example {
             root.AddComponent<EndlessManager>().PlayerSpawn = Build.Obj("PlayerSpawn", root).transform;
 
             GameObject ui = Build.Root("EndlessUI");
-            ui.AddComponent<Canvas>();
             GameObject prompt = Build.Obj("EmergencyRepair", ui, false);
             EmergencyRepair repair = prompt.AddComponent<EmergencyRepair>();
             Build.Label(prompt, "Message", "紧急维修");
@@ -35,7 +34,6 @@ namespace Example {
 
         private static void BuildClear(Scene scene) {
             GameObject root = Build.Root("EndlessClear");
-            root.AddComponent<Canvas>();
             EndlessEventsHandler handler = root.AddComponent<EndlessEventsHandler>();
             GameObject banner = FinishScenes.Banner(root, "波次完成", handler.WaveClearedAnimationFinished);
             handler.EnableOnWaveEnd = new[] { banner };
@@ -53,7 +51,6 @@ namespace Example {
 
         private static void BuildFail(Scene scene) {
             GameObject root = Build.Root("EndlessFail");
-            root.AddComponent<Canvas>();
             EndlessEventsHandler handler = root.AddComponent<EndlessEventsHandler>();
             GameObject banner = FinishScenes.Banner(root, "你被击败了", handler.WaveFailedAnimationFinished);
             handler.EnableOnWaveFailed = new[] { banner };

@@ -6,7 +6,7 @@ using UnityStandardAssets.CrossPlatformInput;
 namespace Example {
     /// <summary>
     /// The driving controls of a mission's Essentials scene: the input manager with its paddle
-    /// and joystick layouts, the touch panel and the fire button.
+    /// and joystick layouts and the touch panel.
     /// </summary>
     public static class EssentialsScene {
         public static void Register() {
@@ -34,8 +34,6 @@ namespace Example {
             stick.deadzone = 0.1f;
             stick.stickMovement = Build.Add<Image>(joystick, "Stick").transform;
             input.ThrottleControls = new GameObject[] { paddels, joystick };
-
-            Build.Button(root, "Fire", "开火", input.PressFire);
         }
 
         private static Toggle Paddle(GameObject parent, string name, string label, UnityEngine.Events.UnityAction<bool> onChange) {

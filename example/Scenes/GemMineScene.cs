@@ -21,9 +21,7 @@ namespace Example {
             Build.Set(manager, "btMine", Build.UIButton(goldMine, "Mine_BTN", "矿场"));
             Build.Set(manager, "btReward", Build.UIButton(goldMine, "Reward_BTN", "奖励"));
             GameObject mineTab = Build.Obj("MineTab", goldMine);
-            mineTab.AddComponent<GemMineTab>();
             GameObject rewardTab = Build.Obj("RewardTab", goldMine);
-            Build.Label(rewardTab, "Text", "宝藏");
             Build.Set(manager, "tabMine", mineTab);
             Build.Set(manager, "tabReward", rewardTab);
             Build.Back(goldMine);

@@ -23,7 +23,6 @@ namespace Example {
 
         private static void BuildHub(Scene scene) {
             Canvas = Build.Root("Canvas");
-            Canvas.AddComponent<Canvas>();
             Hub = Build.Obj("Hub", Canvas);
             Currency(Hub, "Gold", CurrencyType.HardCurrency);
             Currency(Hub, "Cash", CurrencyType.SoftCurrency);

@@ -35,7 +35,6 @@ namespace Example {
             Build.Root("Audio").AddComponent<AudioManager>();
 
             GameObject hud = Build.Root("HUD");
-            hud.AddComponent<Canvas>();
             hud.AddComponent<CanvasScaler>();
 
             GameObject briefing = Build.Obj("Briefing", hud);
