@@ -5,7 +5,7 @@ using WelbeVel.Serialize;
 using Xunit;
 
 namespace Game.Tests {
-    public class CustomizationTests : GarageTest {
+    public class CustomizationTests : GameTest {
         private const string Panels = "Canvas/Garage/Customization/Panels/";
 
         private static GaragePlayer Vehicle {

@@ -6,7 +6,7 @@ using WelbeVel.TimeTools;
 using Xunit;
 
 namespace Game.Tests {
-    public class DailyTests : GarageTest {
+    public class DailyTests : GameTest {
         private const string Days = "Canvas/DailyRewards/Days/";
         private const string Panel = "Canvas/DailyMissions/Panel/";
 

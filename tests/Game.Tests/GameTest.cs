@@ -1,17 +1,19 @@
 using System;
+using System.Collections;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using Example;
 using UnityEngine;
+using UnityEngine.Purchasing;
+using WelbeVel.Garage;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Game.Tests {
     /// <summary>
-    /// Each test starts from a fresh engine and its own save folder; Restart starts the game again
-    /// on the same saves.
+    /// Each test starts from a fresh engine, its own save folder and a store that has sold nothing;
+    /// Restart starts the game again on the same saves.
     /// </summary>
     public abstract class GameTest : IDisposable {
         protected readonly string SaveFolder;
@@ -20,6 +22,7 @@ namespace Game.Tests {
             SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(SaveFolder);
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder);
+            StandInStore.Reset();
             Fresh();
         }
 
@@ -48,7 +51,9 @@ namespace Game.Tests {
         }
 
         /// <summary>
-        /// A new engine, and no handler left on the game's static events from the last start.
+        /// A new engine, and no handler left on the game's static events from the last start. The
+        /// engine reset runs no OnDestroy, so the ItemSelect registry is emptied here as the
+        /// unloaded menu scene would, or the next start would find the old garage as "Shop".
         /// </summary>
         private static void Fresh() {
             foreach (Type type in typeof(Account).Assembly.GetTypes()) {
@@ -57,6 +62,7 @@ namespace Game.Tests {
                     if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsLiteral && !field.IsInitOnly) field.SetValue(null, null);
                 }
             }
+            ((IDictionary)typeof(ItemSelect<GaragePlayer>).GetField("_instances", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             Host.Reset();
         }
 

@@ -1,33 +1,11 @@
-using System.Collections;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using WelbeVel.Garage;
 using WelbeVel.Serialize;
 using Xunit;
 
 namespace Game.Tests {
-    /// <summary>
-    /// The engine reset runs no OnDestroy, so the ItemSelect registry is emptied here as the
-    /// unloaded menu scene would, or the next start would find the old garage as "Shop".
-    /// </summary>
-    public abstract class GarageTest : GameTest {
-        protected GarageTest() {
-            ForgetGarage();
-        }
-
-        protected new void Restart() {
-            ForgetGarage();
-            base.Restart();
-        }
-
-        private static void ForgetGarage() {
-            FieldInfo registry = typeof(ItemSelect<GaragePlayer>).GetField("_instances", BindingFlags.NonPublic | BindingFlags.Static);
-            ((IDictionary)registry.GetValue(null)).Clear();
-        }
-    }
-
-    public class GarageTests : GarageTest {
+    public class GarageTests : GameTest {
         private static string Garage() {
             return Run("show Canvas/Garage");
         }

@@ -10,10 +10,6 @@ namespace Game.Tests {
     public class GemMineTests : GameTest {
         private const string Mine = "Canvas/GoldMine/MineTab/GemMine";
 
-        public GemMineTests() {
-            StandInStore.Reset();
-        }
-
         private void OpenMine() {
             StartGame();
             Tap("Canvas/Hub/GoldMine_BTN");

@@ -9,10 +9,6 @@ namespace Game.Tests {
     public class ShopTests : GameTest {
         private readonly List<string> log = new List<string>();
 
-        public ShopTests() {
-            StandInStore.Reset();
-        }
-
         private void OpenShop() {
             StartGame();
             Application.logMessageReceived += (text, stack, type) => log.Add(text);
