@@ -90,7 +90,6 @@ namespace Game.Tests {
             Run("damage Mission/Enemy3 200");
             Assert.Contains("Message \"+2 黄金\"", Run("show HUD/Pickup"));
             Assert.Equal(2, Account.Instance.HardCurrency);
-
         }
 
         [Fact]
