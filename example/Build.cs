@@ -51,15 +51,29 @@ namespace Example {
             return image;
         }
 
-        public static Button Button(GameObject parent, string name, string label = null, UnityEngine.Events.UnityAction onClick = null) {
+        public static Button Button(GameObject parent, string name, string label, UnityEngine.Events.UnityAction onClick = null) {
             Button button = Add<Button>(parent, name);
-            if (label != null) Label(button.gameObject, "Text", label);
+            Label(button.gameObject, "Text", label);
             if (onClick != null) button.onClick.AddListener(onClick);
             return button;
         }
 
-        public static UIButton UIButton(GameObject parent, string name, string label = null, bool active = true) {
-            UIButton button = Add<UIButton>(parent, name, active);
+        /// <summary>
+        /// A button that opens the menu of that name.
+        /// </summary>
+        public static void MenuButton(GameObject parent, string name, string label, string menu) {
+            Button(parent, name, label, () => MenuManager.Instance.OpenMenu(menu));
+        }
+
+        /// <summary>
+        /// The back button of a menu: it closes the current menu.
+        /// </summary>
+        public static void Back(GameObject menu) {
+            Button(menu, "Back", "返回", () => MenuManager.Instance.CloseCurrentMenu());
+        }
+
+        public static UIButton UIButton(GameObject parent, string name, string label = null) {
+            UIButton button = Add<UIButton>(parent, name);
             if (label != null) button.Text = Label(button.gameObject, "Text", label);
             return button;
         }

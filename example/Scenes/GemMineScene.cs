@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WelbeVel.GemMine;
-using WelbeVel.UI;
 
 namespace Example {
     /// <summary>
@@ -15,20 +14,17 @@ namespace Example {
         }
 
         private static void BuildGoldMine(Scene scene) {
-            GameObject hub = GuiScene.Canvas.transform.Find("Hub").gameObject;
-            Build.Button(hub, "GoldMine_BTN", "金矿", () => MenuManager.Instance.OpenMenu("GoldMine"));
+            Build.MenuButton(GuiScene.Hub, "GoldMine_BTN", "金矿", "GoldMine");
 
             GameObject goldMine = Build.Obj("GoldMine", GuiScene.Canvas, false);
             GoldMineManager manager = goldMine.AddComponent<GoldMineManager>();
             Build.Set(manager, "btMine", Build.UIButton(goldMine, "Mine_BTN", "矿场"));
             Build.Set(manager, "btReward", Build.UIButton(goldMine, "Reward_BTN", "奖励"));
             GameObject mineTab = Build.Obj("MineTab", goldMine);
-            mineTab.AddComponent<GemMineTab>();
             GameObject rewardTab = Build.Obj("RewardTab", goldMine);
-            Build.Label(rewardTab, "Text", "宝藏");
             Build.Set(manager, "tabMine", mineTab);
             Build.Set(manager, "tabReward", rewardTab);
-            Build.Button(goldMine, "Back", "返回", () => MenuManager.Instance.CloseCurrentMenu());
+            Build.Back(goldMine);
 
             GemMineUI mine = Build.Obj("GemMine", mineTab).AddComponent<GemMineUI>();
             GameObject templates = Build.Obj("Templates", mine.gameObject, false);
