@@ -105,6 +105,7 @@ namespace Example {
             screen.loadingBar = Build.Fill(overlay, "LoadingBar", 0f);
             screen.loadingText = Build.Label(overlay, "LoadingText");
             screen.loadingTextClass = screen.loadingText.gameObject.AddComponent<LoadingText>();
+            screen.loadingTextClass.Text = screen.loadingText;
             screen.loadingIcon = Build.Obj("LoadingIcon", overlay);
             Text tip = Build.Label(overlay, "Tip");
             tip.gameObject.AddComponent<LoadingScreenTips>().text = tip;
