@@ -53,8 +53,10 @@ public class GaragePlayer : CharacterShip
     }
 
     private void Start1(){
-        // Multiplies the ship data in place, so each call to InitializeShip scales the same object
-        // again; running it twice on one object gives 12 * 12 = 144 times the hard currency.
+        // Multiplies the ship data in place, once per data object: the garage is built again each
+        // time the menu scene loads, on the same shared data.
+        if (PlayerShipData.PricesScaled) return;
+        PlayerShipData.PricesScaled = true;
         PlayerShipData.HardCurrency *= 12;
         PlayerShipData.SoftCurrency *= 10;
 

@@ -14,6 +14,12 @@ public class PlayerShipData : ShipDataObject {
     public Skin[] Skins = new Skin[0];
 
     /// <summary>
+    /// Set once the garage has scaled this data's prices, which it does once per data object.
+    /// </summary>
+    [System.NonSerialized]
+    public bool PricesScaled;
+
+    /// <summary>
     /// The part's value before any upgrade (baseValue) or at the top level; 0 for a part the
     /// vehicle can't upgrade.
     /// </summary>

@@ -51,6 +51,19 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void ThePricesStayTheSameWhenTheMenuIsLoadedAgain() {
+            PlayerPrefs.SetInt("CurrentShipIndex", 1);
+            StartGame();
+
+            EventManager.LoadMenu();
+            Host.Run(1f);
+
+            string garage = Garage();
+            Assert.Contains("Gold \"120\"", garage);
+            Assert.Contains("Cash \"$5,000\"", garage);
+        }
+
+        [Fact]
         public void BuyingTakesThePriceAndUnlocksAndTooLittleMoneyChangesNothing() {
             PlayerPrefs.SetInt("CurrentShipIndex", 1);
             PlayerPrefs.SetInt("HardCurrency", 150);
