@@ -95,6 +95,7 @@ namespace Example {
                 else if (component is Slider) text.Append(" value=").Append(((Slider)component).value.ToString("0.##", CultureInfo.InvariantCulture));
                 else if (component is Toggle) text.Append(((Toggle)component).isOn ? " [on]" : " [off]");
                 else if (component is Selectable && !((Selectable)component).interactable) text.Append(" (off)");
+                if (component is WelbeVel.UI.UIButton && ((WelbeVel.UI.UIButton)component).Selected) text.Append(" [selected]");
             }
             text.AppendLine();
             for (int i = 0; i < go.transform.childCount; i++) Describe(go.transform.GetChild(i).gameObject, depth + 1, text);
