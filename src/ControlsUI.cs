@@ -69,6 +69,10 @@ public class ControlsUI : MonoBehaviour {
 		if (TouchButton != null) {
 			TouchButton.Selected = Singleton<Account>.Instance.RotateControls == ControlType.Touch;
 		}
+		if (AimToggleButton != null)
+		{
+			AimToggleButton.Selected = Singleton<Account>.Instance.AutoAim;
+		}
 	}
 	
     private void GetObjectComponent()

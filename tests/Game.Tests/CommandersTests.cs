@@ -103,11 +103,11 @@ namespace Game.Tests {
             Tap("Canvas/Hub/Settings_BTN");
             Assert.True(Button("Joystick").Selected);
             Assert.True(Button("Touch").Selected);
+            Assert.True(Button("AutoAim").Selected);
 
             Tap(Controls + "Paddels");
             Tap(Controls + "Tilt");
             Tap(Controls + "Sensitivity/Fast");
-            Tap(Controls + "AutoAim");
             Tap(Controls + "AutoAim");
 
             Assert.Equal(ThrottleType.Paddels, Account.Instance.MovementControls);
@@ -127,6 +127,10 @@ namespace Game.Tests {
             Assert.False(Button("Touch").Selected);
             Assert.Contains("Sensitivity value=1", Run("show " + Controls + "Sensitivity"));
             Assert.False(Account.Instance.AutoAim);
+            string controls = Run("show Canvas/Settings/Controls");
+            Assert.Contains("Paddels [selected]", controls);
+            Assert.Contains("Tilt [selected]", controls);
+            Assert.Contains("AutoAim\n", controls.Replace("\r", ""));
             Assert.Contains("\"Tilt\"", Run("show Canvas/Settings/CameraControl"));
         }
 
