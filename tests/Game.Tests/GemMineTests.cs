@@ -16,14 +16,12 @@ namespace Game.Tests {
         }
 
         /// <summary>
-        /// Buys the mine with a paid purchase and starts the game again, which shows the mine running.
+        /// Buys the mine with a paid purchase; the open screen shows the mine running.
         /// </summary>
         private void OpenBoughtMine() {
             OpenMine();
             StandInStore.PayNextPurchaseForTests();
             Run("tap " + Mine + "/Buy_BTN", "wait 0.5");
-            Restart();
-            Tap("Canvas/Hub/GoldMine_BTN");
         }
 
         private static int Earned(int gems) {

@@ -208,6 +208,7 @@ namespace WelbeVel.GemMine
             if (_product == product)
             {
                 AnalyticsManager.CreateEvent("GemMine", "Purchased");
+                MenuUpdate();
             }
         }
 
@@ -509,8 +510,8 @@ namespace WelbeVel.GemMine
             MenuUpdate();
         }
         /// <summary>
-        /// MenuUpdate runs right after the purchase request, so the state it shows may be from
-        /// before the purchase result arrives.
+        /// MenuUpdate runs right after the purchase request, so it shows the state from before the
+        /// store answers; OnProductPurchase shows the bought mine once the purchase arrives.
         /// </summary>
         protected virtual void OnClickBuy()
         {
