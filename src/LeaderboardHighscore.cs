@@ -84,8 +84,9 @@ public class LeaderboardHighscore : MonoBehaviour
     }
 
     /// <summary>
-    /// Also called from FetchScore when a locally stored kill count beats the online one. The score
-    /// is still reported with a null or empty ID; only an error is logged.
+    /// Also called from FetchScore when a locally stored kill count beats the online one; in the
+    /// menu, with no EndlessManager, that stored count is posted. The score is still reported with
+    /// a null or empty ID; only an error is logged.
     /// </summary>
     private void PostScore()
     {
@@ -104,7 +105,7 @@ public class LeaderboardHighscore : MonoBehaviour
             Debug.LogError("Leaderboard ID is empty!");
         }
 
-        Social.ReportScore(EndlessManager.Instance.TotalWaveStats.Kills, LB_ID, (bool success) =>
+        Social.ReportScore(EndlessManager.Instance != null ? EndlessManager.Instance.TotalWaveStats.Kills : SecurePlayerPrefs.GetInt("EndlessKills", 0), LB_ID, (bool success) =>
         {
             Debug.Log("Post score success: " + success);
         });

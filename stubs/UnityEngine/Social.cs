@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.Social and UnityEngine.SocialPlatforms (Unity's engine): a local user that signs in at
-// once; reported scores and achievements are kept in memory; the platform UIs only log.
+// once; scores reported while signed in and achievements are kept in memory (a score reported
+// signed out is refused); the platform UIs only log.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -160,6 +161,11 @@ namespace UnityEngine.SocialPlatforms
         public ILocalUser localUser { get { return m_User; } }
         public void ReportScore(long score, string board, Action<bool> callback)
         {
+            if (!m_User.authenticated)
+            {
+                callback?.Invoke(false);
+                return;
+            }
             board = board ?? "";
             if (!Scores.TryGetValue(board, out var l)) Scores[board] = l = new List<long>();
             l.Add(score);

@@ -12,14 +12,13 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheLeaderboardSignsInShowsThePlayersRankAndTheBoard() {
+        public void TheLeaderboardShowsASignedInPlayersRankAndTheBoard() {
+            Social.localUser.Authenticate((bool success) => { });
             Social.ReportScore(12, "Endless_Light", null);
             StartGame();
             Listen();
             Tap("Canvas/Hub/Social/Ranks_BTN");
-            Assert.Contains("NotLoggedIn", Run("show Canvas/Leaderboard"));
 
-            Tap("Canvas/Leaderboard/NotLoggedIn/LogIn");
             string board = Run("show Canvas/Leaderboard");
             Assert.Contains("WorldRank \"1\"", board);
             Assert.Contains("SocialRank \"1\"", board);
@@ -27,6 +26,23 @@ namespace Game.Tests {
 
             Tap("Canvas/Leaderboard/LoggedIn/Show");
             Assert.Contains("Social: ShowLeaderboardUI", log);
+        }
+
+        [Fact]
+        public void AnEndlessRunPlayedSignedOutIsPostedWhenThePlayerSignsInOnTheRanks()
+        {
+            StartGame();
+            Listen();
+            Run("tap Canvas/Hub/Modes/Endless", "wait 1", "tap LoadingScreen/OverLay/StartBattle");
+            Run("damage Endless/Enemy1 100", "damage Player 400", "tap EndlessUI/EmergencyRepair/Close", "wait 8");
+            Assert.Contains("Post score success: False", log);
+
+            Run("tap EndlessFail/EndofEndless/Menu", "wait 1", "tap Canvas/Hub/Social/Ranks_BTN");
+            Tap("Canvas/Leaderboard/NotLoggedIn/LogIn");
+
+            Assert.Contains("Social: ReportScore 1 to Endless_Light", log);
+            Assert.Contains("Post score success: True", log);
+            Assert.Contains("SocialRank \"1\"", Run("show Canvas/Leaderboard"));
         }
 
         [Fact]
