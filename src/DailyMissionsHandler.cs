@@ -370,7 +370,7 @@ public class DailyMissionsHandler : MonoBehaviour
 
 		// The mission number is read from the last two characters of the asset name, e.g. "…07"
 		// gives 7. For a leading zero, that zero is removed from the name so it matches the loaded
-		// scene name checked in Update.
+		// scene name checked in CheckSceneLoaded.
 		var missionNumber = mission1Name.Substring(mission1Name.Length - 2);
 
 		if (missionNumber.StartsWith("0"))

@@ -1,17 +1,11 @@
-// Stand-in for the Google Mobile Ads Unity plug-in (old v3 API: RewardBasedVideoAd, InterstitialAd,
-// BannerView): the types the game uses that src/GoogleMobileAds does not already define.
+// Stand-in for the Google Mobile Ads Unity plug-in (old v3 API): the types the game uses that
+// src/GoogleMobileAds (Reward, AdFailedToLoadEventArgs) does not already define.
 //
-// Behaviour: an ad loads at once (LoadAd raises OnAdLoaded before it returns); showing an
-// interstitial raises OnAdOpening then OnAdClosed; showing a rewarded video raises OnAdOpening,
-// OnAdStarted, OnAdRewarded, OnAdCompleted and OnAdClosed, i.e. it is watched to the end and
-// closed. Showing uses up the loaded ad (IsLoaded turns false until the next LoadAd). Each show is
-// logged (Debug.Log).
-//
-// Reward and AdFailedToLoadEventArgs live in the game's own src/GoogleMobileAds, which this stub
-// project cannot reference, so the events that carry them in the real plug-in (OnAdRewarded,
-// OnAdFailedToLoad, OnAdLeavingApplication) are EventHandler<EventArgs> here. OnAdRewarded's
-// argument is nevertheless a GoogleMobileAds.Api.Reward (Type "Reward", Amount 1) when the game's
-// assembly is loaded, found by name, so a handler may cast it.
+// InterstitialAd and RewardBasedVideoAd are only declared: AdMobHandler keeps fields of them and
+// never makes one. A BannerView (the loading screen's ChiefMediationHandler asks for one) loads at
+// once, raises OnAdLoaded and counts as shown until hidden or destroyed. No ad plays here: the
+// rewarded video goes through AdMobHandler's Android bridge, which the engine stand-in only logs,
+// and IAPManager pays the reward right after the show.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
