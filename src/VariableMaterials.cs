@@ -2,11 +2,20 @@ using UnityEngine;
 
 /// <summary>
 /// A vehicle renderer that takes the material of the equipped skin; an unknown skin puts its
-/// own material back.
+/// own material back. On enable it shows the skin saved for its vehicle.
 /// </summary>
 public class VariableMaterials : MonoBehaviour {
     protected Renderer _renderer;
     protected Material _ownMaterial;
+
+    protected void OnEnable()
+    {
+        CharacterShip ship = GetComponentInParent<CharacterShip>();
+        if (ship != null && ship.ShipStats != null)
+        {
+            SetSkin(ship.Data as PlayerShipData, ship.ShipStats.SkinId);
+        }
+    }
 
     public void SetSkin(PlayerShipData data, string skinId) {
         if (_renderer == null) {

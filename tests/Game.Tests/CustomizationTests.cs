@@ -109,6 +109,38 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void ABoughtSkinIsWornAfterARestartBeforeAnyTabIsOpened()
+        {
+            PlayerPrefs.SetInt("HardCurrency", 100);
+            StartGame();
+            Open("Skins");
+            Transform rows = Host.Find(Panels + "SkinsPanel/Items").transform;
+            TapRow("SkinsPanel", 1, "Preview");
+            Assert.True(rows.GetChild(1).Find("Selected").gameObject.activeSelf);
+            Assert.False(rows.GetChild(0).Find("Selected").gameObject.activeSelf);
+            Tap(Panels + "SkinsPanel/Buy");
+            Assert.False(rows.GetChild(1).Find("Price").gameObject.activeSelf);
+
+            Restart();
+
+            Assert.Equal("US_M4_Sherman_Desert", SkinShown);
+        }
+
+        [Fact]
+        public void PagingAfterAPreviewHidesBuySoNothingIsBought()
+        {
+            PlayerPrefs.SetInt("HardCurrency", 1000);
+            StartGame();
+            Open("Flags");
+            TapRow("FlagsPanel", 1, "Preview");
+            Assert.NotNull(Host.Find(Panels + "FlagsPanel/Buy"));
+
+            Tap(Panels + "FlagsPanel/Next");
+            Assert.Null(Host.Find(Panels + "FlagsPanel/Buy"));
+            Assert.Equal(1000, Account.Instance.HardCurrency);
+        }
+
+        [Fact]
         public void SpecialWeaponsShowTheirStatsAndTheEquippedOneIsSavedWithTheVehicle() {
             PlayerPrefs.SetInt("HardCurrency", 400);
             StartGame();

@@ -331,6 +331,10 @@ namespace WelbeVel.Customization
             {
                 _currentPageIndex++;
                 UpdateItems(_currentPageIndex);
+                if (BuyButton != null)
+                    BuyButton.gameObject.SetActive(false);
+                if (VideoAdButton != null)
+                    VideoAdButton.gameObject.SetActive(false);
                 PreviewButton.Interactable = true;
             }
             NextButton.Interactable = _currentPageIndex < maxPages;
@@ -345,6 +349,10 @@ namespace WelbeVel.Customization
             {
                 _currentPageIndex--;
                 UpdateItems(_currentPageIndex);
+                if (BuyButton != null)
+                    BuyButton.gameObject.SetActive(false);
+                if (VideoAdButton != null)
+                    VideoAdButton.gameObject.SetActive(false);
                 NextButton.Interactable = true;
             }
             else
