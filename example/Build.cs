@@ -61,8 +61,8 @@ namespace Example {
         /// <summary>
         /// A button that opens the menu of that name.
         /// </summary>
-        public static void MenuButton(GameObject parent, string name, string label, string menu) {
-            Button(parent, name, label, () => MenuManager.Instance.OpenMenu(menu));
+        public static Button MenuButton(GameObject parent, string name, string label, string menu) {
+            return Button(parent, name, label, () => MenuManager.Instance.OpenMenu(menu));
         }
 
         /// <summary>

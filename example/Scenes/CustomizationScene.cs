@@ -12,6 +12,7 @@ namespace Example {
     public static class CustomizationScene {
         public static void Add(GameObject garagePanel, GarageMenu garage) {
             GameObject root = Build.Obj("Customization", garagePanel);
+            garage.ItemUnlocked.AddListener(root.SetActive);
             GameObject tabs = Build.Obj("Tabs", root);
             GameObject panels = Build.Obj("Panels", root);
 

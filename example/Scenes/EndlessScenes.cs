@@ -18,6 +18,7 @@ namespace Example {
 
         private static void BuildButton(Scene scene) {
             GameObject modes = Build.Obj("Modes", GuiScene.Hub);
+            GarageScene.Garage.ItemUnlocked.AddListener(modes.SetActive);
             Build.UIButton(modes, "Endless", "无尽模式").gameObject.AddComponent<PlayEndless>();
         }
 

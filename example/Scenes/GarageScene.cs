@@ -11,6 +11,11 @@ namespace Example {
     /// customisation tabs.
     /// </summary>
     public static class GarageScene {
+        /// <summary>
+        /// The garage menu; the hub's mission buttons, built later, follow its ItemUnlocked.
+        /// </summary>
+        public static GarageMenu Garage;
+
         public static void Register() {
             World.AddBuilder("GUI", BuildGarage);
         }
@@ -29,6 +34,7 @@ namespace Example {
             shopCamera.TouchPanel = touch;
 
             GarageMenu garage = panel.AddComponent<GarageMenu>();
+            Garage = garage;
             garage.ID = "Shop";
             garage.BoatPrefab = Resources.Load<GameObject>("Garage/GaragePlayer");
             garage.ItemParent = vehicles.transform;
@@ -41,16 +47,20 @@ namespace Example {
             shipUI.Flags = new[] { Build.Add<Image>(garage.ItemName.gameObject, "Flag") };
             GameObject locked = Build.Label(panel, "Locked", "未解锁").gameObject;
             garage.Itemlocked.AddListener(locked.SetActive);
+            garage.DailyRewards.AddListener(Build.Label(panel, "DailyRewardsOnly", "从每日奖励获得").gameObject.SetActive);
             garage.PreviousButton = Build.UIButton(panel, "Previous", "<");
             garage.NextButton = Build.UIButton(panel, "Next", ">");
 
             GameObject price = Build.Obj("Price", panel);
             PriceLabel(price, "Gold", CurrencyType.HardCurrency, garage);
             PriceLabel(price, "Cash", CurrencyType.SoftCurrency, garage);
+            garage.IAPOnlyInvert.AddListener(price.SetActive);
             GameObject buy = Build.Obj("Buy", panel);
+            garage.IAPOnlyInvert.AddListener(buy.SetActive);
             garage.HardCurrencyButton = Build.UIButton(buy, "Gold", "");
             garage.Itemlocked.AddListener(Build.Label(buy, "OR", "or").gameObject.SetActive);
             garage.SoftCurrencyButton = Build.UIButton(buy, "Cash", "");
+            Store(panel, garage);
 
             CurrentWeaponUI weapon = Build.Obj("Weapon", panel).AddComponent<CurrentWeaponUI>();
             weapon.GarageMenu = garage;
@@ -58,6 +68,7 @@ namespace Example {
             weapon.Image = Build.Add<Image>(weapon.gameObject, "Icon");
 
             GameObject upgrades = Build.Obj("Upgrades", panel);
+            garage.ItemUnlocked.AddListener(upgrades.SetActive);
             UIToggleGroup toggles = upgrades.AddComponent<UIToggleGroup>();
             ShipStatsUI stats = Build.Add<ShipStatsUI>(upgrades, "Stats");
             stats.LevelText = Build.Label(stats.gameObject, "Level");
@@ -74,6 +85,24 @@ namespace Example {
                 garage.UpgradeItemUI[i].UIToggleGroup = toggles;
             }
             CustomizationScene.Add(panel, garage);
+        }
+
+        /// <summary>
+        /// The store buttons of an IAP-only vehicle, shown through IAPOnly; closed until then, as
+        /// the special button needs a vehicle with a product when it is enabled.
+        /// </summary>
+        private static void Store(GameObject panel, GarageMenu garage)
+        {
+            GameObject store = Build.Obj("Store", panel, false);
+            garage.IAPOnly.AddListener(store.SetActive);
+            Build.UIButton(store, "Shop").gameObject.AddComponent<IAPShopButton>().GarageMenu = garage;
+            IAPSpecialButton special = Build.UIButton(store, "Special").gameObject.AddComponent<IAPSpecialButton>();
+            special.GarageMenu = garage;
+            special.PriceText = Build.Label(special.gameObject, "Price");
+            special.RewardModifierObject = Build.Obj("RewardModifier", special.gameObject);
+            special.RewardModifier = Build.Label(special.RewardModifierObject, "Text");
+            special.TimerText = Build.Label(Build.Obj("Timer", special.gameObject), "Text");
+            special.SpecialOfferGameObject = Build.Obj("SpecialOfferPanel", special.gameObject);
         }
 
         private static void PriceLabel(GameObject parent, string name, CurrencyType currency, GarageMenu garage) {

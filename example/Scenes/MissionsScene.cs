@@ -20,8 +20,8 @@ namespace Example {
         }
 
         private static void BuildMenus(Scene scene) {
-            Build.MenuButton(GuiScene.Hub, "Missions_BTN", "战役", "Missions");
-            Build.MenuButton(GuiScene.Hub, "SpecialMissions_BTN", "特殊行动", "SpecialMissions");
+            GarageScene.Garage.ItemUnlocked.AddListener(Build.MenuButton(GuiScene.Hub, "Missions_BTN", "战役", "Missions").gameObject.SetActive);
+            GarageScene.Garage.ItemUnlocked.AddListener(Build.MenuButton(GuiScene.Hub, "SpecialMissions_BTN", "特殊行动", "SpecialMissions").gameObject.SetActive);
 
             List<ButtonStateGroup> buttons;
             GameObject missions = Menu("Missions", EpisodeStarts, 39, 7, out buttons);

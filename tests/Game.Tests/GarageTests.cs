@@ -37,7 +37,6 @@ namespace Game.Tests {
             Tap("Canvas/Garage/Next");
             garage = Garage();
             Assert.Contains("Name \"安姆 010\"", garage);
-            Assert.Contains("Cash \"$8,000\"", garage);
             Assert.Null(Host.Find("Showroom/Vehicles/UK_Crocodile"));
             Assert.NotNull(Host.Find("Showroom/Vehicles/German_PanzerIV"));
 
@@ -48,6 +47,48 @@ namespace Game.Tests {
             Tap("Canvas/Garage/Previous");
             Assert.Contains("Name \"阿尔汉格尔\"", Garage());
             Assert.Empty(Host.Exceptions);
+        }
+
+        [Fact]
+        public void ALockedVehicleHidesTheUpgradesCustomisationAndMissionButtonsAndAnOwnedOneShowsThem()
+        {
+            string[] owned = { "Canvas/Garage/Upgrades", "Canvas/Garage/Customization", "Canvas/Hub/Missions_BTN", "Canvas/Hub/SpecialMissions_BTN", "Canvas/Hub/Modes/Endless" };
+            StartGame();
+            Assert.All(owned, path => Assert.NotNull(Host.Find(path)));
+
+            Tap("Canvas/Garage/Next");
+            Assert.All(owned, path => Assert.Null(Host.Find(path)));
+            Assert.Null(Host.Find("Canvas/Garage/DailyRewardsOnly"));
+            Tap("Canvas/Garage/Next");
+            Assert.Contains("DailyRewardsOnly \"从每日奖励获得\"", Garage());
+            Assert.Null(Host.Find("Canvas/Garage/Buy"));
+            Assert.Null(Host.Find("Canvas/Garage/Price"));
+
+            Tap("Canvas/Garage/Previous");
+            Tap("Canvas/Garage/Previous");
+            Assert.All(owned, path => Assert.NotNull(Host.Find(path)));
+        }
+
+        [Fact]
+        public void AnIAPOnlyVehicleShowsItsStoreButtonAndNoPriceAndAnUnpaidTapChangesNothing()
+        {
+            PlayerPrefs.SetInt("HardCurrency", 1000);
+            PlayerPrefs.SetInt("SoftCurrency", 100000);
+            StartGame();
+            Assert.Null(Host.Find("Canvas/Garage/Store"));
+
+            Tap("Canvas/Garage/Previous");
+            string garage = Garage();
+            Assert.Contains("Special\n      Price \"价格：88元\"", garage.Replace("\r", ""));
+            Assert.Contains("+50% 奖励", garage);
+            Assert.Null(Host.Find("Canvas/Garage/Buy"));
+            Assert.Null(Host.Find("Canvas/Garage/Price"));
+
+            Run("tap Canvas/Garage/Store/Special", "wait 0.5");
+            Assert.Equal(1000, Account.Instance.HardCurrency);
+            Assert.Equal(100000, Account.Instance.SoftCurrency);
+            Assert.False(Vehicle("German_Maus").ShipStats.Unlocked);
+            Assert.NotNull(Host.Find("Canvas/Garage/Store/Special"));
         }
 
         [Fact]

@@ -96,6 +96,9 @@ namespace Game.Tests {
         public void APowerButtonSpendsOneTheCrocodilesFlamethrowerIsFreeAndTheShopSellsMore() {
             PlayerPrefs.SetInt("Repair", 1);
             PlayerPrefs.SetInt("CurrentShipIndex", 1);
+            ShipStats crocodile = CharacterShip.CreateDefaultShipsStats();
+            crocodile.Unlocked = true;
+            SecurePlayerPrefs.SetString("UK_Crocodile_Stats", WelbeVel.Serialize.SerializeToString.XmlSerializeToString(crocodile));
             PlayMission();
             int used = 0;
             EventManager.OnSpecialUsed += (type, amount) => used++;
