@@ -78,6 +78,7 @@ public class MissionFinishUI : MonoBehaviour
      protected SpecialMission.MissionData _specialMissionData;
 	 protected int softBonus;
 	 protected int hardBonus;
+	 protected bool _replay;
 	 public int GoldReward = 2;
 
 	 protected List<DG.Tweening.Tween> _tweenPool = new List<DG.Tweening.Tween>();
@@ -198,8 +199,9 @@ public class MissionFinishUI : MonoBehaviour
     }
 
 	 /// <summary>
-	 /// Computes the payout, starts the staggered count-ups and adds the totals to the account. It
-	 /// runs once per screen show; calling it again would pay again.
+	 /// Computes the payout, starts the staggered count-ups and adds the totals, less the drops
+	 /// already banked at pickup, to the account. It runs once per screen show; calling it again
+	 /// would pay again.
 	 /// </summary>
 	 protected virtual void SetEndScreenResult()
     {
@@ -232,6 +234,9 @@ public class MissionFinishUI : MonoBehaviour
                     hardReward = _specialMissionReward.HardCurrencyReward;
                 }
                 
+                // Decided once as the screen opens, before LevelManager records this clear, and
+                // kept for RewardVideoComplete.
+                _replay = LevelManager.IsLevelCompleted(-1, -1);
 
                 // Daily missions pay double soft currency and are never halved as replays.
                 if(LoadInScenes.Instance.isDailyMission)
@@ -251,15 +256,15 @@ public class MissionFinishUI : MonoBehaviour
                 {
                     // Replaying an already completed level gives half the soft reward and no hard
                     // reward. Example: 300 soft and 5 hard become 150 and 0.
-                    if (LevelManager.IsLevelCompleted(-1, -1) && !LevelManager.Instance.DidJustComplete())
+                    if (_replay)
                     {
                         softReward /= 2;
                         hardReward = 0;
                     }
                 }
             
-			    CurrentCurrency.CashText.text = Account.Instance.SoftCurrency.ToString();
-			    CurrentCurrency.GoldText.text = Account.Instance.HardCurrency.ToString();
+			    CurrentCurrency.CashText.text = (Account.Instance.SoftCurrency - _itemDropsMoney).ToString();
+			    CurrentCurrency.GoldText.text = (Account.Instance.HardCurrency - _itemDropsGold).ToString();
 
 			    PlayerShipData data = Database.Instance.GetTankData(Account.Instance.CurrentShipIndex);
 			    // Only the part above the base is a bonus. Example: 200 soft at a multiplier of
@@ -282,12 +287,12 @@ public class MissionFinishUI : MonoBehaviour
 			    hardCurrency = hardReward + hardBonus + _itemDropsGold;
 			    SetBarStats (TotalBar, Speed * 5f, softCurrency, hardCurrency);
 
-			    // The old balances are stored before the account changes, so PulseEffect can show
-			    // old and then new.
-			    CurrentCurrency.CurrentCashCount = Account.Instance.SoftCurrency;
-			    CurrentCurrency.CurrentGoldCount = Account.Instance.HardCurrency;
-			    Account.Instance.HardCurrency += hardCurrency;
-			    Account.Instance.SoftCurrency += softCurrency;
+			    // The drops were banked at pickup: the old balances are those before the drops and
+			    // only the rest is credited, so PulseEffect shows old and then new, a rise of the total.
+			    CurrentCurrency.CurrentCashCount = Account.Instance.SoftCurrency - _itemDropsMoney;
+			    CurrentCurrency.CurrentGoldCount = Account.Instance.HardCurrency - _itemDropsGold;
+			    Account.Instance.HardCurrency += hardCurrency - _itemDropsGold;
+			    Account.Instance.SoftCurrency += softCurrency - _itemDropsMoney;
 
 
 			    PulseEffect (CurrentCurrency, Account.Instance.SoftCurrency, Account.Instance.HardCurrency, Speed * 5f);
@@ -307,14 +312,14 @@ public class MissionFinishUI : MonoBehaviour
 			    hardCurrency = _itemDropsGold;
 			    SetBarStats (TotalBar, Speed * 3f, softCurrency, hardCurrency);
 
-			    CurrentCurrency.CurrentCashCount = Account.Instance.SoftCurrency;
-			    CurrentCurrency.CurrentGoldCount = Account.Instance.HardCurrency;
+			    CurrentCurrency.CurrentCashCount = Account.Instance.SoftCurrency - _itemDropsMoney;
+			    CurrentCurrency.CurrentGoldCount = Account.Instance.HardCurrency - _itemDropsGold;
 
-			    CurrentCurrency.CashText.text = Account.Instance.SoftCurrency.ToString();
-			    CurrentCurrency.GoldText.text = Account.Instance.HardCurrency.ToString();
+			    CurrentCurrency.CashText.text = (Account.Instance.SoftCurrency - _itemDropsMoney).ToString();
+			    CurrentCurrency.GoldText.text = (Account.Instance.HardCurrency - _itemDropsGold).ToString();
 
-			    Account.Instance.HardCurrency += hardCurrency;
-			    Account.Instance.SoftCurrency += softCurrency;
+			    Account.Instance.HardCurrency += hardCurrency - _itemDropsGold;
+			    Account.Instance.SoftCurrency += softCurrency - _itemDropsMoney;
 
 			    PulseEffect (CurrentCurrency, Account.Instance.SoftCurrency, Account.Instance.HardCurrency, Speed * 4f);
 			    break;
@@ -465,7 +470,7 @@ public class MissionFinishUI : MonoBehaviour
                     hardReward = _specialMissionReward.HardCurrencyReward;
                 }
 
-                if (LevelManager.IsLevelCompleted(-1, -1) && !LevelManager.Instance.DidJustComplete())
+                if (_replay)
                 {
                     softReward /= 2;
                     hardReward = 0;

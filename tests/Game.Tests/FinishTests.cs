@@ -5,11 +5,15 @@ namespace Game.Tests {
     public class FinishTests : GameTest {
         /// <summary>
         /// Plays mission n (or special mission n) to its end: all enemies down, or the convoy lost
-        /// after one enemy; then the end animation and the counting rows run out.
+        /// after one enemy; then the end animation and the counting rows run out. Without load it
+        /// plays the mission an end button has just loaded.
         /// </summary>
-        private void Finish(bool win, int n = 4, bool special = false, string first = "wait 0") {
-            if (special) EventManager.SetSpecialMission(n); else EventManager.SetMission(n);
-            LoadInScenes.Instance.StartScenes();
+        private void Finish(bool win, int n = 4, bool special = false, string first = "wait 0", bool load = true) {
+            if (load)
+            {
+                if (special) EventManager.SetSpecialMission(n); else EventManager.SetMission(n);
+                LoadInScenes.Instance.StartScenes();
+            }
             Host.Run(1f);
             Tap("LoadingScreen/OverLay/StartBattle");
             string root = special ? "SpecialMission/" : "Mission/";
@@ -37,8 +41,10 @@ namespace Game.Tests {
             foreach (string row in new[] { "Difficulty \"普通\"", "MissionReward\n    Cash \"+ 450\"\n    Gold \"+ 2\"", "UnitsDestroyed\n    Cash \"+ 100\"", "ItemDrops\n    Cash \"+ 100\"\n    Gold \"+ 12\"", "Repair\n    Cash \"- 0\"", "Total\n    Cash \"+ 650\"\n    Gold \"+ 14\"" }) {
                 Assert.Contains(row, screen);
             }
-            Assert.Equal(100 + 650, Account.Instance.SoftCurrency);
-            Assert.Equal(12 + 14, Account.Instance.HardCurrency);
+            // The drops, banked at pickup, are not paid again: the balance rises by the total.
+            Assert.Contains("Balance\n    Cash \"650\"\n    Gold \"14\"", screen);
+            Assert.Equal(650, Account.Instance.SoftCurrency);
+            Assert.Equal(14, Account.Instance.HardCurrency);
             Assert.Equal(5, LevelManager.Instance.UnlockedLevels);
             Assert.NotNull(Host.Find("HUD/MissionComplete"));
 
@@ -55,7 +61,7 @@ namespace Game.Tests {
             string screen = Show("Defeat/FinishScreen");
             Assert.Contains("Repair\n    Cash \"- 50\"", screen);
             Assert.Contains("Total\n    Cash \"+ 25\"\n    Gold \"+ 0\"", screen);
-            Assert.Equal(50 + 25, Account.Instance.SoftCurrency);
+            Assert.Equal(25, Account.Instance.SoftCurrency);
             Assert.NotNull(Host.Find("HUD/MissionFailed"));
             Assert.Null(Host.Find("Victory/FinishScreen"));
         }
@@ -66,9 +72,24 @@ namespace Game.Tests {
             Finish(true);
             Tap("Victory/FinishScreen/RewardVideo");
             Tap("Victory/FinishScreen/RewardVideo");
-            Assert.Equal(750 + 450, Account.Instance.SoftCurrency);
-            Assert.Equal(26 + 2, Account.Instance.HardCurrency);
+            Assert.Equal(650 + 450, Account.Instance.SoftCurrency);
+            Assert.Equal(14 + 2, Account.Instance.HardCurrency);
             Assert.Contains("RewardVideo (off)", Run("show Victory/FinishScreen"));
+        }
+
+        [Fact]
+        public void AReplayInTheSameSessionPaysHalfAndItsVideoTheSameHalf()
+        {
+            Play();
+            Finish(true);
+            Tap("Victory/FinishScreen/Buttons/Restart");
+            Finish(true, load: false);
+            Assert.Contains("MissionReward\n    Cash \"+ 225\"\n    Gold \"+ 0\"", Show("Victory/FinishScreen"));
+            int cash = Account.Instance.SoftCurrency;
+            int gold = Account.Instance.HardCurrency;
+            Tap("Victory/FinishScreen/RewardVideo");
+            Assert.Equal(cash + 225, Account.Instance.SoftCurrency);
+            Assert.Equal(gold, Account.Instance.HardCurrency);
         }
 
         [Fact]
