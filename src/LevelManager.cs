@@ -169,8 +169,9 @@ public class LevelManager : MonoBehaviour
 
     void EventManager_OnSpecialMissionComplete(){
         Debug.Log("spec Completed debug");
-        // Special progress rises on any clear below index 5, even a replay of an earlier mission.
-        if (LoadInScenes.Instance.CurrentSpecialMission < LastSpecialMissionIndex)
+        // Only clearing the highest unlocked special mission unlocks the next one, capped at
+        // LastSpecialMissionIndex (5).
+        if (LoadInScenes.Instance.CurrentSpecialMission == unlockedSpecialMissions && unlockedSpecialMissions < LastSpecialMissionIndex)
         {
             unlockedSpecialMissions++;
         }

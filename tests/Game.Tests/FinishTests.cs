@@ -144,5 +144,18 @@ namespace Game.Tests {
             Host.Run(1f);
             Assert.True(Loaded("SpecialMission5"));
         }
+
+        [Fact]
+        public void OnlyClearingTheHighestUnlockedSpecialMissionUnlocksTheNext()
+        {
+            PlayerPrefs.SetInt("completedSpecialMission", 3);
+            StartGame();
+            EventManager.SetCampain(0);
+            Finish(true, 3, true);
+            Assert.Equal(4, LevelManager.Instance.UnlockedSpecialMissions);
+            Tap("Victory/FinishScreen/Buttons/Restart");
+            Finish(true, 3, true, load: false);
+            Assert.Equal(4, LevelManager.Instance.UnlockedSpecialMissions);
+        }
     }
 }
