@@ -8,7 +8,8 @@ namespace Example {
     /// <summary>
     /// The VictoryAnimation and DefeatAnimation scenes: the banner animation that plays when the
     /// mission ends, then the finish screen with its rows, balances and end buttons (and, after a
-    /// win, the screens for a finished campaign).
+    /// win, the screens for a finished campaign and the message for a next mission that needs
+    /// another vehicle).
     /// </summary>
     public static class FinishScenes {
         public static void Register() {
@@ -44,6 +45,10 @@ namespace Example {
             Build.Button(finished.SpecialCompletedScreen, "Menu", "菜单", finished.LoadMainMenu);
             finished.DailyCompleteScreen = Build.Obj("DailyCompleted", root, false);
             Build.Button(finished.DailyCompleteScreen, "Menu", "菜单", finished.LoadMainMenu);
+
+            GameObject wrongMech = Build.Obj("WrongMechMessage", root, false);
+            Build.Label(wrongMech, "Message", "这个任务需要更强的机甲");
+            Build.Button(wrongMech, "OK", "确定", () => MenuManager.Instance.CloseMenu("WrongMechMessage"));
         }
 
         private static void BuildDefeat(Scene scene) {

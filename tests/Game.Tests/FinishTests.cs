@@ -93,6 +93,18 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void NextAfterMission28WithAnotherVehicleShowsTheWrongVehicleMessage()
+        {
+            Play(28);
+            EventManager.SetCampain(4);
+            Finish(true, 28);
+            Tap("Victory/FinishScreen/Buttons/Next");
+            Assert.Contains("Message \"这个任务需要更强的机甲\"", Run("show Victory/WrongMechMessage"));
+            Tap("Victory/WrongMechMessage/OK");
+            Assert.Null(Host.Find("Victory/WrongMechMessage"));
+        }
+
+        [Fact]
         public void TheVehicleBonusAndADailyMissionChangeTheReward() {
             PlayerPrefs.SetInt("CurrentShipIndex", 10);
             Play();
