@@ -16,15 +16,25 @@ namespace Game.Tests {
             Assert.Contains("EpisodeNumber \"剧情 2\"", Run("show Canvas/Missions/Episodes"));
             Assert.Contains("Selected", Run("show Canvas/Missions/Episodes/Episode2/Mission6"));
 
-            Tap("Canvas/Missions/Episodes/Episode2/Mission7");
-            Assert.Contains("MissionNumber \"任务 6\"", Run("show Canvas/Missions/Description"));
-
             Tap("Canvas/Missions/Episodes/Episode2/Mission5");
             string description = Run("show Canvas/Missions/Description");
             Assert.Contains("MissionNumber \"任务 5\"", description);
             Assert.Contains("MissionTitle \"行动 125:平民\"", description);
             Assert.Contains("MissionDescription \"- 护送卡巴格平民到安全位置\"", description);
             Assert.Contains("Money \"500\"", description);
+        }
+
+        [Fact]
+        public void ALockedMissionShowsItsDescriptionButKeepsTheHighlightAndDoesNotStart()
+        {
+            OpenMissions(4);
+            Tap("Canvas/Missions/Episodes/Episode2/Mission5");
+            Assert.Contains("MissionNumber \"任务 5\"", Run("show Canvas/Missions/Description"));
+            Assert.Contains("Selected", Run("show Canvas/Missions/Episodes/Episode2/Mission4"));
+            Assert.Contains("Locked", Run("show Canvas/Missions/Episodes/Episode2/Mission5"));
+            Tap("Canvas/Missions/MISSIONS_BTN (1)");
+            Host.Run(1f);
+            Assert.True(Loaded("GUI") && !Loaded("Mission5"));
         }
 
         [Fact]

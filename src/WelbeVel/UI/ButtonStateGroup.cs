@@ -6,7 +6,7 @@ using UnityEngine.UI;
 namespace WelbeVel.UI {
     /// <summary>
     /// A button that shows one of its state objects (active, selected, locked) and its label; a
-    /// click raises OnClick unless it is locked.
+    /// click raises OnClick in every state.
     /// </summary>
     public class ButtonStateGroup : MonoBehaviour, IPointerClickHandler {
         public GameObject ActiveObject;
@@ -30,7 +30,7 @@ namespace WelbeVel.UI {
         }
 
         public void OnPointerClick(PointerEventData eventData) {
-            if (state != State.InActive) OnClick.Invoke();
+            OnClick.Invoke();
         }
     }
 }
