@@ -5,8 +5,8 @@ namespace Example {
     /// <summary>
     /// The Endless mode: the menu's Endless button; the Endless scene with its EndlessManager and
     /// the emergency-repair prompt; the EndlessClearAnimation scene with the wave-cleared banner
-    /// and the wave-complete screen; the EndlessFailAnimation scene with the defeat banner and the
-    /// end-of-run screen.
+    /// and the wave-complete screen with its double-reward button; the EndlessFailAnimation scene
+    /// with the defeat banner and the end-of-run screen.
     /// </summary>
     public static class EndlessScenes {
         public static void Register() {
@@ -45,6 +45,7 @@ namespace Example {
             screen.SpecialWeaponShopCurrency = Bar(screen.gameObject, "Shop");
             screen.RepairVideo = Build.UIButton(screen.gameObject, "Repair", "免费维修");
             screen.RepairPulse = Build.Obj("Pulse", screen.RepairVideo.gameObject);
+            screen.RewardVideo = Build.UIButton(screen.gameObject, "RewardVideo", "双倍奖励");
             FinishScenes.EndButton(screen.gameObject, "NextWave", "下一波", GamePlayButtonUI.ButtonType.NextWave);
             FinishScenes.EndButton(screen.gameObject, "Quit", "结束", GamePlayButtonUI.ButtonType.QuitEndless);
         }

@@ -74,6 +74,17 @@ namespace Game.Tests {
         }
 
         [Fact]
+        public void TheDoubleRewardPaysTheWaveRewardOnceMore()
+        {
+            Play();
+            ClearWave(2);
+            Tap("EndlessClear/WaveComplete/RewardVideo");
+            Assert.Equal(200 + 150, Account.Instance.SoftCurrency);
+            Assert.Equal(3 + 1, Account.Instance.HardCurrency);
+            Assert.Contains("RewardVideo (off)", Run("show EndlessClear/WaveComplete"));
+        }
+
+        [Fact]
         public void LosingTheVehicleOpensTheEmergencyRepairAndClosingItEndsTheRun() {
             Play();
             Image health = Host.Find("HUD/Status/Health").GetComponent<Image>();
