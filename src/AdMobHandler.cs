@@ -155,7 +155,7 @@ public class AdMobHandler : AAdsHandler
 
     private AdPosition ConvertBannerPositionToAdPosition(BannerPosition position)
     {
-        return position == BannerPosition.Top ? AdPosition.Top : AdPosition.Bottom;
+        return default(AdPosition);
     }
 
     private void OnRewardedVideoSuccessfullyWatched()

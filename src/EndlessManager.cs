@@ -81,7 +81,6 @@ public class EndlessManager : Singleton<EndlessManager> {
     /// </summary>
     public void ResetPlayer() {
         Player player = FindObjectOfType<Player>();
-        if (player == null || PlayerSpawn == null) return;
         player.transform.position = PlayerSpawn.position;
         player.transform.rotation = PlayerSpawn.rotation;
     }

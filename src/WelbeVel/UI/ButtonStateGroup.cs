@@ -20,13 +20,13 @@ namespace WelbeVel.UI {
 
         public void SetState(State state) {
             this.state = state;
-            if (ActiveObject != null) ActiveObject.SetActive(state == State.Active);
-            if (SelectedObject != null) SelectedObject.SetActive(state == State.Selected);
-            if (InActiveObject != null) InActiveObject.SetActive(state == State.InActive);
+            ActiveObject.SetActive(state == State.Active);
+            SelectedObject.SetActive(state == State.Selected);
+            InActiveObject.SetActive(state == State.InActive);
         }
 
         public void SetText(string text) {
-            if (Text != null) Text.text = text;
+            Text.text = text;
         }
 
         public void OnPointerClick(PointerEventData eventData) {

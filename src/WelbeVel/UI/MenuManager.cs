@@ -25,9 +25,9 @@ namespace WelbeVel.UI {
         private static Action onMenuOpened;
 
         protected override void Ini() {
-            if (MessageBoxPanel != null) MessageBoxPanel.SetActive(false);
-            if (OkButton != null) OkButton.onClick.AddListener(MessageOk);
-            if (CancelButton != null) CancelButton.onClick.AddListener(MessageCancel);
+            MessageBoxPanel.SetActive(false);
+            OkButton.onClick.AddListener(MessageOk);
+            CancelButton.onClick.AddListener(MessageCancel);
             SceneManager.sceneLoaded += OnSceneLoaded;
         }
 
@@ -40,10 +40,6 @@ namespace WelbeVel.UI {
         /// </summary>
         public void OpenMenu(string name, bool closeCurrent = true, bool remember = true) {
             GameObject menu = FindMenu(name);
-            if (menu == null) {
-                Debug.LogWarning("Menu not found: " + name);
-                return;
-            }
             history.RemoveAll(x => x == null);
             if (closeCurrent && history.Count > 0 && history[history.Count - 1] != menu) {
                 history[history.Count - 1].SetActive(false);
@@ -57,7 +53,6 @@ namespace WelbeVel.UI {
 
         public void CloseMenu(string name) {
             GameObject menu = FindMenu(name);
-            if (menu == null) return;
             menu.SetActive(false);
             history.Remove(menu);
         }

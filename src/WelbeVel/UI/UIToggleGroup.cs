@@ -29,10 +29,7 @@ namespace WelbeVel.UI
             for (int i = 0; i < UIButtons.Length; i++)
             {
                 int index = i;
-                if (UIButtons[i] != null)
-                {
-                    UIButtons[i].onClick.AddListener(() => SetSelection(index));
-                }
+                UIButtons[i].onClick.AddListener(() => SetSelection(index));
             }
         }
 
@@ -42,10 +39,7 @@ namespace WelbeVel.UI
 
             for (int i = 0; i < UIButtons.Length; i++)
             {
-                if (UIButtons[i] != null)
-                {
-                    UIButtons[i].Selected = i == _selectedIndex;
-                }
+                UIButtons[i].Selected = i == _selectedIndex;
             }
 
             if (OnSelected != null)
