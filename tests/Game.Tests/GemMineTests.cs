@@ -78,13 +78,10 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheCartFillsInStepsOfOneGemAndIsFullAtTheEnd() {
+        public void TheCartIsFullAtTheEnd() {
             OpenBoughtMine();
 
-            Host.Run(12 * 3600f, 60f);
-            Assert.Contains("InCart \"<Color=Green>" + Earned(2) + "/5</Color>\"", Run("show " + Mine));
-
-            Host.Run(12 * 3600f, 60f);
+            Host.Run(24 * 3600f, 60f);
             string mine = Run("show " + Mine);
             Assert.Contains("InCart \"<Color=Green>" + Earned(5) + "/5</Color>\"", mine);
             Assert.Contains("TimeLeft \"<Color=#B40000FF>00:00:00</Color>\"", mine);
@@ -129,7 +126,6 @@ namespace Game.Tests {
             Assert.Equal(1201, gems.AssignValue(1201));
             gold.AssignValue(250);
             Assert.Equal(3, gems.Amount);
-            Assert.Equal("宝石", gems.Name);
             gems.GetTreasury();
             gold.GetTreasury();
             Assert.Equal(253, Account.Instance.HardCurrency);

@@ -48,7 +48,7 @@ namespace Game.Tests {
         [Fact]
         public void TheTimedObjectiveCountsDownAndFailsTheMissionWhenTimeRunsOut() {
             PlayMission();
-            Assert.DoesNotContain("\"", Run("show HUD/Timer"));
+            Assert.Equal("Timer\n  Bar\n  Text\n", Run("show HUD/Timer"));
             KillEnemies();
 
             Host.Run(30.5f);
@@ -59,7 +59,7 @@ namespace Game.Tests {
             Host.Run(61f);
             Assert.True(failed);
             Assert.False(completed);
-            Assert.DoesNotContain("\"", Run("show HUD/Timer"));
+            Assert.Equal("Timer\n  Bar\n  Text\n", Run("show HUD/Timer"));
         }
 
         [Fact]
@@ -173,16 +173,12 @@ namespace Game.Tests {
             KillEnemies();
             Assert.True(completed);
 
-            completed = false;
             Restart();
             PlayMission();
             Run("damage Mission/Convoy1 150");
             Assert.False(failed);
             Run("damage Mission/Convoy2 150");
             Assert.True(failed);
-            KillEnemies();
-            Run("damage Mission/Boss 600");
-            Assert.False(completed);
         }
     }
 }

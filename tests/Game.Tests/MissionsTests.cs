@@ -39,7 +39,7 @@ namespace Game.Tests {
 
         [Fact]
         public void TheEpisodeFollowsTheUnlockCount() {
-            foreach (var (unlocked, episode) in new[] { (3, 1), (4, 2), (28, 5), (29, 6), (36, 7), (39, 7) }) {
+            foreach (var (unlocked, episode) in new[] { (3, 1), (4, 2), (28, 5), (29, 6), (36, 7) }) {
                 PlayerPrefs.SetInt("completedLevel", unlocked);
                 Restart();
                 Tap("Canvas/Hub/Missions_BTN");

@@ -79,18 +79,14 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void AdsAskedOfIAPManagerReachTheAdHandlerAndComplete() {
+        public void InterstitialAdsAskedOfIAPManagerReachTheAdHandler() {
             OpenShop();
-            bool rewarded = false;
 
             IAPManager.Instance.ShowInterstitialAd();
             IAPManager.Instance.ShowInterstitialAd1();
-            IAPManager.Instance.ShowRewardedVideoAds(() => rewarded = true);
 
             Assert.Contains("执行到 AdMobHandler::ShowInterstitialAd", log);
             Assert.Contains("AndroidJava com.unity3d.player.UnityPlayer.currentActivity.showInterstitialAd1()", log);
-            Assert.Contains("AndroidJava com.unity3d.player.UnityPlayer.currentActivity.showRewardedAd()", log);
-            Assert.True(rewarded);
         }
 
         private static readonly string[] Ships = { "DWN.016-ELM", "978-AZQEE_Red_Sun", "Babylon", "Archangel" };

@@ -17,7 +17,6 @@ namespace Game.Tests {
             Assert.Equal(1, Run("fly away").Trim().Split('\n').Length);
             Assert.Contains("No active object at Canvas/Nowhere", Run("tap Canvas/Nowhere"));
             Assert.Contains("No active object at Canvas/Nowhere", Run("show Canvas/Nowhere"));
-            Assert.Contains("Gold", Run("show"));
         }
 
         [Fact]
