@@ -4,16 +4,20 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// Starts the game and reads the player's commands from standard input, one a line.
     /// </summary>
-    public static class Program {
-        public static void Main(string[] args) {
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
             Console.OutputEncoding = Encoding.UTF8;
             World.Start();
             string line;
-            while ((line = Console.ReadLine()) != null) {
+            while ((line = Console.ReadLine()) != null)
+            {
                 if (!Execute(line.Trim(), Console.Out)) break;
             }
             Application.Quit();
@@ -22,11 +26,13 @@ namespace Example {
         /// <summary>
         /// Runs one command; false when the command ends the program.
         /// </summary>
-        public static bool Execute(string line, System.IO.TextWriter output) {
+        public static bool Execute(string line, System.IO.TextWriter output)
+        {
             if (line.Length == 0) return true;
             string[] parts = line.Split(new[] { ' ' }, 2);
             string argument = parts.Length > 1 ? parts[1].Trim() : null;
-            switch (parts[0]) {
+            switch (parts[0])
+            {
                 case "quit":
                     return false;
                 case "show":
@@ -34,9 +40,12 @@ namespace Example {
                     return true;
                 case "wait":
                     float seconds;
-                    if (argument == null || !float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) {
+                    if (argument == null || !float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                    {
                         output.WriteLine("wait needs a number of seconds");
-                    } else {
+                    }
+                    else
+                    {
                         Host.Run(seconds);
                     }
                     return true;
@@ -56,16 +65,19 @@ namespace Example {
         /// <summary>
         /// The player's shot at the object at the path: its Health takes the damage.
         /// </summary>
-        private static void Damage(string argument, System.IO.TextWriter output) {
+        private static void Damage(string argument, System.IO.TextWriter output)
+        {
             int split = argument == null ? -1 : argument.LastIndexOf(' ');
             float amount = 0f;
-            if (split < 0 || !float.TryParse(argument.Substring(split + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out amount)) {
+            if (split < 0 || !float.TryParse(argument.Substring(split + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out amount))
+            {
                 output.WriteLine("damage needs a path and an amount");
                 return;
             }
             GameObject target = Host.Find(argument.Substring(0, split));
             Health health = target == null ? null : target.GetComponent<Health>();
-            if (health == null) {
+            if (health == null)
+            {
                 output.WriteLine("No object with Health at " + argument.Substring(0, split));
                 return;
             }
@@ -73,11 +85,15 @@ namespace Example {
             Host.Step();
         }
 
-        public static string Show(string path = null) {
+        public static string Show(string path = null)
+        {
             StringBuilder text = new StringBuilder();
-            if (path == null) {
+            if (path == null)
+            {
                 foreach (GameObject root in Host.Roots()) Describe(root, 0, text);
-            } else {
+            }
+            else
+            {
                 GameObject go = Host.Find(path);
                 if (go == null) return "No active object at " + path + Environment.NewLine;
                 Describe(go, 0, text);
@@ -85,10 +101,12 @@ namespace Example {
             return text.ToString();
         }
 
-        private static void Describe(GameObject go, int depth, StringBuilder text) {
+        private static void Describe(GameObject go, int depth, StringBuilder text)
+        {
             if (!go.activeInHierarchy) return;
             text.Append(' ', depth * 2).Append(go.name);
-            foreach (Component component in go.GetComponents<Component>()) {
+            foreach (Component component in go.GetComponents<Component>())
+            {
                 if (component is Behaviour && !((Behaviour)component).enabled) continue;
                 if (component is Text) text.Append(" \"").Append(((Text)component).text).Append('"');
                 else if (component is Image && ((Image)component).type == Image.Type.Filled) text.Append(" fill=").Append(((Image)component).fillAmount.ToString("0.##", CultureInfo.InvariantCulture));

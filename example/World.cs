@@ -6,18 +6,21 @@ using UnityEngine.UI;
 using WelbeVel.LoadingScreen;
 using WelbeVel.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// Unity's part of the game: the objects that last the whole game, the objects of each scene
     /// when it loads, and the first load of the menu.
     /// </summary>
-    public static class World {
+    public static class World
+    {
         /// <summary>
         /// Builders of each scene's objects, by scene name; each area of the game adds its own.
         /// </summary>
         public static readonly Dictionary<string, List<Action<Scene>>> SceneBuilders = new Dictionary<string, List<Action<Scene>>>();
 
-        public static void Start() {
+        public static void Start()
+        {
             SceneBuilders.Clear();
             Build.Pending.Clear();
             GuiScene.Register();
@@ -39,19 +42,22 @@ namespace Example {
             Host.Run(1f);
         }
 
-        public static void AddBuilder(string scene, Action<Scene> builder) {
+        public static void AddBuilder(string scene, Action<Scene> builder)
+        {
             if (!SceneBuilders.ContainsKey(scene)) SceneBuilders[scene] = new List<Action<Scene>>();
             SceneBuilders[scene].Add(builder);
         }
 
-        private static void BuildScene(Scene scene, LoadSceneMode mode) {
+        private static void BuildScene(Scene scene, LoadSceneMode mode)
+        {
             List<Action<Scene>> builders;
             if (!SceneBuilders.TryGetValue(scene.name, out builders)) return;
             foreach (Action<Scene> builder in builders) builder(scene);
             Build.ActivatePending();
         }
 
-        private static void CreateLasting() {
+        private static void CreateLasting()
+        {
             Lasting<Account>("Account");
 
             GameObject database = Build.Root("Database");
@@ -68,19 +74,22 @@ namespace Example {
             Lasting<VideoAdHandler>("VideoAdHandler");
         }
 
-        private static void Lasting<T>(string name) where T : Component {
+        private static void Lasting<T>(string name) where T : Component
+        {
             GameObject go = Build.Root(name);
             go.AddComponent<T>();
             Keep(go);
         }
 
-        private static void Keep(GameObject go) {
+        private static void Keep(GameObject go)
+        {
             UnityEngine.Object.DontDestroyOnLoad(go);
             Build.Pending.Remove(go);
             go.SetActive(true);
         }
 
-        private static void CreateMenuManager() {
+        private static void CreateMenuManager()
+        {
             GameObject root = Build.Root("MenuManager");
             MenuManager menus = root.AddComponent<MenuManager>();
             GameObject box = Build.Obj("MessageBox", root, false);
@@ -92,7 +101,8 @@ namespace Example {
             Keep(root);
         }
 
-        private static void CreateLoadingScreen() {
+        private static void CreateLoadingScreen()
+        {
             GameObject root = Build.Root("LoadingScreen");
             LoadingScreen screen = root.AddComponent<LoadingScreen>();
             root.AddComponent<ChiefMediationHandler>();

@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// One commander of the catalogue; Database finds it by its asset name.
 /// </summary>
-public class CommanderDataObject : ScriptableObject {
+public class CommanderDataObject : ScriptableObject
+{
     public string Name;
     public int Rank;
     public Sprite Avatar;

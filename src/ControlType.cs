@@ -1,4 +1,5 @@
-public enum ControlType {
+public enum ControlType
+{
     Tilt,
     Touch
 }

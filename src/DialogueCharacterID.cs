@@ -1,4 +1,5 @@
-public enum DialogueCharacterID {
+public enum DialogueCharacterID
+{
     Commander,
     Pilot,
     Enemy

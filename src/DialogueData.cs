@@ -4,10 +4,12 @@ using WelbeVel.UI;
 /// <summary>
 /// A dialogue asset: the lines of one conversation.
 /// </summary>
-public class DialogueData : ScriptableObject {
+public class DialogueData : ScriptableObject
+{
     public DialogueSequence Dialogue;
 
-    public DialogueSequence ToDialogueSequence() {
+    public DialogueSequence ToDialogueSequence()
+    {
         return Dialogue;
     }
 }

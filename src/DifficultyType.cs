@@ -1,4 +1,5 @@
-public enum DifficultyType {
+public enum DifficultyType
+{
     Normal,
     Hard,
     Veteran

@@ -9,9 +9,11 @@ using WelbeVel.UI;
 /// cleared wave opens the wave-complete screen; losing the vehicle opens the emergency repair,
 /// and declining it fails the run.
 /// </summary>
-public class EndlessManager : Singleton<EndlessManager> {
+public class EndlessManager : Singleton<EndlessManager>
+{
     [System.Serializable]
-    public class WaveStats {
+    public class WaveStats
+    {
         public int Kills;
         public int KillRewards;
         public float ItemDropsSoft;
@@ -35,12 +37,14 @@ public class EndlessManager : Singleton<EndlessManager> {
 
     private readonly List<Health> _enemies = new List<Health>();
 
-    protected override void Ini() {
+    protected override void Ini()
+    {
         CurrentWaveStats = new WaveStats();
         TotalWaveStats = new WaveStats();
     }
 
-    void OnEnable() {
+    void OnEnable()
+    {
         LoadInScenes.OnDoneHandler += LoadNextWave;
         EventManager.OnPickup += OnPickup;
         EventManager.OnPlayerHealthChanged += OnPlayerHealthChanged;
@@ -49,7 +53,8 @@ public class EndlessManager : Singleton<EndlessManager> {
         EventManager.OnWaveFailAnimationFinished += OnWaveFailAnimationFinished;
     }
 
-    void OnDisable() {
+    void OnDisable()
+    {
         LoadInScenes.OnDoneHandler -= LoadNextWave;
         EventManager.OnPickup -= OnPickup;
         EventManager.OnPlayerHealthChanged -= OnPlayerHealthChanged;
@@ -61,12 +66,14 @@ public class EndlessManager : Singleton<EndlessManager> {
     /// <summary>
     /// Starts the next wave; the wave-complete screen paused the game.
     /// </summary>
-    public void LoadNextWave() {
+    public void LoadNextWave()
+    {
         Time.timeScale = 1f;
         CurrentWave++;
         CurrentWaveStats = new WaveStats();
         int count = FirstWaveEnemies + CurrentWave - 1;
-        for (int i = 0; i < count; i++) {
+        for (int i = 0; i < count; i++)
+        {
             GameObject enemy = Instantiate(Database.Instance.GetEnemy(EnemyTypes[i % EnemyTypes.Length]).Prefab, transform);
             enemy.name = "Enemy" + (i + 1);
             Health health = enemy.GetComponent<Health>();
@@ -79,13 +86,15 @@ public class EndlessManager : Singleton<EndlessManager> {
     /// <summary>
     /// Puts the player's vehicle back at the spawn point for the next wave.
     /// </summary>
-    public void ResetPlayer() {
+    public void ResetPlayer()
+    {
         Player player = FindObjectOfType<Player>();
         player.transform.position = PlayerSpawn.position;
         player.transform.rotation = PlayerSpawn.rotation;
     }
 
-    void OnEnemyDeath(Health enemy) {
+    void OnEnemyDeath(Health enemy)
+    {
         _enemies.Remove(enemy);
         int reward = GameStats.Instance.KillReward;
         CurrentWaveStats.Kills++;
@@ -101,30 +110,37 @@ public class EndlessManager : Singleton<EndlessManager> {
         EventManager.WaveClear(CurrentWave);
     }
 
-    void OnPickup(PickupType type, float amount) {
-        if (type == PickupType.Cash) {
+    void OnPickup(PickupType type, float amount)
+    {
+        if (type == PickupType.Cash)
+        {
             CurrentWaveStats.ItemDropsSoft += amount;
             TotalWaveStats.ItemDropsSoft += amount;
         }
-        if (type == PickupType.Gold) {
+        if (type == PickupType.Gold)
+        {
             CurrentWaveStats.ItemDropsHard += amount;
             TotalWaveStats.ItemDropsHard += amount;
         }
     }
 
-    void OnPlayerHealthChanged(float health) {
+    void OnPlayerHealthChanged(float health)
+    {
         if (health <= 0f) MenuManager.Instance.OpenMenu("EmergencyRepair");
     }
 
-    void OnPlayerKilled() {
+    void OnPlayerKilled()
+    {
         EventManager.WaveFailed(CurrentWave);
     }
 
-    void OnWaveClearAnimationFinished() {
+    void OnWaveClearAnimationFinished()
+    {
         MenuManager.Instance.OpenMenu("WaveComplete");
     }
 
-    void OnWaveFailAnimationFinished() {
+    void OnWaveFailAnimationFinished()
+    {
         MenuManager.Instance.OpenMenu("EndofEndless");
     }
 }

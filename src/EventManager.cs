@@ -4,7 +4,8 @@ using BehaviorDesigner.Runtime;
 /// <summary>
 /// The static event hub between input, gameplay, menus and saving: each raiser Verb() raises OnVerb.
 /// </summary>
-public static class EventManager {
+public static class EventManager
+{
     // Controls
     public static event Action<Action<int>> OnMovementControlSetup;
     public static event Action<int> OnMovementSetupChanged;

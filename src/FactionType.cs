@@ -1,4 +1,5 @@
-public enum FactionType {
+public enum FactionType
+{
     Allies,
     Axis
 }

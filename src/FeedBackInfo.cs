@@ -4,8 +4,10 @@ using UnityEngine;
 /// What FeedBackManager flies: the currency, where the icons start, how fast, how much, how the
 /// curve bends and how many icons carry the amount. Every setter returns the info for chaining.
 /// </summary>
-public class FeedBackInfo {
-    public enum FeedBackType {
+public class FeedBackInfo
+{
+    public enum FeedBackType
+    {
         Cash,
         Gold
     }
@@ -22,57 +24,68 @@ public class FeedBackInfo {
     public int LimitAmount;
     public float TimeBetweenDeploy;
 
-    public FeedBackInfo setType(FeedBackType type) {
+    public FeedBackInfo setType(FeedBackType type)
+    {
         Type = type;
         return this;
     }
 
-    public FeedBackInfo setStartPosition(Vector3 position) {
+    public FeedBackInfo setStartPosition(Vector3 position)
+    {
         StartPosition = position;
         return this;
     }
 
-    public FeedBackInfo setSpeed(int speed) {
+    public FeedBackInfo setSpeed(int speed)
+    {
         Speed = speed;
         return this;
     }
 
-    public FeedBackInfo setAmount(ulong amount) {
+    public FeedBackInfo setAmount(ulong amount)
+    {
         Amount = amount;
         return this;
     }
 
-    public FeedBackInfo setCurveLeft() {
+    public FeedBackInfo setCurveLeft()
+    {
         CurveLeft = true;
         return this;
     }
 
-    public FeedBackInfo setCurveOffsetX(int offset) {
+    public FeedBackInfo setCurveOffsetX(int offset)
+    {
         CurveOffsetX = offset;
         return this;
     }
 
-    public FeedBackInfo setCurveOffsetY(int offset) {
+    public FeedBackInfo setCurveOffsetY(int offset)
+    {
         CurveOffsetY = offset;
         return this;
     }
 
-    public FeedBackInfo setSpread(float spread) {
+    public FeedBackInfo setSpread(float spread)
+    {
         Spread = spread;
         return this;
     }
 
-    public FeedBackInfo setLimitFeedback(bool limit) {
+    public FeedBackInfo setLimitFeedback(bool limit)
+    {
         LimitFeedback = limit;
         return this;
     }
 
-    public FeedBackInfo setLimitAmount(int amount) {
+    public FeedBackInfo setLimitAmount(int amount)
+    {
         LimitAmount = amount;
         return this;
     }
 
-    public FeedBackInfo setTimeBetweenDeploy(float time) {
+    public FeedBackInfo setTimeBetweenDeploy(float time)
+    {
         TimeBetweenDeploy = time;
         return this;
     }

@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The fire control of one gun slot of a vehicle: its guns and the values they fire with.
 /// </summary>
-public class Fireable : MonoBehaviour {
+public class Fireable : MonoBehaviour
+{
     public SlotType SlotType;
     public bool Controllable;
     public ProjectileType ProjectileType;
@@ -17,7 +18,8 @@ public class Fireable : MonoBehaviour {
     protected float _range;
     protected bool _isPlayer;
 
-    public void SetGunValues(float damage, float fireRate, float range, bool isPlayer) {
+    public void SetGunValues(float damage, float fireRate, float range, bool isPlayer)
+    {
         _damage = damage;
         _fireRate = fireRate;
         _range = range;
@@ -27,8 +29,10 @@ public class Fireable : MonoBehaviour {
     /// <summary>
     /// Called once the slot's guns are mounted: each gun turns with this vehicle.
     /// </summary>
-    public void OnMyGunUpdated() {
-        foreach (Gun gun in Guns) {
+    public void OnMyGunUpdated()
+    {
+        foreach (Gun gun in Guns)
+        {
             gun.Parent = transform;
         }
     }

@@ -1,4 +1,5 @@
-public enum FlagCategory {
+public enum FlagCategory
+{
     Country,
     Special
 }

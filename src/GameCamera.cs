@@ -4,13 +4,15 @@ using WelbeVel;
 /// <summary>
 /// The camera that follows the player in a mission; its turn speed follows the sensitivity setting.
 /// </summary>
-public class GameCamera : MonoBehaviour {
+public class GameCamera : MonoBehaviour
+{
     public float Sensitivity = 0.5f;
 
     /// <summary>
     /// A negative value reads the sensitivity saved in Account.
     /// </summary>
-    public void UpdateCameraSensitivity(float sensitivity) {
+    public void UpdateCameraSensitivity(float sensitivity)
+    {
         Sensitivity = sensitivity < 0f ? Singleton<Account>.Instance.RotateSensitivity : sensitivity;
     }
 
@@ -24,7 +26,8 @@ public class GameCamera : MonoBehaviour {
     public float ZoomDistance;
     public float height = 5f;
 
-    public float FieldOfView {
+    public float FieldOfView
+    {
         get { return GetComponentInChildren<Camera>().fieldOfView; }
         set { GetComponentInChildren<Camera>().fieldOfView = value; }
     }

@@ -6,7 +6,8 @@ using UnityEngine;
 /// A place on a vehicle where guns of one slot type sit.
 /// </summary>
 [Serializable]
-public class GunSlot {
+public class GunSlot
+{
     public SlotType SlotType;
     public bool Controllable;
     public List<Transform> Locations = new List<Transform>();

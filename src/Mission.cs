@@ -6,9 +6,11 @@ using UnityEngine;
 /// finish screens, begins, and runs its objectives one after another. All of them done completes
 /// the mission; a failed one, or the player's vehicle destroyed, fails it.
 /// </summary>
-public class Mission : MonoBehaviour {
+public class Mission : MonoBehaviour
+{
     [System.Serializable]
-    public class MissionReward {
+    public class MissionReward
+    {
         public int SoftCurrencyReward;
         public int HardCurrencyReward;
     }
@@ -17,13 +19,16 @@ public class Mission : MonoBehaviour {
     /// The mission's reward for each difficulty.
     /// </summary>
     [System.Serializable]
-    public class MissionData {
+    public class MissionData
+    {
         public MissionReward Normal;
         public MissionReward Hard;
         public MissionReward Veteran;
 
-        public MissionReward GetDifficultyReward(int difficulty) {
-            switch (difficulty) {
+        public MissionReward GetDifficultyReward(int difficulty)
+        {
+            switch (difficulty)
+            {
                 case 1:
                     return Hard;
                 case 2:
@@ -39,49 +44,59 @@ public class Mission : MonoBehaviour {
 
     private bool ended;
 
-    public MissionObjective CurrentMissionObjective {
+    public MissionObjective CurrentMissionObjective
+    {
         get { return Objectives[CurrentObjectiveIndex]; }
     }
 
     public int CurrentObjectiveIndex { get; private set; }
 
-    public int TotalObjectives {
+    public int TotalObjectives
+    {
         get { return Objectives.Count; }
     }
 
-    private void OnEnable() {
+    private void OnEnable()
+    {
         LoadInScenes.OnDoneHandler += Begin;
         EventManager.OnPlayerHealthChanged += OnPlayerHealthChanged;
     }
 
-    private void OnDisable() {
+    private void OnDisable()
+    {
         LoadInScenes.OnDoneHandler -= Begin;
         EventManager.OnPlayerHealthChanged -= OnPlayerHealthChanged;
     }
 
-    private void OnPlayerHealthChanged(float health) {
+    private void OnPlayerHealthChanged(float health)
+    {
         if (ended || health > 0f) return;
         ended = true;
         MissionEvents.MissionFail();
     }
 
-    private void Begin() {
+    private void Begin()
+    {
         RegisterData();
         MissionEvents.MissionBegin();
         BeginObjective(0);
     }
 
-    protected virtual void RegisterData() {
+    protected virtual void RegisterData()
+    {
         MissionEvents.RegisterMissionData(Data);
     }
 
-    protected virtual void Complete() {
+    protected virtual void Complete()
+    {
         MissionEvents.MissionComplete();
     }
 
-    private void BeginObjective(int index) {
+    private void BeginObjective(int index)
+    {
         CurrentObjectiveIndex = index;
-        foreach (ObjectiveCondition condition in CurrentMissionObjective.objectiveConditions) {
+        foreach (ObjectiveCondition condition in CurrentMissionObjective.objectiveConditions)
+        {
             condition.OnStateChanged += CheckObjective;
             condition.Begin();
         }
@@ -89,22 +104,29 @@ public class Mission : MonoBehaviour {
         CheckObjective();
     }
 
-    private void CheckObjective() {
+    private void CheckObjective()
+    {
         if (ended) return;
         List<ObjectiveCondition> conditions = CurrentMissionObjective.objectiveConditions;
         bool failed = conditions.Exists(x => x.IsFailed);
         if (!failed && !conditions.TrueForAll(x => x.IsMet)) return;
 
-        foreach (ObjectiveCondition condition in conditions) {
+        foreach (ObjectiveCondition condition in conditions)
+        {
             condition.OnStateChanged -= CheckObjective;
             condition.End();
         }
-        if (failed) {
+        if (failed)
+        {
             ended = true;
             MissionEvents.MissionFail();
-        } else if (CurrentObjectiveIndex + 1 < TotalObjectives) {
+        }
+        else if (CurrentObjectiveIndex + 1 < TotalObjectives)
+        {
             BeginObjective(CurrentObjectiveIndex + 1);
-        } else {
+        }
+        else
+        {
             ended = true;
             Complete();
         }

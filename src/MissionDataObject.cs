@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// One campaign mission of the catalogue; Database writes its title and description.
 /// </summary>
-public class MissionDataObject : ScriptableObject {
+public class MissionDataObject : ScriptableObject
+{
     public string SubTitle;
     public string Description;
     public string TitleLocalisationID;
@@ -14,11 +15,13 @@ public class MissionDataObject : ScriptableObject {
     public int Difficulties = 1;
     public Mission.MissionData Rewards;
 
-    public bool HasDifficulty(int difficulty) {
+    public bool HasDifficulty(int difficulty)
+    {
         return difficulty < Difficulties;
     }
 
-    public void GetReward(int difficulty, out int money, out int gold) {
+    public void GetReward(int difficulty, out int money, out int gold)
+    {
         Mission.MissionReward reward = Rewards.GetDifficultyReward(difficulty);
         money = reward.SoftCurrencyReward;
         gold = reward.HardCurrencyReward;

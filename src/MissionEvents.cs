@@ -3,7 +3,8 @@ using System;
 /// <summary>
 /// The mission's own event hub: the mission's begin, its data for the finish screens, and its end.
 /// </summary>
-public static class MissionEvents {
+public static class MissionEvents
+{
     public static event Action OnMissionBegin;
     public static event Action OnAbort;
     public static event Action<Mission.MissionData> OnRegisterMissionData;

@@ -7,7 +7,8 @@ using UnityEngine;
 /// per row), calls back with its index when the progress changes, and tells its objective when
 /// it is met or failed.
 /// </summary>
-public abstract class ObjectiveCondition : MonoBehaviour {
+public abstract class ObjectiveCondition : MonoBehaviour
+{
     public event Action OnStateChanged;
 
     private Action<int> onUpdated;
@@ -20,17 +21,20 @@ public abstract class ObjectiveCondition : MonoBehaviour {
     /// </summary>
     public abstract bool IsMet { get; }
 
-    public virtual void Begin() {
+    public virtual void Begin()
+    {
     }
 
     /// <summary>
     /// The objective is over: no more progress reaches its rows.
     /// </summary>
-    public virtual void End() {
+    public virtual void End()
+    {
         onUpdated = null;
     }
 
-    public void SetConditionUpdatedCallback(Action<int> onUpdated, int index) {
+    public void SetConditionUpdatedCallback(Action<int> onUpdated, int index)
+    {
         this.onUpdated = onUpdated;
         this.index = index;
     }
@@ -41,7 +45,8 @@ public abstract class ObjectiveCondition : MonoBehaviour {
 
     public abstract List<string> GetSuffix();
 
-    protected void ConditionUpdated() {
+    protected void ConditionUpdated()
+    {
         if (onUpdated != null) onUpdated(index);
         if (OnStateChanged != null) OnStateChanged();
     }

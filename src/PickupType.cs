@@ -1,4 +1,5 @@
-public enum PickupType {
+public enum PickupType
+{
     Repair,
     DamageIncrease,
     加速,

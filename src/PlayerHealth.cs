@@ -3,23 +3,29 @@
 /// emergency repair, and PlayDeath plays its death when none comes. A used Repair special
 /// restores it.
 /// </summary>
-public class PlayerHealth : Health {
-    void OnEnable() {
+public class PlayerHealth : Health
+{
+    void OnEnable()
+    {
         EventManager.OnSpecialUsed += OnSpecialUsed;
     }
 
-    void OnDisable() {
+    void OnDisable()
+    {
         EventManager.OnSpecialUsed -= OnSpecialUsed;
     }
 
-    protected override void Die() {
+    protected override void Die()
+    {
     }
 
-    public void PlayDeath() {
+    public void PlayDeath()
+    {
         base.Die();
     }
 
-    void OnSpecialUsed(SpecialType type, int amount) {
+    void OnSpecialUsed(SpecialType type, int amount)
+    {
         if (type != SpecialType.Repair) return;
         CurrentHealth = StartHealth;
         EventManager.PlayerHealthChanged(1f);

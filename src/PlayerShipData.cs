@@ -1,7 +1,8 @@
 /// <summary>
 /// The data of a vehicle the player can own.
 /// </summary>
-public class PlayerShipData : ShipDataObject {
+public class PlayerShipData : ShipDataObject
+{
     public bool Locked;
     public int HardCurrency;
     public int SoftCurrency;
@@ -23,7 +24,8 @@ public class PlayerShipData : ShipDataObject {
     /// The part's value before any upgrade (baseValue) or at the top level; 0 for a part the
     /// vehicle can't upgrade.
     /// </summary>
-    public float GetUpgradeLevel(UpgradeSlotType slot, bool baseValue) {
+    public float GetUpgradeLevel(UpgradeSlotType slot, bool baseValue)
+    {
         UpgradeInfo info = System.Array.Find(UpgradeItems, x => x.UpgradeSlot == slot);
         if (info == null) return 0f;
         return baseValue ? info.BaseValue : info.MaxValue;
@@ -33,7 +35,8 @@ public class PlayerShipData : ShipDataObject {
     /// An upgradable part: its value range and the price of each next level.
     /// </summary>
     [System.Serializable]
-    public class UpgradeInfo {
+    public class UpgradeInfo
+    {
         public UpgradeSlotType UpgradeSlot;
         public float BaseValue;
         public float MaxValue;
@@ -41,7 +44,8 @@ public class PlayerShipData : ShipDataObject {
     }
 
     [System.Serializable]
-    public class UpgradeCurrency {
+    public class UpgradeCurrency
+    {
         public int Currency;
         public CurrencyType CurrencyType;
     }

@@ -1,5 +1,6 @@
 using UnityEngine;
 
-public class ProjectileData : ScriptableObject {
+public class ProjectileData : ScriptableObject
+{
     public AudioClip[] FireSounds;
 }

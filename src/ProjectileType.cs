@@ -1,4 +1,5 @@
-public enum ProjectileType {
+public enum ProjectileType
+{
     None,
     Bullet,
     Shell,

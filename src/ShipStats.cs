@@ -6,7 +6,8 @@ using System.Collections.Generic;
 /// and its equipped special gun, flag and skin.
 /// </summary>
 [Serializable]
-public class ShipStats {
+public class ShipStats
+{
     public bool Unlocked { get; set; }
     public List<UpgradeSlotInfo> Upgrades = new List<UpgradeSlotInfo>();
     public string SpecialGunId { get; set; }

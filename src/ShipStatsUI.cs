@@ -5,12 +5,14 @@ using UnityEngine.UI;
 /// The garage's stat panel: previews a part's value at the level the next upgrade gives. Level 0
 /// clears it.
 /// </summary>
-public class ShipStatsUI : MonoBehaviour {
+public class ShipStatsUI : MonoBehaviour
+{
     public Text LevelText;
     public Text ValueText;
     public Image LevelBar;
 
-    public void SetUpgradeLevel(float baseValue, float maxValue, int level) {
+    public void SetUpgradeLevel(float baseValue, float maxValue, int level)
+    {
         float part = (float)level / Account.MaxUpgradeLevel;
 
         LevelText.text = level > 0 ? "等级 " + level : string.Empty;

@@ -5,7 +5,8 @@ using UnityEngine;
 /// A paint of one vehicle: its shop icon, the material it puts on the hull and its price in gold.
 /// </summary>
 [Serializable]
-public class Skin {
+public class Skin
+{
     public string Id;
     public int Cost;
     public ResourceReference<Sprite> Sprite;

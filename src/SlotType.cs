@@ -1,4 +1,5 @@
-public enum SlotType {
+public enum SlotType
+{
     Primary,
     Secondary,
     Special

@@ -4,7 +4,8 @@ using System;
 /// A special weapon of the customisation shop. Database names entries 0 to 5 and scales Price.
 /// </summary>
 [Serializable]
-public class SpecialGun {
+public class SpecialGun
+{
     public string ID;
     public int Price;
     public CurrencyType CurrencyType;
@@ -21,11 +22,13 @@ public class SpecialGun {
     public float DamageUI;
     public float FireRateUI;
 
-    public float CalculateDamage() {
+    public float CalculateDamage()
+    {
         return Damage;
     }
 
-    public float CalculateFireRate() {
+    public float CalculateFireRate()
+    {
         return FireRate;
     }
 }

@@ -1,4 +1,5 @@
-public enum TankType {
+public enum TankType
+{
     Light,
     Medium,
     Heavy,

@@ -1,4 +1,5 @@
-public enum ThrottleType {
+public enum ThrottleType
+{
     Paddels,
     Joystick,
     Combined

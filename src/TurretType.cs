@@ -1,4 +1,5 @@
-public enum TurretType {
+public enum TurretType
+{
     MachineGun,
     GrenadeLauncher,
     MissileLauncher

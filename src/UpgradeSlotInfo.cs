@@ -4,7 +4,8 @@ using System;
 /// The saved level of one upgradable part.
 /// </summary>
 [Serializable]
-public class UpgradeSlotInfo {
+public class UpgradeSlotInfo
+{
     public UpgradeSlotType SlotType;
     public int Level;
 }

@@ -4,7 +4,8 @@ using UnityEngine;
 /// A vehicle renderer that takes the material of the equipped skin; an unknown skin puts its
 /// own material back. On enable it shows the skin saved for its vehicle.
 /// </summary>
-public class VariableMaterials : MonoBehaviour {
+public class VariableMaterials : MonoBehaviour
+{
     protected Renderer _renderer;
     protected Material _ownMaterial;
 
@@ -17,8 +18,10 @@ public class VariableMaterials : MonoBehaviour {
         }
     }
 
-    public void SetSkin(PlayerShipData data, string skinId) {
-        if (_renderer == null) {
+    public void SetSkin(PlayerShipData data, string skinId)
+    {
+        if (_renderer == null)
+        {
             _renderer = GetComponent<Renderer>();
             _ownMaterial = _renderer.sharedMaterial;
         }

@@ -2,31 +2,37 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The commanders screen (one entry per commander, the current commander) and the settings
     /// panel (controls, sensitivity, aim, camera control), each a menu opened from the hub.
     /// </summary>
-    public static class CommandersScene {
-        public static void Register() {
+    public static class CommandersScene
+    {
+        public static void Register()
+        {
             World.AddBuilder("GUI", BuildMenus);
         }
 
-        private static void BuildMenus(Scene scene) {
+        private static void BuildMenus(Scene scene)
+        {
             Build.MenuButton(GuiScene.Hub, "Commanders_BTN", "指挥官", "Commanders");
             Build.MenuButton(GuiScene.Hub, "Settings_BTN", "设置", "Settings");
             BuildCommanders();
             BuildSettings();
         }
 
-        private static void BuildCommanders() {
+        private static void BuildCommanders()
+        {
             GameObject menu = Build.Obj("Commanders", GuiScene.Canvas, false);
             Build.Back(menu);
             GameObject current = Build.Obj("Current", menu);
             Panel(current.AddComponent<CurrentCommanderUI>(), current);
 
             GameObject list = Build.Obj("List", menu);
-            for (int i = 0; i < Database.Instance.Commanders.Count; i++) {
+            for (int i = 0; i < Database.Instance.Commanders.Count; i++)
+            {
                 GameObject entry = Build.Obj("Commander" + i, list);
                 CommanderUI ui = entry.AddComponent<CommanderUI>();
                 ui.index = i;
@@ -41,7 +47,8 @@ namespace Example {
         /// <summary>
         /// The stat rows, name, rank and avatar that CommanderBase fills.
         /// </summary>
-        private static void Panel(CommanderBase ui, GameObject parent) {
+        private static void Panel(CommanderBase ui, GameObject parent)
+        {
             ui.Avatar = Build.Add<Image>(parent, "Avatar");
             ui.Name = Build.Label(parent, "Name");
             ui.Rank = Build.Label(parent, "Rank");
@@ -51,7 +58,8 @@ namespace Example {
             ui.SpeedObject = StatRow(parent, "Speed", "机动", out ui.Speed);
         }
 
-        private static GameObject StatRow(GameObject parent, string name, string label, out Text value) {
+        private static GameObject StatRow(GameObject parent, string name, string label, out Text value)
+        {
             GameObject row = Build.Obj(name, parent);
             Build.Label(row, "PrimaryGun", label);
             Build.Label(row, "LVL");
@@ -59,7 +67,8 @@ namespace Example {
             return row;
         }
 
-        private static void BuildSettings() {
+        private static void BuildSettings()
+        {
             GameObject menu = Build.Obj("Settings", GuiScene.Canvas, false);
             Build.Back(menu);
             GameObject controls = Build.Obj("Controls", menu);

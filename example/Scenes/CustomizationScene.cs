@@ -4,13 +4,16 @@ using WelbeVel.Customization;
 using WelbeVel.Garage;
 using WelbeVel.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The garage's customisation tabs (Weapons, Flags, Skins): each tab a page of SkinItem rows
     /// with its paging and buy buttons, and the video button of the skins.
     /// </summary>
-    public static class CustomizationScene {
-        public static void Add(GameObject garagePanel, GarageMenu garage) {
+    public static class CustomizationScene
+    {
+        public static void Add(GameObject garagePanel, GarageMenu garage)
+        {
             GameObject root = Build.Obj("Customization", garagePanel);
             garage.ItemUnlocked.AddListener(root.SetActive);
             GameObject tabs = Build.Obj("Tabs", root);
@@ -42,7 +45,8 @@ namespace Example {
         /// <summary>
         /// A tab panel, closed until its tab is tapped: four rows a page under Items.
         /// </summary>
-        private static T Panel<T>(GameObject parent, string name) where T : CustomizationUI {
+        private static T Panel<T>(GameObject parent, string name) where T : CustomizationUI
+        {
             GameObject go = Build.Obj(name, parent, false);
             go.AddComponent<RectTransform>();
             T panel = go.AddComponent<T>();
@@ -61,7 +65,8 @@ namespace Example {
         /// <summary>
         /// A weapon stat with its label first, the Text that WeaponsUI renames.
         /// </summary>
-        private static GameObject Stat(GameObject parent, string name, string label) {
+        private static GameObject Stat(GameObject parent, string name, string label)
+        {
             GameObject stat = Build.Obj(name, parent);
             Build.Label(stat, "Label", label);
             return stat;

@@ -6,17 +6,21 @@ using WelbeVel.DailyReward;
 using WelbeVel.Tools;
 using WelbeVel.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The hub's daily side: the daily missions menu, the daily reward calendar with its flying
     /// coins, and the hub buttons that open them.
     /// </summary>
-    public static class DailyScene {
-        public static void Register() {
+    public static class DailyScene
+    {
+        public static void Register()
+        {
             World.AddBuilder("GUI", BuildDaily);
         }
 
-        private static void BuildDaily(Scene scene) {
+        private static void BuildDaily(Scene scene)
+        {
             DailyRewardsUI rewards = BuildRewards(GuiScene.Hub);
             GuiScene.Hub.AddComponent<DailyRewardInitialize>().DailyRewardsUI = rewards;
             Build.MenuButton(GuiScene.Hub, "DailyBTN", "每日奖励", "DailyRewards");
@@ -25,7 +29,8 @@ namespace Example {
             Build.MenuButton(GuiScene.Hub, "DailyMissionsBTN", "每日任务", "DailyMissions");
         }
 
-        private static DailyRewardsUI BuildRewards(GameObject hub) {
+        private static DailyRewardsUI BuildRewards(GameObject hub)
+        {
             GameObject menu = Build.Obj("DailyRewards", GuiScene.Canvas, false);
             DailyRewardsUI calendar = menu.AddComponent<DailyRewardsUI>();
             calendar.DailyRewardMenuName = "DailyRewards";
@@ -35,7 +40,8 @@ namespace Example {
             GameObject holder = Build.Obj("Rewards", menu);
             List<RewardBase> list = new List<RewardBase>();
             int[] cash = { 100, 150, 200, 250, 300, 400 };
-            for (int i = 0; i < cash.Length; i++) {
+            for (int i = 0; i < cash.Length; i++)
+            {
                 MoneyReward money = holder.AddComponent<MoneyReward>();
                 money.id = "Cash" + (i + 1);
                 Build.Set(money, "_name", "Daily Rewards/Cash");
@@ -56,7 +62,8 @@ namespace Example {
             GameObject days = Build.Obj("Days", menu);
             days.transform.localPosition = new Vector3(0f, -5f, 0f);
             calendar.RewardButtons = new DailyRewardCollectButton[list.Count];
-            for (int i = 0; i < list.Count; i++) {
+            for (int i = 0; i < list.Count; i++)
+            {
                 calendar.RewardButtons[i] = Day(days, i);
             }
 
@@ -68,7 +75,8 @@ namespace Example {
             return calendar;
         }
 
-        private static DailyRewardCollectButton Day(GameObject days, int index) {
+        private static DailyRewardCollectButton Day(GameObject days, int index)
+        {
             GameObject go = Build.Obj("Day" + (index + 1), days);
             go.transform.localPosition = new Vector3(index * 2f - 6f, 0f, 0f);
             DailyRewardCollectButton day = go.AddComponent<DailyRewardCollectButton>();
@@ -88,7 +96,8 @@ namespace Example {
             return day;
         }
 
-        private static void BuildMissions() {
+        private static void BuildMissions()
+        {
             GameObject menu = Build.Obj("DailyMissions", GuiScene.Canvas, false);
             Build.Button(menu, "Close", "关闭", () => MenuManager.Instance.CloseMenu("DailyMissions"));
             GameObject panel = Build.Obj("Panel", menu);
@@ -105,7 +114,8 @@ namespace Example {
             GameObject slot2 = Build.Obj("Mission2", panel);
             handler.DescriptionComponentsMission1 = Slot(slot1, 1);
             handler.DescriptionComponentsMission2 = Slot(slot2, 2);
-            for (int i = 0; i < 3; i++) {
+            for (int i = 0; i < 3; i++)
+            {
                 int difficulty = i;
                 Build.UIButton(slot1.transform.Find("Difficulty").gameObject, Names[i], Labels[i]).onClick.AddListener(() => handler.SetMission1Difficulty(difficulty));
                 Build.UIButton(slot2.transform.Find("Difficulty").gameObject, Names[i], Labels[i]).onClick.AddListener(() => handler.SetMission2Difficulty(difficulty));
@@ -124,10 +134,12 @@ namespace Example {
             handler.mission2Deactive.SetActive(false);
         }
 
-        private static DailyMissionsHandler.Descriptions Slot(GameObject slot, int number) {
+        private static DailyMissionsHandler.Descriptions Slot(GameObject slot, int number)
+        {
             Build.Label(Build.Obj("Mission", slot), "Text", "MISSION " + number);
             Build.Obj("Difficulty", slot);
-            return new DailyMissionsHandler.Descriptions {
+            return new DailyMissionsHandler.Descriptions
+            {
                 missionName = Build.Label(slot, "Name"),
                 missionDescription = Build.Label(slot, "Description"),
                 missionOverview = Build.Label(slot, "Overview"),

@@ -1,28 +1,33 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The Endless mode: the menu's Endless button; the Endless scene with its EndlessManager and
     /// the emergency-repair prompt; the EndlessClearAnimation scene with the wave-cleared banner
     /// and the wave-complete screen with its double-reward button; the EndlessFailAnimation scene
     /// with the defeat banner and the end-of-run screen.
     /// </summary>
-    public static class EndlessScenes {
-        public static void Register() {
+    public static class EndlessScenes
+    {
+        public static void Register()
+        {
             World.AddBuilder("GUI", BuildButton);
             World.AddBuilder("Endless", BuildEndless);
             World.AddBuilder("EndlessClearAnimation", BuildClear);
             World.AddBuilder("EndlessFailAnimation", BuildFail);
         }
 
-        private static void BuildButton(Scene scene) {
+        private static void BuildButton(Scene scene)
+        {
             GameObject modes = Build.Obj("Modes", GuiScene.Hub);
             GarageScene.Garage.ItemUnlocked.AddListener(modes.SetActive);
             Build.UIButton(modes, "Endless", "无尽模式").gameObject.AddComponent<PlayEndless>();
         }
 
-        private static void BuildEndless(Scene scene) {
+        private static void BuildEndless(Scene scene)
+        {
             GameObject root = Build.Root("Endless");
             root.AddComponent<EndlessManager>().PlayerSpawn = Build.Obj("PlayerSpawn", root).transform;
 
@@ -33,7 +38,8 @@ namespace Example {
             Build.Button(prompt, "Close", "关闭", repair.Close);
         }
 
-        private static void BuildClear(Scene scene) {
+        private static void BuildClear(Scene scene)
+        {
             GameObject root = Build.Root("EndlessClear");
             EndlessEventsHandler handler = root.AddComponent<EndlessEventsHandler>();
             GameObject banner = FinishScenes.Banner(root, "波次完成", handler.WaveClearedAnimationFinished);
@@ -51,7 +57,8 @@ namespace Example {
             FinishScenes.EndButton(screen.gameObject, "Quit", "结束", GamePlayButtonUI.ButtonType.QuitEndless);
         }
 
-        private static void BuildFail(Scene scene) {
+        private static void BuildFail(Scene scene)
+        {
             GameObject root = Build.Root("EndlessFail");
             EndlessEventsHandler handler = root.AddComponent<EndlessEventsHandler>();
             GameObject banner = FinishScenes.Banner(root, "你被击败了", handler.WaveFailedAnimationFinished);
@@ -73,7 +80,8 @@ namespace Example {
         /// A finish screen (a menu) with the wave number, the reward, bonus and total rows and the
         /// current currency.
         /// </summary>
-        private static EndlessFinishUI Screen(GameObject parent, string name, MissionFinishUI.eFailType failType) {
+        private static EndlessFinishUI Screen(GameObject parent, string name, MissionFinishUI.eFailType failType)
+        {
             GameObject go = Build.Obj(name, parent, false);
             EndlessFinishUI screen = go.AddComponent<EndlessFinishUI>();
             screen.FailType = failType;
@@ -85,7 +93,8 @@ namespace Example {
             return screen;
         }
 
-        private static MissionFinishUI.StatsBar Bar(GameObject parent, string name) {
+        private static MissionFinishUI.StatsBar Bar(GameObject parent, string name)
+        {
             GameObject go = Build.Obj(name, parent);
             return new MissionFinishUI.StatsBar { CashText = Build.Label(go, "Cash"), GoldText = Build.Label(go, "Gold") };
         }

@@ -3,17 +3,21 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The driving controls of a mission's Essentials scene: the input manager with its paddle
     /// and joystick layouts and the touch panel.
     /// </summary>
-    public static class EssentialsScene {
-        public static void Register() {
+    public static class EssentialsScene
+    {
+        public static void Register()
+        {
             World.AddBuilder("Essentials", BuildControls);
         }
 
-        private static void BuildControls(Scene scene) {
+        private static void BuildControls(Scene scene)
+        {
             GameObject root = Build.Root("Controls");
             root.AddComponent<Canvas>();
             InputManager input = root.AddComponent<InputManager>();
@@ -36,7 +40,8 @@ namespace Example {
             input.ThrottleControls = new GameObject[] { paddels, joystick };
         }
 
-        private static Toggle Paddle(GameObject parent, string name, string label, UnityEngine.Events.UnityAction<bool> onChange) {
+        private static Toggle Paddle(GameObject parent, string name, string label, UnityEngine.Events.UnityAction<bool> onChange)
+        {
             Toggle toggle = Build.Add<Toggle>(parent, name);
             Build.Label(toggle.gameObject, "Text", label);
             toggle.onValueChanged.AddListener(onChange);

@@ -4,20 +4,24 @@ using UnityEngine.Events;
 using UnityEngine.SceneManagement;
 using WelbeVel.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The VictoryAnimation and DefeatAnimation scenes: the banner animation that plays when the
     /// mission ends, then the finish screen with its rows, balances and end buttons (and, after a
     /// win, the screens for a finished campaign and the message for a next mission that needs
     /// another vehicle).
     /// </summary>
-    public static class FinishScenes {
-        public static void Register() {
+    public static class FinishScenes
+    {
+        public static void Register()
+        {
             World.AddBuilder("VictoryAnimation", BuildVictory);
             World.AddBuilder("DefeatAnimation", BuildDefeat);
         }
 
-        private static void BuildVictory(Scene scene) {
+        private static void BuildVictory(Scene scene)
+        {
             GameObject root = Build.Root("Victory");
             MissionFinishEvents events = root.AddComponent<MissionFinishEvents>();
             GameObject banner = Banner(root, "任务完成", events.MissionCompleteAnimationFinished);
@@ -51,7 +55,8 @@ namespace Example {
             Build.Button(wrongMech, "OK", "确定", () => MenuManager.Instance.CloseMenu("WrongMechMessage"));
         }
 
-        private static void BuildDefeat(Scene scene) {
+        private static void BuildDefeat(Scene scene)
+        {
             GameObject root = Build.Root("Defeat");
             MissionFinishEvents events = root.AddComponent<MissionFinishEvents>();
             GameObject banner = Banner(root, "任务失败", events.MissionFailAnimationFinished);
@@ -69,14 +74,16 @@ namespace Example {
         /// the scene's animation-finished method (as the clip's animation event would). The
         /// endless scenes' banners are the same.
         /// </summary>
-        public static GameObject Banner(GameObject parent, string text, UnityAction onFinished) {
+        public static GameObject Banner(GameObject parent, string text, UnityAction onFinished)
+        {
             GameObject banner = Build.Obj("Banner", parent, false);
             Build.Label(banner, "Text", text);
             banner.AddComponent<EndAnimation>().OnFinished.AddListener(onFinished);
             return banner;
         }
 
-        private static GameObject FinishScreen(GameObject root, MissionFinishUI.eFailType type) {
+        private static GameObject FinishScreen(GameObject root, MissionFinishUI.eFailType type)
+        {
             GameObject screen = Build.Obj("FinishScreen", root, false);
             MissionFinishUI finish = screen.AddComponent<MissionFinishUI>();
             finish.FailType = type;
@@ -88,7 +95,8 @@ namespace Example {
             finish.DifficultyText = Build.Label(screen, "Difficulty");
             finish.CurrentEpisodeText = Build.Label(screen, "Episode");
             finish.CurrentMissionText = Build.Label(screen, "Mission");
-            if (type == MissionFinishUI.eFailType.Complete) {
+            if (type == MissionFinishUI.eFailType.Complete)
+            {
                 finish.MissionRewardBar = Row(screen, "MissionReward", true);
                 finish.GoldenShipBonus = Row(screen, "ShipBonus", true);
             }
@@ -97,7 +105,8 @@ namespace Example {
             finish.RepairBar = Row(screen, "Repair", false);
             finish.TotalBar = Row(screen, "Total", true);
             GameObject balance = Build.Obj("Balance", screen);
-            finish.CurrentCurrency = new MissionFinishUI.StatsBar {
+            finish.CurrentCurrency = new MissionFinishUI.StatsBar
+            {
                 CashText = Build.Label(balance, "Cash"),
                 GoldText = Build.Label(balance, "Gold")
             };
@@ -110,7 +119,8 @@ namespace Example {
         /// <summary>
         /// A row of the finish screen: its cash (and gold) count, faded in when its turn comes.
         /// </summary>
-        private static MissionFinishUI.StatsBar Row(GameObject screen, string name, bool gold) {
+        private static MissionFinishUI.StatsBar Row(GameObject screen, string name, bool gold)
+        {
             GameObject row = Build.Obj(name, screen);
             MissionFinishUI.StatsBar bar = new MissionFinishUI.StatsBar { CanvasGroup = row.AddComponent<CanvasGroup>() };
             bar.CashText = Build.Label(row, "Cash");
@@ -118,7 +128,8 @@ namespace Example {
             return bar;
         }
 
-        public static void EndButton(GameObject parent, string name, string label, GamePlayButtonUI.ButtonType type) {
+        public static void EndButton(GameObject parent, string name, string label, GamePlayButtonUI.ButtonType type)
+        {
             UIButton button = Build.UIButton(parent, name, label);
             button.gameObject.AddComponent<GamePlayButtonUI>().Type = type;
         }
@@ -127,15 +138,18 @@ namespace Example {
         /// Stands in for the end animation's clip: once switched on it plays for Length seconds
         /// and then raises OnFinished, the clip's animation event.
         /// </summary>
-        public class EndAnimation : MonoBehaviour {
+        public class EndAnimation : MonoBehaviour
+        {
             public float Length = 2f;
             public UnityEvent OnFinished = new UnityEvent();
 
-            private void OnEnable() {
+            private void OnEnable()
+            {
                 StartCoroutine(Play());
             }
 
-            private IEnumerator Play() {
+            private IEnumerator Play()
+            {
                 yield return new WaitForSeconds(Length);
                 OnFinished.Invoke();
             }

@@ -4,23 +4,27 @@ using UnityEngine.UI;
 using WelbeVel.Garage;
 using WelbeVel.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The garage, the menu scene's main screen: the showroom with its camera, the vehicle browser
     /// with its buy buttons and labels, the upgrade rows with their stat panel, and the
     /// customisation tabs.
     /// </summary>
-    public static class GarageScene {
+    public static class GarageScene
+    {
         /// <summary>
         /// The garage menu; the hub's mission buttons, built later, follow its ItemUnlocked.
         /// </summary>
         public static GarageMenu Garage;
 
-        public static void Register() {
+        public static void Register()
+        {
             World.AddBuilder("GUI", BuildGarage);
         }
 
-        private static void BuildGarage(Scene scene) {
+        private static void BuildGarage(Scene scene)
+        {
             GameObject showroom = Build.Root("Showroom");
             GameObject vehicles = Build.Obj("Vehicles", showroom);
             GameObject cameraObject = Build.Obj("Camera", showroom);
@@ -80,7 +84,8 @@ namespace Example {
                 UpgradeRow(upgrades, "Speed", "速度", UpgradeSlotType.Speed, 2, garage, stats)
             };
             toggles.UIButtons = new UIButton[garage.UpgradeItemUI.Length];
-            for (int i = 0; i < toggles.UIButtons.Length; i++) {
+            for (int i = 0; i < toggles.UIButtons.Length; i++)
+            {
                 toggles.UIButtons[i] = garage.UpgradeItemUI[i].GetComponent<UIButton>();
                 garage.UpgradeItemUI[i].UIToggleGroup = toggles;
             }
@@ -105,7 +110,8 @@ namespace Example {
             special.SpecialOfferGameObject = Build.Obj("SpecialOfferPanel", special.gameObject);
         }
 
-        private static void PriceLabel(GameObject parent, string name, CurrencyType currency, GarageMenu garage) {
+        private static void PriceLabel(GameObject parent, string name, CurrencyType currency, GarageMenu garage)
+        {
             ItemPriceUI label = Build.Obj(name, parent).AddComponent<ItemPriceUI>();
             label.Currency = currency;
             label.CurrencyText = label.gameObject.AddComponent<Text>();
@@ -116,7 +122,8 @@ namespace Example {
         /// A row is its own toggle button, with five level bars and an upgrade button showing the
         /// currency of the next level's price.
         /// </summary>
-        private static UpgradeItemUI UpgradeRow(GameObject parent, string name, string label, UpgradeSlotType slot, int index, GarageMenu garage, ShipStatsUI stats) {
+        private static UpgradeItemUI UpgradeRow(GameObject parent, string name, string label, UpgradeSlotType slot, int index, GarageMenu garage, ShipStatsUI stats)
+        {
             UpgradeItemUI row = Build.UIButton(parent, name, label).gameObject.AddComponent<UpgradeItemUI>();
             row.SlotType = slot;
             row.ToggleGroupIndex = index;

@@ -3,17 +3,21 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WelbeVel.GemMine;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The gold mine screen of the menu: its mine and reward tabs, the mine tab holding the gem
     /// mine (cart, gems, texts, buy and collect buttons), opened from the hub.
     /// </summary>
-    public static class GemMineScene {
-        public static void Register() {
+    public static class GemMineScene
+    {
+        public static void Register()
+        {
             World.AddBuilder("GUI", BuildGoldMine);
         }
 
-        private static void BuildGoldMine(Scene scene) {
+        private static void BuildGoldMine(Scene scene)
+        {
             Build.MenuButton(GuiScene.Hub, "GoldMine_BTN", "金矿", "GoldMine");
 
             GameObject goldMine = Build.Obj("GoldMine", GuiScene.Canvas, false);
@@ -45,7 +49,8 @@ namespace Example {
             mine.CollectGemsButton = Build.UIButton(mine.gameObject, "Collect_BTN", "收集");
         }
 
-        private static GemItemUI Gem(GameObject parent, int value) {
+        private static GemItemUI Gem(GameObject parent, int value)
+        {
             Image image = Build.Add<Image>(parent, "Gem" + value);
             GemItemUI gem = image.gameObject.AddComponent<GemItemUI>();
             gem.Value = value;
@@ -53,7 +58,8 @@ namespace Example {
             return gem;
         }
 
-        private static RectTransform Rect(GameObject parent, string name, Vector3 position) {
+        private static RectTransform Rect(GameObject parent, string name, Vector3 position)
+        {
             RectTransform rect = Build.Obj(name, parent).AddComponent<RectTransform>();
             rect.localPosition = position;
             return rect;

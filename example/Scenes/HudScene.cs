@@ -6,19 +6,23 @@ using WelbeVel.Audio;
 using WelbeVel.Hud;
 using WelbeVel.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The Essentials scene's mission parts: the game camera, the player's vehicle, the run's
     /// stats, the sound, and the HUD (briefing, dialogue box, objectives, timer, status, boss and
     /// convoy bars, pickup message, special powers, boost and zoom buttons, objective markers,
     /// abort button).
     /// </summary>
-    public static class HudScene {
-        public static void Register() {
+    public static class HudScene
+    {
+        public static void Register()
+        {
             World.AddBuilder("Essentials", BuildHud);
         }
 
-        private static void BuildHud(Scene scene) {
+        private static void BuildHud(Scene scene)
+        {
             GameObject cameraRoot = Build.Root("GameCamera");
             GameCamera gameCamera = cameraRoot.AddComponent<GameCamera>();
             gameCamera.targetting = cameraRoot.AddComponent<Targetting>();
@@ -119,9 +123,11 @@ namespace Example {
             Build.Label(endScreens.FailScreen, "Text", "失败");
         }
 
-        private static SpecialPowers.Power Power(GameObject parent, SpecialType type, string name) {
+        private static SpecialPowers.Power Power(GameObject parent, SpecialType type, string name)
+        {
             UIButton button = Build.UIButton(parent, type.ToString(), name);
-            return new SpecialPowers.Power {
+            return new SpecialPowers.Power
+            {
                 Type = type,
                 Button = button,
                 Label = Build.Label(button.gameObject, "Count"),

@@ -4,22 +4,26 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using WelbeVel.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The GUI scene's missions menus: the campaign's episodes and missions, the special missions,
     /// and the message for a mission that needs another vehicle.
     /// </summary>
-    public static class MissionsScene {
+    public static class MissionsScene
+    {
         /// <summary>
         /// The first mission of each campaign episode.
         /// </summary>
         private static readonly int[] EpisodeStarts = { 1, 4, 11, 18, 25, 29, 36 };
 
-        public static void Register() {
+        public static void Register()
+        {
             World.AddBuilder("GUI", BuildMenus);
         }
 
-        private static void BuildMenus(Scene scene) {
+        private static void BuildMenus(Scene scene)
+        {
             GarageScene.Garage.ItemUnlocked.AddListener(Build.MenuButton(GuiScene.Hub, "Missions_BTN", "战役", "Missions").gameObject.SetActive);
             GarageScene.Garage.ItemUnlocked.AddListener(Build.MenuButton(GuiScene.Hub, "SpecialMissions_BTN", "特殊行动", "SpecialMissions").gameObject.SetActive);
 
@@ -47,7 +51,8 @@ namespace Example {
         /// A missions menu: the episode tabs and panels with the mission buttons, the difficulty
         /// toggles, the description panel and the unlock button.
         /// </summary>
-        private static GameObject Menu(string name, int[] episodeStarts, int missionCount, int titles, out List<ButtonStateGroup> buttons) {
+        private static GameObject Menu(string name, int[] episodeStarts, int missionCount, int titles, out List<ButtonStateGroup> buttons)
+        {
             GameObject menu = Build.Obj(name, GuiScene.Canvas, false);
             Build.Back(menu);
 
@@ -55,7 +60,8 @@ namespace Example {
             UISwitchMenu switchMenu = episodes.AddComponent<UISwitchMenu>();
             List<UIButton> tabs = new List<UIButton>();
             List<RectTransform> panels = new List<RectTransform>();
-            for (int i = 0; i < episodeStarts.Length; i++) {
+            for (int i = 0; i < episodeStarts.Length; i++)
+            {
                 UIButton tab = Build.UIButton(episodes, "Tab" + (i + 1));
                 tab.Text = Build.Label(tab.gameObject, "Button", "EPISODE " + (i + 1));
                 tabs.Add(tab);
@@ -67,7 +73,8 @@ namespace Example {
 
             buttons = new List<ButtonStateGroup>();
             int episode = 0;
-            for (int n = 1; n <= missionCount; n++) {
+            for (int n = 1; n <= missionCount; n++)
+            {
                 if (episode + 1 < episodeStarts.Length && n >= episodeStarts[episode + 1]) episode++;
                 buttons.Add(MissionButton(panels[episode].gameObject, n));
             }
@@ -102,7 +109,8 @@ namespace Example {
         /// <summary>
         /// A special power for sale (the price is ten times the one given) with its stock.
         /// </summary>
-        private static void PowerUp(GameObject parent, SpecialType type, string name, int price) {
+        private static void PowerUp(GameObject parent, SpecialType type, string name, int price)
+        {
             UIButton button = Build.UIButton(parent, type.ToString(), name);
             PurchaseSpecialPower purchase = button.gameObject.AddComponent<PurchaseSpecialPower>();
             purchase.SpecialType = type;
@@ -113,7 +121,8 @@ namespace Example {
             stock.NotificationText = stock.gameObject.AddComponent<Text>();
         }
 
-        private static ButtonStateGroup MissionButton(GameObject panel, int number) {
+        private static ButtonStateGroup MissionButton(GameObject panel, int number)
+        {
             ButtonStateGroup button = Build.Add<ButtonStateGroup>(panel, "Mission" + number);
             button.Text = Build.Label(button.gameObject, "Text");
             button.ActiveObject = Build.Obj("Active", button.gameObject, false);
@@ -125,7 +134,8 @@ namespace Example {
         /// <summary>
         /// Sets the select screen's fields to the objects of its menu (the same for both screens).
         /// </summary>
-        private static void Wire(MonoBehaviour screen, GameObject menu, List<ButtonStateGroup> buttons) {
+        private static void Wire(MonoBehaviour screen, GameObject menu, List<ButtonStateGroup> buttons)
+        {
             Transform difficulty = menu.transform.Find("Difficulty");
             Build.Set(screen, "buttons", buttons);
             Build.Set(screen, "DifficultyToggleGroup", difficulty.GetComponent<UIToggleGroup>());

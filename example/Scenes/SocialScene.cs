@@ -5,13 +5,16 @@ using UnityEngine.UI;
 using WelbeVel.MoreGames;
 using WelbeVel.UI;
 
-namespace Example {
+namespace Example
+{
     /// <summary>
     /// The hub's social side: leaderboard, achievements, Facebook and more-games buttons, the rate
     /// screen, the localised title and the menu effects.
     /// </summary>
-    public static class SocialScene {
-        public static void Register() {
+    public static class SocialScene
+    {
+        public static void Register()
+        {
             World.AddBuilder("GUI", BuildSocial);
         }
 
@@ -19,7 +22,8 @@ namespace Example {
         /// The endless leaderboard panel: sign-in, the world and social ranks of the current tank's
         /// board and the button that shows the board.
         /// </summary>
-        public static LeaderboardHighscore Leaderboard(GameObject parent, bool postScoreOnStart) {
+        public static LeaderboardHighscore Leaderboard(GameObject parent, bool postScoreOnStart)
+        {
             LeaderboardHighscore board = Build.Obj("Leaderboard", parent).AddComponent<LeaderboardHighscore>();
             board.PostScoreOnStart = postScoreOnStart;
             board.LeaderboardIDs = new[] {
@@ -37,7 +41,8 @@ namespace Example {
             return board;
         }
 
-        private static void BuildSocial(Scene scene) {
+        private static void BuildSocial(Scene scene)
+        {
             GameObject hub = GuiScene.Hub;
             GameObject social = Build.Obj("Social", hub);
             Build.UIButton(social, "Leaderboard_BTN", "排行榜").gameObject.AddComponent<ShowLeaderboardsUI>();

@@ -4,11 +4,14 @@ using UnityEngine.EventSystems;
 using WelbeVel.UI;
 using Xunit;
 
-namespace Game.Tests {
-    public class CommandersTests : GameTest {
+namespace Game.Tests
+{
+    public class CommandersTests : GameTest
+    {
         private const string List = "Canvas/Commanders/List/";
 
-        private void OpenCommanders(int gold, int cash) {
+        private void OpenCommanders(int gold, int cash)
+        {
             StartGame();
             Account.Instance.HardCurrency = gold;
             Account.Instance.SoftCurrency = cash;
@@ -16,7 +19,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ACommanderIsBoughtWithGoldOrCashSelectedAndStillCurrentAfterARestart() {
+        public void ACommanderIsBoughtWithGoldOrCashSelectedAndStillCurrentAfterARestart()
+        {
             OpenCommanders(150, 25000);
             string entry = Run("show " + List + "Commander1");
             Assert.Contains("Gold\n    Text \"50\"", entry.Replace("\r", ""));
@@ -49,7 +53,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TooLittleMoneyShowsTheMessageBoxAndALockedCommanderCannotBeSelected() {
+        public void TooLittleMoneyShowsTheMessageBoxAndALockedCommanderCannotBeSelected()
+        {
             OpenCommanders(199, 59999);
 
             Tap(List + "Commander3/Gold");
@@ -68,7 +73,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheFreeCommanderIsOwnedAndAZeroStatOrPriceIsHidden() {
+        public void TheFreeCommanderIsOwnedAndAZeroStatOrPriceIsHidden()
+        {
             OpenCommanders(0, 0);
 
             string free = Run("show " + List + "Commander0");
@@ -88,15 +94,18 @@ namespace Game.Tests {
         }
     }
 
-    public class ControlSettingsTests : GameTest {
+    public class ControlSettingsTests : GameTest
+    {
         private const string Controls = "Canvas/Settings/Controls/";
 
-        private static UIButton Button(string name) {
+        private static UIButton Button(string name)
+        {
             return Host.Find(Controls + name).GetComponent<UIButton>();
         }
 
         [Fact]
-        public void TheSettingsPanelChangesAccountAndShowsItAgainAfterARestart() {
+        public void TheSettingsPanelChangesAccountAndShowsItAgainAfterARestart()
+        {
             StartGame();
             bool? targeting = null;
             EventManager.OnToggleTargeting += on => targeting = on;
@@ -135,7 +144,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheCameraControlButtonStepsThroughTheTypesAndWraps() {
+        public void TheCameraControlButtonStepsThroughTheTypesAndWraps()
+        {
             StartGame();
             Tap("Canvas/Hub/Settings_BTN");
             Assert.Contains("\"Touch\"", Run("show Canvas/Settings/CameraControl"));
@@ -150,7 +160,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheSliderSavesOnReleaseAndANegativeSensitivityBecomesTheDefault() {
+        public void TheSliderSavesOnReleaseAndANegativeSensitivityBecomesTheDefault()
+        {
             PlayerPrefs.SetFloat("RotateSensitivity", -1f);
             StartGame();
             Tap("Canvas/Hub/Settings_BTN");
@@ -165,7 +176,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void AccountAnswersAndSavesTheControlRequestsAndChanges() {
+        public void AccountAnswersAndSavesTheControlRequestsAndChanges()
+        {
             StartGame();
             var answers = new List<int>();
             EventManager.GetMovementControl(answers.Add);
@@ -184,12 +196,14 @@ namespace Game.Tests {
         }
     }
 
-    public class DrivingInputTests : GameTest {
+    public class DrivingInputTests : GameTest
+    {
         private readonly List<float> throttle = new List<float>(), brake = new List<float>(), steering = new List<float>();
         private readonly List<Vector2> input = new List<Vector2>();
         private GameObject joystick;
 
-        private void StartMission() {
+        private void StartMission()
+        {
             StartGame();
             EventManager.SetCampain(0);
             EventManager.SetMission(1);
@@ -203,19 +217,22 @@ namespace Game.Tests {
             joystick = Host.Find("Controls/Joystick");
         }
 
-        private void Press(float x, float y) {
+        private void Press(float x, float y)
+        {
             Host.PointerDown(joystick, new Vector2(150f, 150f));
             ExecuteEvents.Execute(joystick, new PointerEventData(EventSystem.current) { position = new Vector2(x, y) }, ExecuteEvents.dragHandler);
             Clear();
             Host.Step();
         }
 
-        private void Clear() {
+        private void Clear()
+        {
             throttle.Clear(); brake.Clear(); steering.Clear(); input.Clear();
         }
 
         [Fact]
-        public void DraggingTheJoystickDrivesAndLettingGoStops() {
+        public void DraggingTheJoystickDrivesAndLettingGoStops()
+        {
             StartMission();
             Assert.NotNull(joystick);
 
@@ -236,7 +253,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheStickIsClampedToItsRangeHasADeadzoneAndBrakesBackwards() {
+        public void TheStickIsClampedToItsRangeHasADeadzoneAndBrakesBackwards()
+        {
             StartMission();
 
             Press(450f, 150f);
@@ -252,7 +270,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheSettingsChooseTheLayoutAndPaddlesDriveWhileAFingerIsDown() {
+        public void TheSettingsChooseTheLayoutAndPaddlesDriveWhileAFingerIsDown()
+        {
             PlayerPrefs.SetInt("MovementControls", (int)ThrottleType.Paddels);
             PlayerPrefs.SetInt("RotateControls", (int)ControlType.Tilt);
             StartMission();

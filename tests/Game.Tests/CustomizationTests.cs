@@ -4,34 +4,42 @@ using WelbeVel.Garage;
 using WelbeVel.Serialize;
 using Xunit;
 
-namespace Game.Tests {
-    public class CustomizationTests : GameTest {
+namespace Game.Tests
+{
+    public class CustomizationTests : GameTest
+    {
         private const string Panels = "Canvas/Garage/Customization/Panels/";
 
-        private static GaragePlayer Vehicle {
+        private static GaragePlayer Vehicle
+        {
             get { return ItemSelect<GaragePlayer>.GetInstance("Shop").CurrentItem; }
         }
 
-        private static string FlagShown {
+        private static string FlagShown
+        {
             get { return Vehicle.GetComponentInChildren<Flag>(true).GetComponent<Renderer>().material.mainTexture.name; }
         }
 
-        private static string SkinShown {
+        private static string SkinShown
+        {
             get { return Vehicle.GetComponentInChildren<VariableMaterials>().GetComponent<Renderer>().sharedMaterial.name; }
         }
 
-        private static ShipStats Saved {
+        private static ShipStats Saved
+        {
             get { return SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString("US_M4_Sherman_Stats")); }
         }
 
-        private static List<string> Unlocked(string key) {
+        private static List<string> Unlocked(string key)
+        {
             return SerializeToString.XmlDeserializeFromString<List<string>>(SecurePlayerPrefs.GetString(key));
         }
 
         /// <summary>
         /// The rows share one name, so a row's button is tapped through its place on the page.
         /// </summary>
-        private static void TapRow(string panel, int row, string button) {
+        private static void TapRow(string panel, int row, string button)
+        {
             Assert.True(Host.Tap(Host.Find(Panels + panel + "/Items").transform.GetChild(row).Find(button).gameObject), button);
             Host.Step();
         }
@@ -39,13 +47,15 @@ namespace Game.Tests {
         /// <summary>
         /// Waits first past the flag's off-and-on a second after the vehicles spawn.
         /// </summary>
-        private static void Open(string tab) {
+        private static void Open(string tab)
+        {
             Run("wait 0.2");
             Tap("Canvas/Garage/Customization/Tabs/" + tab);
         }
 
         [Fact]
-        public void FlagsPageAndArePreviewedBoughtAndEquipped() {
+        public void FlagsPageAndArePreviewedBoughtAndEquipped()
+        {
             PlayerPrefs.SetInt("HardCurrency", 450);
             StartGame();
             Open("Flags");
@@ -80,7 +90,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void SkinsAreBoughtOrFreeForAWatchedVideo() {
+        public void SkinsAreBoughtOrFreeForAWatchedVideo()
+        {
             PlayerPrefs.SetInt("HardCurrency", 100);
             StartGame();
             Open("Skins");
@@ -141,7 +152,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void SpecialWeaponsShowTheirStatsAndTheEquippedOneIsSavedWithTheVehicle() {
+        public void SpecialWeaponsShowTheirStatsAndTheEquippedOneIsSavedWithTheVehicle()
+        {
             PlayerPrefs.SetInt("HardCurrency", 400);
             StartGame();
             Open("Weapons");
@@ -165,7 +177,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ClosingATabPutsTheSavedFlagSkinAndWeaponBack() {
+        public void ClosingATabPutsTheSavedFlagSkinAndWeaponBack()
+        {
             StartGame();
             Open("Weapons");
             TapRow("WeaponsPanel", 0, "Icon");
@@ -186,7 +199,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void UnlockListsSurviveAReload() {
+        public void UnlockListsSurviveAReload()
+        {
             PlayerPrefs.SetInt("HardCurrency", 1000);
             StartGame();
             Open("Flags");

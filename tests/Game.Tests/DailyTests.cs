@@ -5,41 +5,50 @@ using WelbeVel.Garage;
 using WelbeVel.TimeTools;
 using Xunit;
 
-namespace Game.Tests {
-    public class DailyTests : GameTest {
+namespace Game.Tests
+{
+    public class DailyTests : GameTest
+    {
         private const string Days = "Canvas/DailyRewards/Days/";
         private const string Panel = "Canvas/DailyMissions/Panel/";
 
-        public DailyTests() {
+        public DailyTests()
+        {
             DailyRewardInitialize._showOnlyOnes = false;
         }
 
-        private void NewStart() {
+        private void NewStart()
+        {
             DailyRewardInitialize._showOnlyOnes = false;
             Restart();
         }
 
-        private static string Yesterday() {
+        private static string Yesterday()
+        {
             return ProtectedTime.GetUTCTime().Date.AddDays(-1).ToBinary().ToString();
         }
 
-        private static string Text(string path) {
+        private static string Text(string path)
+        {
             return Host.Find(path).GetComponent<UnityEngine.UI.Text>().text;
         }
 
-        private static MissionDataObject Daily(int slot) {
+        private static MissionDataObject Daily(int slot)
+        {
             DailyMissionsHandler handler = Host.Find("Canvas/DailyMissions/Panel").GetComponent<DailyMissionsHandler>();
             return handler.missions[PlayerPrefs.GetInt("dailyMission" + slot + "Number")];
         }
 
-        private static int DoubledCash(int slot, int difficulty) {
+        private static int DoubledCash(int slot, int difficulty)
+        {
             int cash, scrap;
             Daily(slot).GetReward(difficulty, out cash, out scrap);
             return cash * 2;
         }
 
         [Fact]
-        public void TheCalendarOpensOnTheFirstStartAndTodaysSlotPaysOnceThroughFlyingCoins() {
+        public void TheCalendarOpensOnTheFirstStartAndTodaysSlotPaysOnceThroughFlyingCoins()
+        {
             StartGame();
             Host.Run(0.2f);
             Assert.NotNull(Host.Find("Canvas/DailyRewards"));
@@ -62,7 +71,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheCalendarKeepsItsStateAcrossStartsAndUnlocksTheNextSlotEachDay() {
+        public void TheCalendarKeepsItsStateAcrossStartsAndUnlocksTheNextSlotEachDay()
+        {
             StartGame();
             Host.Run(1.2f);
             string rewards = PlayerPrefs.GetString("DailyRewards");
@@ -91,7 +101,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheTankSlotUnlocksThePanzerIV() {
+        public void TheTankSlotUnlocksThePanzerIV()
+        {
             StartGame();
             PlayerPrefs.SetInt("DailyRewardDay", 6);
             PlayerPrefs.SetString("DailyRewardClaimed", Yesterday());
@@ -113,7 +124,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TwoDailyMissionsShowDoubledCashTheTimeToMidnightAndThreeRerolls() {
+        public void TwoDailyMissionsShowDoubledCashTheTimeToMidnightAndThreeRerolls()
+        {
             StartGame();
             Tap("Canvas/Hub/DailyMissionsBTN");
 
@@ -128,7 +140,8 @@ namespace Game.Tests {
             TimeSpan left = now.Date.AddDays(1) - now;
             Assert.True(Math.Abs((left - shown).TotalSeconds) < 1.5, "the timer counts down to UTC midnight");
 
-            for (int rerolls = 2; rerolls >= 1; rerolls--) {
+            for (int rerolls = 2; rerolls >= 1; rerolls--)
+            {
                 Tap(Panel + "Mission1/Reroll");
                 Assert.Equal(rerolls.ToString(), Text(Panel + "Mission2/Reroll/Count"));
                 Assert.Equal(DoubledCash(1, 0).ToString(), Text(Panel + "Mission1/Money"));
@@ -140,7 +153,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ADailyMissionLoadsThroughTheLoadingScreenAndAWinMarksItDoneAndPaysDouble() {
+        public void ADailyMissionLoadsThroughTheLoadingScreenAndAWinMarksItDoneAndPaysDouble()
+        {
             StartGame();
             Tap("Canvas/Hub/DailyMissionsBTN");
             int number = int.Parse(Daily(2).name.Substring("Mission".Length));
@@ -169,7 +183,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheDayRollsOverAtMidnightClearingDoneMissionsAndGivingThreeRerolls() {
+        public void TheDayRollsOverAtMidnightClearingDoneMissionsAndGivingThreeRerolls()
+        {
             StartGame();
             PlayerPrefs.SetString("tomorrow", ProtectedTime.GetUTCTime().AddSeconds(2).ToBinary().ToString());
             PlayerPrefs.SetInt("missionRerolls", 2);

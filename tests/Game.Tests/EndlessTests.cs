@@ -2,14 +2,17 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-namespace Game.Tests {
-    public class EndlessTests : GameTest {
+namespace Game.Tests
+{
+    public class EndlessTests : GameTest
+    {
         /// <summary>
         /// A banner's animation and a little more.
         /// </summary>
         private const float BannerSeconds = 2.1f;
 
-        private void Play() {
+        private void Play()
+        {
             StartGame();
             Tap("Canvas/Hub/Modes/Endless");
             Host.Run(1f);
@@ -19,19 +22,22 @@ namespace Game.Tests {
         /// <summary>
         /// Destroys the wave's enemies (Light, Medium, Light...) and lets the banner play out.
         /// </summary>
-        private static void ClearWave(int enemies) {
+        private static void ClearWave(int enemies)
+        {
             for (int i = 1; i <= enemies; i++) Run("damage Endless/Enemy" + i + " 200");
             Host.Run(BannerSeconds);
         }
 
-        private static void LoseVehicle() {
+        private static void LoseVehicle()
+        {
             Run("damage Player 400");
             Tap("EndlessUI/EmergencyRepair/Close");
             Host.Run(BannerSeconds);
         }
 
         [Fact]
-        public void TheEndlessButtonLoadsTheEndlessScenesThroughTheLoadingScreen() {
+        public void TheEndlessButtonLoadsTheEndlessScenesThroughTheLoadingScreen()
+        {
             StartGame();
             Tap("Canvas/Hub/Modes/Endless");
             Host.Run(1f);
@@ -46,7 +52,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ClearingAWaveShowsTheBannerPaysTheRewardAndTheNextWaveStarts() {
+        public void ClearingAWaveShowsTheBannerPaysTheRewardAndTheNextWaveStarts()
+        {
             Play();
             Assert.Contains("\"波次 1\"", Run("show HUD/Objectives"));
 
@@ -85,7 +92,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void LosingTheVehicleOpensTheEmergencyRepairAndClosingItEndsTheRun() {
+        public void LosingTheVehicleOpensTheEmergencyRepairAndClosingItEndsTheRun()
+        {
             Play();
             Image health = Host.Find("HUD/Status/Health").GetComponent<Image>();
             Run("damage Player 200");
@@ -115,7 +123,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheResultScreenRestartsTheRunOrGoesBackToTheMenu() {
+        public void TheResultScreenRestartsTheRunOrGoesBackToTheMenu()
+        {
             Play();
             Run("damage Endless/Enemy1 100");
             LoseVehicle();
@@ -138,7 +147,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheFinishScreensShowTheClearedWaveAndTheRunsTotals() {
+        public void TheFinishScreensShowTheClearedWaveAndTheRunsTotals()
+        {
             Play();
             Database.Instance.GetTankData(Account.Instance.CurrentShipIndex).RewardMultiplier = 1.5f;
             ClearWave(2);

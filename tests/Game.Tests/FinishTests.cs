@@ -1,14 +1,17 @@
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests {
-    public class FinishTests : GameTest {
+namespace Game.Tests
+{
+    public class FinishTests : GameTest
+    {
         /// <summary>
         /// Plays mission n (or special mission n) to its end: all enemies down, or the convoy lost
         /// after one enemy; then the end animation and the counting rows run out. Without load it
         /// plays the mission an end button has just loaded.
         /// </summary>
-        private void Finish(bool win, int n = 4, bool special = false, string first = "wait 0", bool load = true) {
+        private void Finish(bool win, int n = 4, bool special = false, string first = "wait 0", bool load = true)
+        {
             if (load)
             {
                 if (special) EventManager.SetSpecialMission(n); else EventManager.SetMission(n);
@@ -23,22 +26,26 @@ namespace Game.Tests {
             Host.Run(9f);
         }
 
-        private static string Show(string path) {
+        private static string Show(string path)
+        {
             return Run("show " + path).Replace("\r", "");
         }
 
-        private void Play(int unlocked = 4) {
+        private void Play(int unlocked = 4)
+        {
             PlayerPrefs.SetInt("completedLevel", unlocked);
             StartGame();
             EventManager.SetCampain(1);
         }
 
         [Fact]
-        public void AWinPaysTheRowsTotalOnceAndUnlocksTheNextMissionAndAReplayPaysLess() {
+        public void AWinPaysTheRowsTotalOnceAndUnlocksTheNextMissionAndAReplayPaysLess()
+        {
             Play();
             Finish(true);
             string screen = Show("Victory/FinishScreen");
-            foreach (string row in new[] { "Difficulty \"普通\"", "MissionReward\n    Cash \"+ 450\"\n    Gold \"+ 2\"", "UnitsDestroyed\n    Cash \"+ 100\"", "ItemDrops\n    Cash \"+ 100\"\n    Gold \"+ 12\"", "Repair\n    Cash \"- 0\"", "Total\n    Cash \"+ 650\"\n    Gold \"+ 14\"" }) {
+            foreach (string row in new[] { "Difficulty \"普通\"", "MissionReward\n    Cash \"+ 450\"\n    Gold \"+ 2\"", "UnitsDestroyed\n    Cash \"+ 100\"", "ItemDrops\n    Cash \"+ 100\"\n    Gold \"+ 12\"", "Repair\n    Cash \"- 0\"", "Total\n    Cash \"+ 650\"\n    Gold \"+ 14\"" })
+            {
                 Assert.Contains(row, screen);
             }
             // The drops, banked at pickup, are not paid again: the balance rises by the total.
@@ -55,7 +62,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ALossPaysDropsAndKillsLessTheRepair() {
+        public void ALossPaysDropsAndKillsLessTheRepair()
+        {
             Play();
             Finish(false, first: "damage Player 40");
             string screen = Show("Defeat/FinishScreen");
@@ -67,7 +75,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheVideoPaysTheRewardOnceMore() {
+        public void TheVideoPaysTheRewardOnceMore()
+        {
             Play();
             Finish(true);
             Tap("Victory/FinishScreen/RewardVideo");
@@ -105,10 +114,12 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheVehicleBonusAndADailyMissionChangeTheReward() {
+        public void TheVehicleBonusAndADailyMissionChangeTheReward()
+        {
             PlayerPrefs.SetInt("CurrentShipIndex", 10);
             Play();
-            LoadInScenes.OnDoneHandler += () => {
+            LoadInScenes.OnDoneHandler += () =>
+            {
                 LoadInScenes.Instance.isDailyMission = true;
                 LoadInScenes.Instance.dailyMissionNumber = 1;
             };
@@ -120,7 +131,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheEndButtonsGoOnAndTheLastMissionFinishesTheCampaign() {
+        public void TheEndButtonsGoOnAndTheLastMissionFinishesTheCampaign()
+        {
             Play();
             Finish(true);
             Tap("Victory/FinishScreen/Buttons/Next");
@@ -146,7 +158,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ASpecialMissionEndsWithItsOwnRewardAndGoesOnToTheLastOne() {
+        public void ASpecialMissionEndsWithItsOwnRewardAndGoesOnToTheLastOne()
+        {
             PlayerPrefs.SetInt("completedSpecialMission", 5);
             StartGame();
             EventManager.SetCampain(0);

@@ -10,15 +10,18 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace Game.Tests {
+namespace Game.Tests
+{
     /// <summary>
     /// Each test starts from a fresh engine, its own save folder and a store that has sold nothing;
     /// Restart starts the game again on the same saves.
     /// </summary>
-    public abstract class GameTest : IDisposable {
+    public abstract class GameTest : IDisposable
+    {
         protected readonly string SaveFolder;
 
-        protected GameTest() {
+        protected GameTest()
+        {
             SaveFolder = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(SaveFolder);
             Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", SaveFolder);
@@ -26,27 +29,32 @@ namespace Game.Tests {
             Fresh();
         }
 
-        protected void StartGame() {
+        protected void StartGame()
+        {
             World.Start();
         }
 
-        protected void Restart() {
+        protected void Restart()
+        {
             Fresh();
             World.Start();
         }
 
-        protected static string Run(params string[] commands) {
+        protected static string Run(params string[] commands)
+        {
             StringWriter output = new StringWriter();
             foreach (string command in commands) Example.Program.Execute(command, output);
             return output.ToString();
         }
 
-        protected static void Tap(string path) {
+        protected static void Tap(string path)
+        {
             Assert.True(Host.Tap(path), "no active object at " + path);
             Host.Step();
         }
 
-        protected static bool Loaded(string scene) {
+        protected static bool Loaded(string scene)
+        {
             return UnityEngine.SceneManagement.SceneManager.GetSceneByName(scene).isLoaded;
         }
 
@@ -55,10 +63,13 @@ namespace Game.Tests {
         /// engine reset runs no OnDestroy, so the ItemSelect registry is emptied here as the
         /// unloaded menu scene would, or the next start would find the old garage as "Shop".
         /// </summary>
-        private static void Fresh() {
-            foreach (Type type in typeof(Account).Assembly.GetTypes()) {
+        private static void Fresh()
+        {
+            foreach (Type type in typeof(Account).Assembly.GetTypes())
+            {
                 if (type.ContainsGenericParameters) continue;
-                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic)) {
+                foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+                {
                     if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsLiteral && !field.IsInitOnly) field.SetValue(null, null);
                 }
             }
@@ -66,7 +77,8 @@ namespace Game.Tests {
             Host.Reset();
         }
 
-        public void Dispose() {
+        public void Dispose()
+        {
             try { Directory.Delete(SaveFolder, true); } catch (IOException) { }
         }
     }

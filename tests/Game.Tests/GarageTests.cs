@@ -4,26 +4,33 @@ using WelbeVel.Garage;
 using WelbeVel.Serialize;
 using Xunit;
 
-namespace Game.Tests {
-    public class GarageTests : GameTest {
-        private static string Garage() {
+namespace Game.Tests
+{
+    public class GarageTests : GameTest
+    {
+        private static string Garage()
+        {
             return Run("show Canvas/Garage");
         }
 
-        private static GaragePlayer Vehicle(string id) {
+        private static GaragePlayer Vehicle(string id)
+        {
             return ItemSelect<GaragePlayer>.GetInstance("Shop").Items.Find(x => x.ShipID == id);
         }
 
-        private static ShipStats Saved(string id) {
+        private static ShipStats Saved(string id)
+        {
             return SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString(id + "_Stats"));
         }
 
-        private static int Level(ShipStats stats, UpgradeSlotType slot) {
+        private static int Level(ShipStats stats, UpgradeSlotType slot)
+        {
             return stats.Upgrades.Find(x => x.SlotType == slot).Level;
         }
 
         [Fact]
-        public void TheShowroomOpensOnTheLastVehicleAndNextAndPreviousChangeItsLabels() {
+        public void TheShowroomOpensOnTheLastVehicleAndNextAndPreviousChangeItsLabels()
+        {
             PlayerPrefs.SetInt("CurrentShipIndex", 1);
             StartGame();
 
@@ -92,7 +99,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ThePricesStayTheSameWhenTheMenuIsLoadedAgain() {
+        public void ThePricesStayTheSameWhenTheMenuIsLoadedAgain()
+        {
             PlayerPrefs.SetInt("CurrentShipIndex", 1);
             StartGame();
 
@@ -105,7 +113,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void BuyingTakesThePriceAndUnlocksAndTooLittleMoneyChangesNothing() {
+        public void BuyingTakesThePriceAndUnlocksAndTooLittleMoneyChangesNothing()
+        {
             PlayerPrefs.SetInt("CurrentShipIndex", 1);
             PlayerPrefs.SetInt("HardCurrency", 150);
             PlayerPrefs.SetInt("SoftCurrency", 1000);
@@ -128,7 +137,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheChosenVehicleIsTheCurrentShipAfterARestart() {
+        public void TheChosenVehicleIsTheCurrentShipAfterARestart()
+        {
             StartGame();
             Tap("Canvas/Garage/Next");
             Tap("Canvas/Garage/Next");
@@ -141,7 +151,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void SelectingARowPreviewsTheNextLevelAndUpgradingSavesIt() {
+        public void SelectingARowPreviewsTheNextLevelAndUpgradingSavesIt()
+        {
             PlayerPrefs.SetInt("SoftCurrency", 5000);
             StartGame();
 
@@ -164,7 +175,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void UpgradePricesFollowTheLevelInTheirCurrencyAndStopAtTheTop() {
+        public void UpgradePricesFollowTheLevelInTheirCurrencyAndStopAtTheTop()
+        {
             ShipStats stats = CharacterShip.CreateDefaultShipsStats();
             stats.Upgrades.Find(x => x.SlotType == UpgradeSlotType.PrimairyGun).Level = 2;
             stats.Unlocked = true;
@@ -197,7 +209,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ShipStatsStartFromTheDataAndSurviveARestart() {
+        public void ShipStatsStartFromTheDataAndSurviveARestart()
+        {
             StartGame();
             GaragePlayer tiger = Vehicle("German_Tiger");
             Assert.False(tiger.ShipStats.Unlocked);

@@ -6,11 +6,14 @@ using WelbeVel.IAP;
 using WelbeVel.MiniGames.Treasury;
 using Xunit;
 
-namespace Game.Tests {
-    public class GemMineTests : GameTest {
+namespace Game.Tests
+{
+    public class GemMineTests : GameTest
+    {
         private const string Mine = "Canvas/GoldMine/MineTab/GemMine";
 
-        private void OpenMine() {
+        private void OpenMine()
+        {
             StartGame();
             Tap("Canvas/Hub/GoldMine_BTN");
         }
@@ -18,19 +21,22 @@ namespace Game.Tests {
         /// <summary>
         /// Buys the mine with a paid purchase; the open screen shows the mine running.
         /// </summary>
-        private void OpenBoughtMine() {
+        private void OpenBoughtMine()
+        {
             OpenMine();
             StandInStore.PayNextPurchaseForTests();
             Run("tap " + Mine + "/Buy_BTN", "wait 0.5");
         }
 
-        private static int Earned(int gems) {
+        private static int Earned(int gems)
+        {
             int[] values = { 10, 25, 50 };
             return GemMineSaveData.Load().Gems.Take(gems).Sum(i => values[i]);
         }
 
         [Fact]
-        public void AnUnboughtMineStaysInactiveWhenTheStoreRefusesThePurchase() {
+        public void AnUnboughtMineStaysInactiveWhenTheStoreRefusesThePurchase()
+        {
             OpenMine();
 
             string mine = Run("tap " + Mine + "/Buy_BTN", "wait 0.5", "show " + Mine);
@@ -44,7 +50,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void APaidPurchaseMakesTheMineActive() {
+        public void APaidPurchaseMakesTheMineActive()
+        {
             OpenBoughtMine();
 
             string mine = Run("show " + Mine);
@@ -57,7 +64,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void GemsAccrueWithTimeAndCollectingPaysThemAndStartsANewCycle() {
+        public void GemsAccrueWithTimeAndCollectingPaysThemAndStartsANewCycle()
+        {
             OpenBoughtMine();
             long end = GemMineSaveData.Load().Time;
 
@@ -78,7 +86,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheCartIsFullAtTheEnd() {
+        public void TheCartIsFullAtTheEnd()
+        {
             OpenBoughtMine();
 
             Host.Run(24 * 3600f, 60f);
@@ -89,7 +98,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ARunningCycleKeepsItsGemsAndEndAcrossARestart() {
+        public void ARunningCycleKeepsItsGemsAndEndAcrossARestart()
+        {
             OpenBoughtMine();
             GemMineSaveData before = GemMineSaveData.Load();
 
@@ -103,7 +113,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheGoldMineButtonsSwitchBetweenItsTabs() {
+        public void TheGoldMineButtonsSwitchBetweenItsTabs()
+        {
             OpenMine();
             Assert.NotNull(Host.Find("Canvas/GoldMine/MineTab"));
             Assert.Null(Host.Find("Canvas/GoldMine/RewardTab"));
@@ -118,7 +129,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TreasuresPayTheirValueAsTheyComputeIt() {
+        public void TreasuresPayTheirValueAsTheyComputeIt()
+        {
             StartGame();
             GemTreasure gems = ScriptableObject.CreateInstance<GemTreasure>();
             GoldTreasure gold = ScriptableObject.CreateInstance<GoldTreasure>();

@@ -2,14 +2,17 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-namespace Game.Tests {
-    public class MissionPlayTests : GameTest {
+namespace Game.Tests
+{
+    public class MissionPlayTests : GameTest
+    {
         private bool completed, failed;
 
         /// <summary>
         /// Mission 4 (no opening dialogue), started from the loading screen.
         /// </summary>
-        private void PlayMission() {
+        private void PlayMission()
+        {
             StartGame();
             MissionEvents.OnMissionComplete += () => completed = true;
             MissionEvents.OnMissionFail += () => failed = true;
@@ -20,12 +23,14 @@ namespace Game.Tests {
             Tap("LoadingScreen/OverLay/StartBattle");
         }
 
-        private static void KillEnemies() {
+        private static void KillEnemies()
+        {
             Run("damage Mission/Enemy1 100", "damage Mission/Enemy2 100", "damage Mission/Enemy3 200");
         }
 
         [Fact]
-        public void DamageAdvancesTheObjectivesAndTheLastOneCompletesTheMission() {
+        public void DamageAdvancesTheObjectivesAndTheLastOneCompletesTheMission()
+        {
             PlayMission();
             string objectives = Run("show HUD/Objectives");
             Assert.Contains("Header \"目标 1/2\"", objectives);
@@ -46,7 +51,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheTimedObjectiveCountsDownAndFailsTheMissionWhenTimeRunsOut() {
+        public void TheTimedObjectiveCountsDownAndFailsTheMissionWhenTimeRunsOut()
+        {
             PlayMission();
             Assert.Equal("Timer\n  Bar\n  Text\n", Run("show HUD/Timer"));
             KillEnemies();
@@ -63,7 +69,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheStatusBossAndConvoyBarsFollowTheirHealth() {
+        public void TheStatusBossAndConvoyBarsFollowTheirHealth()
+        {
             PlayMission();
             Image health = Host.Find("HUD/Status/Health").GetComponent<Image>();
             Run("damage Player 200");
@@ -81,7 +88,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void APickupShowsItsAmountAndIsAddedToTheAccount() {
+        public void APickupShowsItsAmountAndIsAddedToTheAccount()
+        {
             PlayMission();
             Run("damage Mission/Enemy1 100");
             Assert.Contains("Message \"+50 现金\"", Run("show HUD/Pickup"));
@@ -93,7 +101,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void APowerButtonSpendsOneTheCrocodilesFlamethrowerIsFreeAndTheShopSellsMore() {
+        public void APowerButtonSpendsOneTheCrocodilesFlamethrowerIsFreeAndTheShopSellsMore()
+        {
             PlayerPrefs.SetInt("Repair", 1);
             PlayerPrefs.SetInt("CurrentShipIndex", 1);
             ShipStats crocodile = CharacterShip.CreateDefaultShipsStats();
@@ -128,7 +137,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void BoostLocksItsButtonForTheCooldownAndZoomCyclesTheLevels() {
+        public void BoostLocksItsButtonForTheCooldownAndZoomCyclesTheLevels()
+        {
             PlayMission();
             float boost = 0f;
             EventManager.OnBoost += duration => boost = duration;
@@ -143,7 +153,8 @@ namespace Game.Tests {
             Assert.Equal(60f, Camera.main.fieldOfView);
 
             GameCamera gameCamera = Object.FindObjectOfType<GameCamera>();
-            foreach (float fov in new[] { 40f, 25f, 60f }) {
+            foreach (float fov in new[] { 40f, 25f, 60f })
+            {
                 Run("tap HUD/Zoom", "wait 0.5");
                 Assert.Equal(fov, gameCamera.FieldOfView, 2);
             }
@@ -151,7 +162,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ThePlayersVehicleDestroyedFailsTheMission() {
+        public void ThePlayersVehicleDestroyedFailsTheMission()
+        {
             PlayMission();
             Run("damage Player 399");
             Assert.False(failed);
@@ -165,7 +177,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ObjectivesRunInOrderAndAFailEndsTheMission() {
+        public void ObjectivesRunInOrderAndAFailEndsTheMission()
+        {
             PlayMission();
             // The boss destroyed early counts when its objective begins.
             Run("damage Mission/Boss 600");

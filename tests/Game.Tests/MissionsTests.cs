@@ -1,16 +1,20 @@
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests {
-    public class MissionsTests : GameTest {
-        private void OpenMissions(int unlocked, string menu = "Missions") {
+namespace Game.Tests
+{
+    public class MissionsTests : GameTest
+    {
+        private void OpenMissions(int unlocked, string menu = "Missions")
+        {
             PlayerPrefs.SetInt(menu == "Missions" ? "completedLevel" : "completedSpecialMission", unlocked);
             StartGame();
             Tap("Canvas/Hub/" + menu + "_BTN");
         }
 
         [Fact]
-        public void TheScreenOpensOnTheNewestMissionAndOnlyUnlockedOnesCanBeChosen() {
+        public void TheScreenOpensOnTheNewestMissionAndOnlyUnlockedOnesCanBeChosen()
+        {
             OpenMissions(6);
 
             Assert.Contains("EpisodeNumber \"剧情 2\"", Run("show Canvas/Missions/Episodes"));
@@ -38,8 +42,10 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheEpisodeFollowsTheUnlockCount() {
-            foreach (var (unlocked, episode) in new[] { (3, 1), (4, 2), (28, 5), (29, 6), (36, 7) }) {
+        public void TheEpisodeFollowsTheUnlockCount()
+        {
+            foreach (var (unlocked, episode) in new[] { (3, 1), (4, 2), (28, 5), (29, 6), (36, 7) })
+            {
                 PlayerPrefs.SetInt("completedLevel", unlocked);
                 Restart();
                 Tap("Canvas/Hub/Missions_BTN");
@@ -50,7 +56,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void StartSavesTheShipAndTheBattleBeginsWithBriefingAndDialogue() {
+        public void StartSavesTheShipAndTheBattleBeginsWithBriefingAndDialogue()
+        {
             OpenMissions(1);
             Account.Instance.CurrentShipIndex = 2;
             bool begun = false;
@@ -76,7 +83,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void LateMissionsNeedOneOfTheNamedVehicles() {
+        public void LateMissionsNeedOneOfTheNamedVehicles()
+        {
             OpenMissions(30);
 
             Tap("Canvas/Missions/MISSIONS_BTN (1)");
@@ -92,7 +100,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void AWatchedVideoUnlocksTheNextDifficultyOfTheMission() {
+        public void AWatchedVideoUnlocksTheNextDifficultyOfTheMission()
+        {
             OpenMissions(5);
             Assert.Contains("(off)", Run("show Canvas/Missions/Difficulty/HardBTN"));
 
@@ -107,7 +116,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheDifficultyFollowsTheMissionAndAReplayPaysHalf() {
+        public void TheDifficultyFollowsTheMissionAndAReplayPaysHalf()
+        {
             PlayerPrefs.SetInt("Completed4Difficulty0", 1);
             OpenMissions(5);
             Tap("Canvas/Missions/Unlock difficulty");
@@ -127,7 +137,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ASpecialMissionIsChosenAndStartedTheSameWay() {
+        public void ASpecialMissionIsChosenAndStartedTheSameWay()
+        {
             OpenMissions(2, "SpecialMissions");
             Tap("Canvas/SpecialMissions/Episodes/Episode1/Mission3");
             Assert.Contains("Selected", Run("show Canvas/SpecialMissions/Episodes/Episode1/Mission2"));
@@ -147,7 +158,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void AbortReturnsToTheMenu() {
+        public void AbortReturnsToTheMenu()
+        {
             OpenMissions(1);
             Tap("Canvas/Missions/MISSIONS_BTN (1)");
             Host.Run(1f);

@@ -5,18 +5,22 @@ using WelbeVel.IAP;
 using WelbeVel.Serialize;
 using Xunit;
 
-namespace Game.Tests {
-    public class ShopTests : GameTest {
+namespace Game.Tests
+{
+    public class ShopTests : GameTest
+    {
         private readonly List<string> log = new List<string>();
 
-        private void OpenShop() {
+        private void OpenShop()
+        {
             StartGame();
             Application.logMessageReceived += (text, stack, type) => log.Add(text);
             Tap("Canvas/Hub/Shop_BTN");
         }
 
         [Fact]
-        public void EachCardShowsTheTitleAndPriceOfItsPack() {
+        public void EachCardShowsTheTitleAndPriceOfItsPack()
+        {
             OpenShop();
 
             string shop = Run("show Canvas/Shop/Products");
@@ -26,7 +30,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void AnUnpaidPurchaseChangesNothing() {
+        public void AnUnpaidPurchaseChangesNothing()
+        {
             OpenShop();
 
             Run("tap Canvas/Shop/Products/Hardcurrency3", "wait 0.5");
@@ -38,7 +43,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void APaidPurchasePaysTheAmountOfThePackAndIsSaved() {
+        public void APaidPurchasePaysTheAmountOfThePackAndIsSaved()
+        {
             OpenShop();
             StandInStore.PayNextPurchaseForTests();
 
@@ -52,7 +58,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheRewardMessageBoxGoesOnToThePurchaseOnOk() {
+        public void TheRewardMessageBoxGoesOnToThePurchaseOnOk()
+        {
             OpenShop();
             StandInStore.PayNextPurchaseForTests();
 
@@ -68,7 +75,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheFreeMoneyButtonPaysItsAmountAfterTheRewardedAd() {
+        public void TheFreeMoneyButtonPaysItsAmountAfterTheRewardedAd()
+        {
             OpenShop();
 
             Run("tap Canvas/Shop/FreeMoney_BTN");
@@ -79,7 +87,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void InterstitialAdsAskedOfIAPManagerReachTheAdHandler() {
+        public void InterstitialAdsAskedOfIAPManagerReachTheAdHandler()
+        {
             OpenShop();
 
             IAPManager.Instance.ShowInterstitialAd();
@@ -92,16 +101,19 @@ namespace Game.Tests {
         private static readonly string[] Ships = { "DWN.016-ELM", "978-AZQEE_Red_Sun", "Babylon", "Archangel" };
         private static readonly string[] Tanks = { "German_Tiger", "Russian_IS2", "German_KingTiger", "German_Maus" };
 
-        private static int Today() {
+        private static int Today()
+        {
             return System.DateTime.Today.DayOfYear % Ships.Length;
         }
 
-        private static string Timer() {
+        private static string Timer()
+        {
             return Host.Find("Canvas/Shop/SpecialOffer/Timer/Text").GetComponent<UnityEngine.UI.Text>().text;
         }
 
         [Fact]
-        public void TheSpecialOfferShowsDiscountOldPriceAndTheTimeLeftCountingDown() {
+        public void TheSpecialOfferShowsDiscountOldPriceAndTheTimeLeftCountingDown()
+        {
             StandInStore.LocalizedPrices["Hardcurrency6"] = "¥100.00";
             OpenShop();
 
@@ -121,7 +133,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheDailyOfferEndsOnceItsShipIsBought() {
+        public void TheDailyOfferEndsOnceItsShipIsBought()
+        {
             PlayerPrefs.SetInt("IAPProduct_" + Ships[Today()], 1);
             OpenShop();
 
@@ -129,7 +142,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void APaidOfferUnlocksItsShipFullyUpgraded() {
+        public void APaidOfferUnlocksItsShipFullyUpgraded()
+        {
             OpenShop();
             StandInStore.PayNextPurchaseForTests();
 
@@ -150,7 +164,8 @@ namespace Game.Tests {
         [InlineData("Hardcurrency5", 750, 0)]
         [InlineData("Hardcurrency6", 1200, 0)]
         [InlineData("Hardcurrency6_Sale", 1200, 0)]
-        public void EachPackPaysByItsId(string id, int gold, int cash) {
+        public void EachPackPaysByItsId(string id, int gold, int cash)
+        {
             StartGame();
 
             IAPManager.Instance.GetProduct(id).OnProductPurchase();

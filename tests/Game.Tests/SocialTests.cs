@@ -3,16 +3,20 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-namespace Game.Tests {
-    public class SocialTests : GameTest {
+namespace Game.Tests
+{
+    public class SocialTests : GameTest
+    {
         private readonly List<string> log = new List<string>();
 
-        private void Listen() {
+        private void Listen()
+        {
             Application.logMessageReceived += (message, stack, type) => log.Add(message);
         }
 
         [Fact]
-        public void TheLeaderboardShowsASignedInPlayersRankAndTheBoard() {
+        public void TheLeaderboardShowsASignedInPlayersRankAndTheBoard()
+        {
             Social.localUser.Authenticate((bool success) => { });
             Social.ReportScore(12, "Endless_Light", null);
             StartGame();
@@ -46,7 +50,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void AchievementsAndFacebookButtonsGoThroughSocialAndTheUrl() {
+        public void AchievementsAndFacebookButtonsGoThroughSocialAndTheUrl()
+        {
             StartGame();
             Listen();
 
@@ -58,7 +63,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void MoreGamesRewritesItsMenuAndOpensTheMoreGamesScreen() {
+        public void MoreGamesRewritesItsMenuAndOpensTheMoreGamesScreen()
+        {
             StartGame();
 
             string menu = Run("show Canvas/Hub/Menu");
@@ -74,7 +80,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void RateAndNotNowStoreTheChoiceAndThePromptStaysHidden() {
+        public void RateAndNotNowStoreTheChoiceAndThePromptStaysHidden()
+        {
             PlayerPrefs.SetInt("AskToRate", 3);
             StartGame();
             Listen();
@@ -91,14 +98,16 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ALocalisedTextGetsItsReplacement() {
+        public void ALocalisedTextGetsItsReplacement()
+        {
             StartGame();
 
             Assert.Contains("Title \"机甲战争 " + Application.version + "\"", Run("show Canvas/Hub/Title"));
         }
 
         [Fact]
-        public void TheEffectsAnimateOverFrames() {
+        public void TheEffectsAnimateOverFrames()
+        {
             StartGame();
             Image[] stars = Host.Find("Canvas/Hub/Stars").GetComponentsInChildren<Image>();
             Transform bounce = Host.Find("Canvas/Hub/Bounce").transform;

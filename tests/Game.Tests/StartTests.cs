@@ -1,10 +1,13 @@
 using UnityEngine;
 using Xunit;
 
-namespace Game.Tests {
-    public class StartTests : GameTest {
+namespace Game.Tests
+{
+    public class StartTests : GameTest
+    {
         [Fact]
-        public void ShowPrintsTheHubWithTheLoadedCurrenciesAndUnknownCommandsAndPathsSayOneLine() {
+        public void ShowPrintsTheHubWithTheLoadedCurrenciesAndUnknownCommandsAndPathsSayOneLine()
+        {
             PlayerPrefs.SetInt("HardCurrency", 120);
             PlayerPrefs.SetInt("SoftCurrency", 4500);
             StartGame();
@@ -20,7 +23,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void SavedValuesAreThereOnTheNextStart() {
+        public void SavedValuesAreThereOnTheNextStart()
+        {
             StartGame();
             Account.Instance.HardCurrency = 75;
             Account.Instance.SoftCurrency = 900;
@@ -42,7 +46,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void AMissionLoadsItsScenesAndStartsFromTheLoadingScreen() {
+        public void AMissionLoadsItsScenesAndStartsFromTheLoadingScreen()
+        {
             StartGame();
             bool started = false;
             LoadInScenes.OnDoneHandler += () => started = true;
@@ -73,8 +78,10 @@ namespace Game.Tests {
         }
     }
 
-    public class LevelManagerTests : GameTest {
-        private void Complete(int campaign, int mission, int difficulty) {
+    public class LevelManagerTests : GameTest
+    {
+        private void Complete(int campaign, int mission, int difficulty)
+        {
             EventManager.SetCampain(campaign - 1);
             EventManager.SetMission(mission);
             EventManager.SetDifficulty(difficulty);
@@ -82,7 +89,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void OnlyClearingTheHighestUnlockedLevelUnlocksTheNext() {
+        public void OnlyClearingTheHighestUnlockedLevelUnlocksTheNext()
+        {
             StartGame();
 
             Complete(1, 1, 0);
@@ -95,7 +103,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TheLastLevelOfACampaignRaisesTheDifficultyOfAllItsLevels() {
+        public void TheLastLevelOfACampaignRaisesTheDifficultyOfAllItsLevels()
+        {
             StartGame();
 
             Complete(1, 2, 0);
@@ -107,9 +116,11 @@ namespace Game.Tests {
         }
     }
 
-    public class PurchaseTests : GameTest {
+    public class PurchaseTests : GameTest
+    {
         [Fact]
-        public void EnoughOrExactlyEnoughMoneyPays() {
+        public void EnoughOrExactlyEnoughMoneyPays()
+        {
             StartGame();
             Account.Instance.HardCurrency = 100;
             Account.Instance.SoftCurrency = 50;
@@ -124,7 +135,8 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void TooLittleMoneyShowsTheMessageBoxAndSpendsNothing() {
+        public void TooLittleMoneyShowsTheMessageBoxAndSpendsNothing()
+        {
             StartGame();
             Account.Instance.HardCurrency = 10;
 

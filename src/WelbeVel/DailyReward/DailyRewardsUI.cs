@@ -8,12 +8,14 @@ using WelbeVel.Serialize;
 using WelbeVel.TimeTools;
 using WelbeVel.UI;
 
-namespace WelbeVel.DailyReward {
+namespace WelbeVel.DailyReward
+{
     /// <summary>
     /// The daily reward calendar: a slot a day, generated for a whole cycle and saved. Each UTC day
     /// the next slot unlocks and can be claimed once; after the last slot a new cycle is generated.
     /// </summary>
-    public class DailyRewardsUI : MonoBehaviour {
+    public class DailyRewardsUI : MonoBehaviour
+    {
         [MenuName]
         public string DailyRewardMenuName;
         public DailyRewardCollectButton[] RewardButtons;
@@ -23,24 +25,28 @@ namespace WelbeVel.DailyReward {
         protected List<GeneratedRewardSaveData> _rewards;
         protected int _day;
 
-        protected virtual void OnEnable() {
+        protected virtual void OnEnable()
+        {
             CheckRewardsState();
         }
 
         /// <summary>
         /// Shows each slot as collected, unlocked or locked; true when today's slot can be claimed.
         /// </summary>
-        public bool CheckRewardsState() {
+        public bool CheckRewardsState()
+        {
             _rewards = SerializeToString.XmlDeserializeFromString<List<GeneratedRewardSaveData>>(SecurePlayerPrefs.GetString("DailyRewards", string.Empty));
             _day = SecurePlayerPrefs.GetInt("DailyRewardDay", 0);
             bool canClaim = CanClaimToday();
 
             // A new cycle on the first start, and on the day after its last slot was claimed.
-            if (_rewards == null || (canClaim && _day >= _rewards.Count)) {
+            if (_rewards == null || (canClaim && _day >= _rewards.Count))
+            {
                 GenerateRewards();
             }
 
-            for (int i = 0; i < RewardButtons.Length && i < _rewards.Count; i++) {
+            for (int i = 0; i < RewardButtons.Length && i < _rewards.Count; i++)
+            {
                 DailyRewardCollectButton button = RewardButtons[i];
                 GeneratedRewardSaveData data = _rewards[i];
                 RewardBase reward = GetReward(data.id);
@@ -54,20 +60,27 @@ namespace WelbeVel.DailyReward {
                 button.SetIcon(reward.Icon, reward.ImageScale);
                 button.SetItemAmountText(data.ItemAmount.ToString());
 
-                if (i < _day) {
+                if (i < _day)
+                {
                     button.Setstate(RewardState.Collected);
-                } else if (i == _day && canClaim) {
+                }
+                else if (i == _day && canClaim)
+                {
                     button.Setstate(RewardState.UnLocked);
-                } else {
+                }
+                else
+                {
                     button.Setstate(RewardState.Locked);
                 }
             }
             return canClaim;
         }
 
-        protected bool CanClaimToday() {
+        protected bool CanClaimToday()
+        {
             string claimed = SecurePlayerPrefs.GetString("DailyRewardClaimed", string.Empty);
-            if (string.IsNullOrEmpty(claimed)) {
+            if (string.IsNullOrEmpty(claimed))
+            {
                 return true;
             }
             return DateTime.FromBinary(Convert.ToInt64(claimed)) < ProtectedTime.GetUTCTime().Date;
@@ -76,21 +89,24 @@ namespace WelbeVel.DailyReward {
         /// <summary>
         /// One reward from each reward that can give one, lowest priority first, a slot each.
         /// </summary>
-        protected void GenerateRewards() {
+        protected void GenerateRewards()
+        {
             _rewards = Rewards.Where(x => x.CanGenerateRewards()).Select(x => x.GenerateRewards()).OrderBy(x => x.RewardPriority).Take(RewardButtons.Length).ToList();
             _day = 0;
             SecurePlayerPrefs.SetString("DailyRewards", SerializeToString.XmlSerializeToString(_rewards));
             SecurePlayerPrefs.SetInt("DailyRewardDay", _day);
         }
 
-        protected RewardBase GetReward(string id) {
+        protected RewardBase GetReward(string id)
+        {
             return Array.Find(Rewards, x => x.id == id);
         }
 
         /// <summary>
         /// Marks the slot collected and today claimed, then pays; the menu closes when the reward is done.
         /// </summary>
-        protected void Claim(int index) {
+        protected void Claim(int index)
+        {
             DailyRewardCollectButton button = RewardButtons[index];
             GeneratedRewardSaveData data = _rewards[index];
 

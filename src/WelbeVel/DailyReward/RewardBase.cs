@@ -2,11 +2,13 @@ using System;
 using UnityEngine;
 using WelbeVel.SavingSystem;
 
-namespace WelbeVel.DailyReward {
+namespace WelbeVel.DailyReward
+{
     /// <summary>
     /// A kind of daily reward: it generates the amounts for a slot and pays them when claimed.
     /// </summary>
-    public abstract class RewardBase : MonoBehaviour {
+    public abstract class RewardBase : MonoBehaviour
+    {
         public string id;
 
         public abstract string Name { get; }

@@ -1,13 +1,16 @@
 using UnityEngine;
 
-namespace WelbeVel.GemMine {
+namespace WelbeVel.GemMine
+{
     /// <summary>
     /// The running total of gems collected from the gem mine, kept in the player's saves.
     /// </summary>
-    public static class GemMineCollectedGems {
+    public static class GemMineCollectedGems
+    {
         private const string SaveKey = "GemMineCollectedGems";
 
-        public static void AddCollectedGem(int amount) {
+        public static void AddCollectedGem(int amount)
+        {
             PlayerPrefs.SetInt(SaveKey, PlayerPrefs.GetInt(SaveKey, 0) + amount);
         }
     }

@@ -1,9 +1,11 @@
 using UnityEngine;
 
-namespace WelbeVel.GemMine {
+namespace WelbeVel.GemMine
+{
     /// <summary>
     /// The gem mine's tab of the gold mine screen.
     /// </summary>
-    public class GemMineTab : MonoBehaviour {
+    public class GemMineTab : MonoBehaviour
+    {
     }
 }

@@ -1,8 +1,10 @@
-namespace WelbeVel.Hud {
+namespace WelbeVel.Hud
+{
     /// <summary>
     /// The side of the screen an objective marker points to.
     /// </summary>
-    public enum Alignment {
+    public enum Alignment
+    {
         None,
         Left,
         Right,

@@ -1,8 +1,10 @@
-namespace WelbeVel.IAP {
+namespace WelbeVel.IAP
+{
     /// <summary>
     /// The store a platform id belongs to.
     /// </summary>
-    public enum Platform {
+    public enum Platform
+    {
         GooglePlay,
         AppleAppStore
     }

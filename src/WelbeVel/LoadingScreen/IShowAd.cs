@@ -1,10 +1,12 @@
 using System;
 
-namespace WelbeVel.LoadingScreen {
+namespace WelbeVel.LoadingScreen
+{
     /// <summary>
     /// The ad component beside the loading screen: it reports when its ad closes or fails.
     /// </summary>
-    public interface IShowAd {
+    public interface IShowAd
+    {
         event Action OnCloseCallBack;
         event Action OnFailCallBack;
         void ClearCloseCallBack();

@@ -1,8 +1,10 @@
-namespace WelbeVel.Player {
+namespace WelbeVel.Player
+{
     /// <summary>
     /// The state of one day slot of the daily rewards.
     /// </summary>
-    public enum RewardState {
+    public enum RewardState
+    {
         None,
         Locked,
         UnLocked,

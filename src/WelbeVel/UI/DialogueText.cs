@@ -2,12 +2,14 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace WelbeVel.UI {
+namespace WelbeVel.UI
+{
     /// <summary>
     /// The in-mission dialogue box: shows a sequence line by line, the next button goes on, and
     /// OnDialogueComplete is raised after the last line.
     /// </summary>
-    public class DialogueText : Singleton<DialogueText> {
+    public class DialogueText : Singleton<DialogueText>
+    {
         public GameObject DialogueBox;
         public Text NameText;
         public Text LineText;
@@ -19,28 +21,33 @@ namespace WelbeVel.UI {
         private DialogueSequence sequence;
         private int line;
 
-        protected override void Ini() {
+        protected override void Ini()
+        {
             NextButton.onClick.AddListener(NextLine);
             DialogueBox.SetActive(false);
         }
 
-        public void ShowDialogue(DialogueSequence dialogue) {
+        public void ShowDialogue(DialogueSequence dialogue)
+        {
             sequence = dialogue;
             line = 0;
             DialogueBox.SetActive(true);
             ShowLine();
         }
 
-        private void ShowLine() {
+        private void ShowLine()
+        {
             Dialogue dialogue = sequence.Dialogues[line];
             NameText.text = dialogue.Name;
             LineText.text = dialogue.Text;
             if (Portrait != null) Portrait.sprite = dialogue.Sprite;
         }
 
-        private void NextLine() {
+        private void NextLine()
+        {
             line++;
-            if (line < sequence.Dialogues.Length) {
+            if (line < sequence.Dialogues.Length)
+            {
                 ShowLine();
                 return;
             }

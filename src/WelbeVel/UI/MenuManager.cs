@@ -4,12 +4,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-namespace WelbeVel.UI {
+namespace WelbeVel.UI
+{
     /// <summary>
     /// Opens and closes the named menu panels of the loaded scenes (a menu is the GameObject of
     /// that name) and shows the modal message box.
     /// </summary>
-    public class MenuManager : Singleton<MenuManager> {
+    public class MenuManager : Singleton<MenuManager>
+    {
         [Header("Message box")]
         public GameObject MessageBoxPanel;
         public Text MessageTitle;
@@ -24,40 +26,47 @@ namespace WelbeVel.UI {
         private static string menuScene;
         private static Action onMenuOpened;
 
-        protected override void Ini() {
+        protected override void Ini()
+        {
             MessageBoxPanel.SetActive(false);
             OkButton.onClick.AddListener(MessageOk);
             CancelButton.onClick.AddListener(MessageCancel);
             SceneManager.sceneLoaded += OnSceneLoaded;
         }
 
-        private void OnDestroy() {
+        private void OnDestroy()
+        {
             SceneManager.sceneLoaded -= OnSceneLoaded;
         }
 
         /// <summary>
         /// closeCurrent hides the menu open now; remember keeps the new one for CloseCurrentMenu.
         /// </summary>
-        public void OpenMenu(string name, bool closeCurrent = true, bool remember = true) {
+        public void OpenMenu(string name, bool closeCurrent = true, bool remember = true)
+        {
             GameObject menu = FindMenu(name);
             history.RemoveAll(x => x == null);
-            if (closeCurrent && history.Count > 0 && history[history.Count - 1] != menu) {
+            if (closeCurrent && history.Count > 0 && history[history.Count - 1] != menu)
+            {
                 history[history.Count - 1].SetActive(false);
             }
             menu.SetActive(true);
-            if (remember) {
+            if (remember)
+            {
                 history.Remove(menu);
                 history.Add(menu);
             }
         }
 
-        public void CloseMenu(string name) {
+        public void CloseMenu(string name)
+        {
             GameObject menu = FindMenu(name);
             menu.SetActive(false);
             history.Remove(menu);
         }
 
-        public void CloseCurrentMenu() {
+        public void CloseCurrentMenu()
+        {
             history.RemoveAll(x => x == null);
             if (history.Count == 0) return;
             GameObject menu = history[history.Count - 1];
@@ -69,14 +78,16 @@ namespace WelbeVel.UI {
         /// <summary>
         /// Loads the scene and opens the menu in it once it is loaded.
         /// </summary>
-        public static void OpenMenuInScene(string menu, string scene, Action onOpened) {
+        public static void OpenMenuInScene(string menu, string scene, Action onOpened)
+        {
             menuToOpen = menu;
             menuScene = scene;
             onMenuOpened = onOpened;
             SceneManager.LoadScene(scene);
         }
 
-        private void OnSceneLoaded(Scene scene, LoadSceneMode mode) {
+        private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+        {
             history.Clear();
             if (menuToOpen == null || scene.name != menuScene) return;
             OpenMenu(menuToOpen);
@@ -84,7 +95,8 @@ namespace WelbeVel.UI {
             if (onMenuOpened != null) onMenuOpened();
         }
 
-        public void MessageBox(string body, string title, MessageType type, Action onOk = null, Action onCancel = null) {
+        public void MessageBox(string body, string title, MessageType type, Action onOk = null, Action onCancel = null)
+        {
             this.onOk = onOk;
             this.onCancel = onCancel;
             MessageTitle.text = title;
@@ -93,23 +105,28 @@ namespace WelbeVel.UI {
             MessageBoxPanel.SetActive(true);
         }
 
-        private void MessageOk() {
+        private void MessageOk()
+        {
             MessageBoxPanel.SetActive(false);
             Action callback = onOk;
             onOk = onCancel = null;
             if (callback != null) callback();
         }
 
-        private void MessageCancel() {
+        private void MessageCancel()
+        {
             MessageBoxPanel.SetActive(false);
             Action callback = onCancel;
             onOk = onCancel = null;
             if (callback != null) callback();
         }
 
-        private static GameObject FindMenu(string name) {
-            for (int i = 0; i < SceneManager.sceneCount; i++) {
-                foreach (GameObject root in SceneManager.GetSceneAt(i).GetRootGameObjects()) {
+        private static GameObject FindMenu(string name)
+        {
+            for (int i = 0; i < SceneManager.sceneCount; i++)
+            {
+                foreach (GameObject root in SceneManager.GetSceneAt(i).GetRootGameObjects())
+                {
                     Transform found = Array.Find(root.GetComponentsInChildren<Transform>(true), x => x.name == name);
                     if (found != null) return found.gameObject;
                 }

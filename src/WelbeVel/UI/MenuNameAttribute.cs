@@ -1,9 +1,11 @@
 using UnityEngine;
 
-namespace WelbeVel.UI {
+namespace WelbeVel.UI
+{
     /// <summary>
     /// Marks a string field that holds a menu name (an inspector drop-down in the editor).
     /// </summary>
-    public class MenuNameAttribute : PropertyAttribute {
+    public class MenuNameAttribute : PropertyAttribute
+    {
     }
 }

@@ -1,5 +1,7 @@
-namespace WelbeVel.UI {
-    public enum MessageType {
+namespace WelbeVel.UI
+{
+    public enum MessageType
+    {
         Okay,
         OkayCancel
     }

@@ -1,13 +1,16 @@
 using UnityEngine.UI;
 
-namespace WelbeVel.UI {
+namespace WelbeVel.UI
+{
     /// <summary>
     /// The game's button: a Button with its label, an interactable flag and a selected state.
     /// </summary>
-    public class UIButton : Button {
+    public class UIButton : Button
+    {
         public Text Text;
 
-        public bool Interactable {
+        public bool Interactable
+        {
             get { return interactable; }
             set { interactable = value; }
         }
@@ -19,7 +22,8 @@ namespace WelbeVel.UI {
         /// </summary>
         public bool IsToggle;
 
-        public override void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData) {
+        public override void OnPointerClick(UnityEngine.EventSystems.PointerEventData eventData)
+        {
             if (IsToggle && IsActive() && IsInteractable()) Selected = !Selected;
             base.OnPointerClick(eventData);
         }

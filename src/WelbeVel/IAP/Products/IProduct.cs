@@ -1,8 +1,10 @@
-namespace WelbeVel.IAP.Products {
+namespace WelbeVel.IAP.Products
+{
     /// <summary>
     /// What products and special offers share: an id and their set-up.
     /// </summary>
-    public interface IProduct {
+    public interface IProduct
+    {
         string ID { get; set; }
         void Initialize();
     }

@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using WelbeVel.IAP.Products;
 
-namespace WelbeVel.IAP.SpecialOffers {
+namespace WelbeVel.IAP.SpecialOffers
+{
     /// <summary>
     /// An offer that puts one of its products on sale each day, until local midnight; a bought
     /// product ends the offer for that day.
     /// </summary>
-    public class DailyOffer : SpecialOfferBase {
+    public class DailyOffer : SpecialOfferBase
+    {
         public List<string> ProductIds = new List<string>();
 
         private string productId;
@@ -15,25 +17,31 @@ namespace WelbeVel.IAP.SpecialOffers {
 
         public override bool IsSpecialOffer { get; protected set; }
 
-        public override void Initialize() {
+        public override void Initialize()
+        {
             NewOffer();
         }
 
-        public override IAPProduct GetProduct() {
+        public override IAPProduct GetProduct()
+        {
             return IAPInfo.GetIAPProduct(productId);
         }
 
-        public DateTime GetEndTime() {
+        public DateTime GetEndTime()
+        {
             return endTime;
         }
 
-        public override void Update() {
-            if (DateTime.Now >= endTime) {
+        public override void Update()
+        {
+            if (DateTime.Now >= endTime)
+            {
                 NewOffer();
             }
         }
 
-        private void NewOffer() {
+        private void NewOffer()
+        {
             endTime = DateTime.Today.AddDays(1);
             productId = ProductIds.Count == 0 ? null : ProductIds[DateTime.Today.DayOfYear % ProductIds.Count];
             IsSpecialOffer = !IsProductDisabled(productId);

@@ -1,11 +1,13 @@
 using UnityEngine;
 
-namespace WelbeVel.MiniGames.Treasury {
+namespace WelbeVel.MiniGames.Treasury
+{
     /// <summary>
     /// One reward of a treasure: it takes its value, shows a card, merges with a like reward and
     /// pays the player.
     /// </summary>
-    public abstract class TreasureItem : ScriptableObject {
+    public abstract class TreasureItem : ScriptableObject
+    {
         public abstract string Name { get; }
         public abstract Sprite Icon { get; }
         public abstract int Amount { get; }
@@ -21,7 +23,8 @@ namespace WelbeVel.MiniGames.Treasury {
 
         public abstract bool Duplicate(TreasureItem item);
 
-        public virtual void DebugContent() {
+        public virtual void DebugContent()
+        {
             Debug.Log(Name + ": " + Amount);
         }
     }
