@@ -12,10 +12,7 @@ public class VariableMaterials : MonoBehaviour
     protected void OnEnable()
     {
         CharacterShip ship = GetComponentInParent<CharacterShip>();
-        if (ship != null && ship.ShipStats != null)
-        {
-            SetSkin(ship.Data as PlayerShipData, ship.ShipStats.SkinId);
-        }
+        SetSkin(ship.Data as PlayerShipData, ship.ShipStats.SkinId);
     }
 
     public void SetSkin(PlayerShipData data, string skinId)
