@@ -50,9 +50,7 @@ namespace Example
             finished.DailyCompleteScreen = Build.Obj("DailyCompleted", root, false);
             Build.Button(finished.DailyCompleteScreen, "Menu", "菜单", finished.LoadMainMenu);
 
-            GameObject wrongMech = Build.Obj("WrongMechMessage", root, false);
-            Build.Label(wrongMech, "Message", "这个任务需要更强的机甲");
-            Build.Button(wrongMech, "OK", "确定", () => MenuManager.Instance.CloseMenu("WrongMechMessage"));
+            MissionsScene.WrongMechMessage(root);
         }
 
         private static void BuildDefeat(Scene scene)

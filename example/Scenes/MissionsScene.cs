@@ -42,7 +42,16 @@ namespace Example
             Wire(special, specials, buttons);
             Build.Button(specials, "MISSIONS_BTN (1)", "Start", special.StartMission);
 
-            GameObject wrongMech = Build.Obj("WrongMechMessage", GuiScene.Canvas, false);
+            WrongMechMessage(GuiScene.Canvas);
+        }
+
+        /// <summary>
+        /// The message that the next mission needs another vehicle, closed by its OK; the menu and
+        /// the Victory scene each hold one.
+        /// </summary>
+        public static void WrongMechMessage(GameObject parent)
+        {
+            GameObject wrongMech = Build.Obj("WrongMechMessage", parent, false);
             Build.Label(wrongMech, "Message", "这个任务需要更强的机甲");
             Build.Button(wrongMech, "OK", "确定", () => MenuManager.Instance.CloseMenu("WrongMechMessage"));
         }
