@@ -69,8 +69,7 @@ public class ControlsUI : MonoBehaviour {
 		if (TouchButton != null) {
 			TouchButton.Selected = Singleton<Account>.Instance.RotateControls == ControlType.Touch;
 		}
-		if (AimToggleButton != null)
-		{
+		if (AimToggleButton != null) {
 			AimToggleButton.Selected = Singleton<Account>.Instance.AutoAim;
 		}
 	}

@@ -175,7 +175,7 @@ public class LoadInScenes : Singleton<LoadInScenes>
         bool campaignSceneLoaded = false;
         // Decides, together with the flag below, whether the shared campaign scene is unloaded as
         // well.
-        bool isLastMission = LevelManager.IsLastLevelOfCampaign(mission, campaign);
+        bool isLastMission = LevelManager.IsLastLevelOfCampaign(mission, mission);
 
         // The special mission scene is unloaded whenever the special flag is set, without checking
         // whether it is loaded.

@@ -163,7 +163,10 @@ namespace Game.Tests
             PlayerPrefs.SetInt("completedSpecialMission", 5);
             StartGame();
             EventManager.SetCampain(0);
-            Finish(true, 4, true);
+            Finish(true, 3, true);
+            Tap("Victory/FinishScreen/Buttons/Next");
+            Assert.True(Loaded("Level_Scene"));
+            Finish(true, 4, true, load: false);
             Assert.Contains("MissionReward\n    Cash \"+ 1600\"\n    Gold \"+ 16\"", Show("Victory/FinishScreen"));
             Tap("Victory/FinishScreen/Buttons/Next");
             Host.Run(1f);
