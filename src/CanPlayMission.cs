@@ -214,8 +214,8 @@ public class CanPlayMission : MonoBehaviour
     }
 
     /// <summary>
-    /// The index parameter is the zero-based mission index. The same value is compared with the
-    /// difficulty setting at the end, so a refresh only happens when the two differ.
+    /// The index parameter is the zero-based mission index. The stepped-down difficulty is compared
+    /// with the stored setting at the end, so a refresh only happens when the two differ.
     /// </summary>
     protected void SetDifficultyUnlockedUI(int index)
     {
@@ -291,7 +291,7 @@ public class CanPlayMission : MonoBehaviour
             }
 
             
-            if (currentDifficultySetting != index)
+            if (currentDifficultySetting != Singleton<LoadInScenes>.Instance.Difficulty)
             {
                 Singleton<LoadInScenes>.Instance.Difficulty = currentDifficultySetting;
                 DifficultyToggleGroup.SelectedIndex = currentDifficultySetting;

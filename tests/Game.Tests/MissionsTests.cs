@@ -116,6 +116,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AfterADailyMissionOnHardTheScreenOpensOnMission1OnNormal()
+        {
+            StartGame();
+            Tap("Canvas/Hub/DailyMissionsBTN");
+            Tap("Canvas/DailyMissions/Panel/Mission2/Difficulty/Hard");
+            Tap("Canvas/DailyMissions/Panel/Mission2/Unlock difficulty");
+            Host.Run(1f);
+            Tap("LoadingScreen/OverLay/StartBattle");
+            Tap("HUD/Abort");
+            Host.Run(1f);
+
+            Tap("Canvas/Hub/Missions_BTN");
+            Assert.Equal(0, LoadInScenes.Instance.Difficulty);
+            Assert.Contains("Money \"300\"", Run("show Canvas/Missions/Description"));
+        }
+
+        [Fact]
         public void TheDifficultyFollowsTheMissionAndAReplayPaysHalf()
         {
             PlayerPrefs.SetInt("Completed4Difficulty0", 1);
