@@ -265,9 +265,8 @@ public class CanPlaySpecialMission : MonoBehaviour
                 }
             }
 
-            // The comparison is against the mission index parameter, not the previously stored
-            // difficulty.
-            if (selectedDifficulty != index)
+            // The comparison is against the previously stored difficulty.
+            if (selectedDifficulty != LoadInScenes.Instance.Difficulty)
             {
                 LoadInScenes.Instance.Difficulty = selectedDifficulty;
                 DifficultyToggleGroup.SelectedIndex = selectedDifficulty;

@@ -113,6 +113,12 @@ namespace Game.Tests
             Tap("Canvas/Missions/Difficulty/HardBTN");
             Assert.Equal(1, LoadInScenes.Instance.Difficulty);
             Assert.Contains("Money \"750\"", Run("show Canvas/Missions/Description"));
+
+            // Special mission 1 has Hard locked: its screen falls back to Normal.
+            Tap("Canvas/Missions/Back");
+            Tap("Canvas/Hub/SpecialMissions_BTN");
+            Assert.Equal(0, LoadInScenes.Instance.Difficulty);
+            Assert.Contains("Money \"1000\"", Run("show Canvas/SpecialMissions/Description"));
         }
 
         [Fact]
