@@ -180,7 +180,15 @@ public class LevelManager : MonoBehaviour
         SecurePlayerPrefs.SetInt("completedSpecialMission", unlockedSpecialMissions);
 
         PlayerPrefs.SetInt("CompletedSpecial" + LoadInScenes.Instance.CurrentSpecialMission + "Difficulty" + LoadInScenes.Instance.Difficulty, 1);
-		UnlockedDifficulty(LoadInScenes.Instance.CurrentSpecialMission, (DifficultyType)LoadInScenes.Instance.Difficulty, false);
+        // The special list is indexed by mission number, as the campaign's is by level; the
+        // cleared difficulty unlocks the next one of this mission, and no campaign level changes.
+        int specialMission = LoadInScenes.Instance.CurrentSpecialMission;
+        for (int j = _specialDifficultyUnlocked.Count; j < specialMission + 1; j++)
+        {
+            _specialDifficultyUnlocked.Add(0);
+        }
+        _specialDifficultyUnlocked[specialMission] = Mathf.Max(_specialDifficultyUnlocked[specialMission], LoadInScenes.Instance.Difficulty + 1);
+        PlayerPrefs.SetString("SpecialDifficultyUnlocked", SerializeToString.XmlSerializeToString(_specialDifficultyUnlocked));
 
         PlayerPrefs.SetInt("AskToRate", PlayerPrefs.GetInt("AskToRate", 0) + 1);
     }

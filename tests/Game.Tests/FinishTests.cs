@@ -185,5 +185,16 @@ namespace Game.Tests
             Finish(true, 3, true, load: false);
             Assert.Equal(4, LevelManager.Instance.UnlockedSpecialMissions);
         }
+
+        [Fact]
+        public void ASpecialMissionClearUnlocksItsOwnNextDifficultyAndNoCampaignOne()
+        {
+            PlayerPrefs.SetInt("completedSpecialMission", 2);
+            Play(10);
+            EventManager.SetMission(10);
+            Finish(true, 2, true);
+            Assert.Equal(1, LevelManager.Instance.GetSpecialDifficultyUnlocked(2));
+            Assert.Equal(0, LevelManager.Instance.GetDifficultyUnlocked(10));
+        }
     }
 }
