@@ -123,7 +123,11 @@ public class MissionDescriptions : MonoBehaviour
          }
         else
         {
-            // This branch expects at least one entry in the list, since it writes to element 0.
+            // An empty list, the default, gets its one entry first, since element 0 is written.
+            if (episodeTitlesData.Count == 0)
+            {
+                episodeTitlesData.Add(string.Empty);
+            }
             episodeTitlesData[0] = "特殊行动";
         }
     }
