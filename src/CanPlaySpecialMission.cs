@@ -132,11 +132,11 @@ public class CanPlaySpecialMission : MonoBehaviour
         // These thresholds are the first zero-based mission index of each episode. They must stay
         // in step with the clamp ranges in OnMenuChanged and with the number of menus.
         if (currentSpecialMission < 6) _switchMenu.SetSelection(0);
-        else if (currentSpecialMission < 11) _switchMenu.SetSelection(1);
-        else if (currentSpecialMission < 18) _switchMenu.SetSelection(2);
-        else if (currentSpecialMission < 25) _switchMenu.SetSelection(3);
-        else if (currentSpecialMission < 29) _switchMenu.SetSelection(4);
-        else if (currentSpecialMission < 36) _switchMenu.SetSelection(5);
+        else if (currentSpecialMission < 10) _switchMenu.SetSelection(1);
+        else if (currentSpecialMission < 17) _switchMenu.SetSelection(2);
+        else if (currentSpecialMission < 24) _switchMenu.SetSelection(3);
+        else if (currentSpecialMission < 28) _switchMenu.SetSelection(4);
+        else if (currentSpecialMission < 35) _switchMenu.SetSelection(5);
         else _switchMenu.SetSelection(6);
 
         SetSpecialMission(currentSpecialMission);
