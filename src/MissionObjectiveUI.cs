@@ -47,7 +47,7 @@ public class MissionObjectiveUI : MonoBehaviour
     void Start()
     {
         // Right after Start the objective list is usually empty. The same replacement runs again
-        // after each objective begins.
+        // after each objective begins and each condition update.
         GetAllChildren();
     }
     void GetAllChildren()
@@ -60,7 +60,7 @@ public class MissionObjectiveUI : MonoBehaviour
                 temp = temp.Replace("Destroy supplies", "摧毁补给");
                 // Matches on the English text, so the strings must match the prefixes exactly or
                 // no replacement happens.
-                temp = temp.Replace("Defend the objective", "摧毁敌方部队");
+                temp = temp.Replace("Defend the objective", "保卫目标");
                 temp = temp.Replace("Defeat the remaining enemies", "消灭剩余敌人");
                 objectives[i].texts[j].text = temp;
             }
@@ -231,6 +231,8 @@ public class MissionObjectiveUI : MonoBehaviour
             // GetConditionAmount; fewer would throw here.
             objective.texts[i].text = objective.prefix[i] + suffix[i];
         }
+        // The rows are rebuilt from the untranslated prefixes, so the replacement runs again.
+        GetAllChildren();
     }
 
     /// <summary>

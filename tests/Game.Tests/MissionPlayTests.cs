@@ -51,6 +51,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void EnglishObjectiveTextsAreShownInChineseAlsoAfterAnUpdate()
+        {
+            StartGame();
+            EventManager.SetMission(4);
+            LoadInScenes.Instance.StartScenes();
+            Host.Run(1f);
+            Host.Find("Mission/Objective1").GetComponent<DestroyTargetsCondition>().destructibles[0].Description = "Defend the objective";
+            Tap("LoadingScreen/OverLay/StartBattle");
+
+            Run("damage Mission/Enemy1 100");
+            Assert.Contains("\"保卫目标: <color=orange>1/3</color>\"", Run("show HUD/Objectives"));
+        }
+
+        [Fact]
         public void TheTimedObjectiveCountsDownAndFailsTheMissionWhenTimeRunsOut()
         {
             PlayMission();
