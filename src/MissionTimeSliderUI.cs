@@ -83,6 +83,7 @@ public class MissionTimeSliderUI : MonoBehaviour
 	{
 		timeLimit = _timeLimit;
 		objectiveDescription = _objectiveDescription;
+		GetAllChildren1();
 		// Backdates the start so a timer resumed mid-way continues: limit 60, remaining 45 puts
 		// startTime 15 seconds ago.
 		startTime = Time.time - ( _timeLimit - _remainingTime);

@@ -58,10 +58,13 @@ namespace Game.Tests
             LoadInScenes.Instance.StartScenes();
             Host.Run(1f);
             Host.Find("Mission/Objective1").GetComponent<DestroyTargetsCondition>().destructibles[0].Description = "Defend the objective";
+            Host.Find("Mission/Objective2").GetComponent<TimeLimitCondition>().Description = "DESTROY 3 OCCUPYING ENEMIES";
             Tap("LoadingScreen/OverLay/StartBattle");
 
             Run("damage Mission/Enemy1 100");
             Assert.Contains("\"保卫目标: <color=orange>1/3</color>\"", Run("show HUD/Objectives"));
+            Run("damage Mission/Enemy2 100", "damage Mission/Enemy3 200", "wait 0.5");
+            Assert.Contains("Text \"摧毁 3 个占领载具 - 89s\"", Run("show HUD/Timer"));
         }
 
         [Fact]
