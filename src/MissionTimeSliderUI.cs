@@ -26,10 +26,9 @@ public class MissionTimeSliderUI : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Handlers are added on every enable but removed only on destroy, so each disable and
-	/// re-enable adds another subscription.
+	/// Handlers are added on every enable and removed on every disable.
 	/// </summary>
-	void OnDestroy()
+	void OnDisable()
 	{
 		EventManager.OnSetObjectiveTimeLimit -= SetObjectiveTimeLimit;
 		EventManager.OnHideObjectiveTimeLimit -= OnHideObjectiveTimeLmit;
