@@ -45,18 +45,18 @@ public class LoadingScreenTips : MonoBehaviour
                 }
 
                 text = ScriptLocalization.Get("Loading Screen Tips/Tip " + index);
+                lastTip = index;
             }
 
-			OnEnable1();
+			OnEnable1(text);
 
 		}
 
 
-		void OnEnable1 () 
+		void OnEnable1 (string tip) 
 		{
-			// The text shown is a random tip from the list, and the localised text picked above is
-			// thrown away.
-			this.text.text = Tips[Random.Range(0, Tips.Length)];
+			// The text shown is the localised tip picked above.
+			this.text.text = tip;
 		}
 
 		public static string GetTip()
