@@ -119,15 +119,15 @@ public class EndlessFinishUI : MissionFinishUI
 
                 SetBarStats(this.GoldenShipBonus, Speed, softBonus, hardBonus, false);
 
-                // The totals exclude the bonuses, which match the amounts actually added below.
-                SetBarStats(TotalBar, Speed * 2f, moneyReward, goldReward, false, true);
+                // The totals include the bonuses, which match the amounts actually added below.
+                SetBarStats(TotalBar, Speed * 2f, moneyReward + softBonus, goldReward + hardBonus, false, true);
                 //add currency after result
                 CurrentCurrency.CashText.text = Account.Instance.SoftCurrency.ToString();
                 CurrentCurrency.GoldText.text = Account.Instance.HardCurrency.ToString();
                 SpecialWeaponShopCurrency.CashText.text = Account.Instance.SoftCurrency.ToString();
                 SpecialWeaponShopCurrency.GoldText.text = Account.Instance.HardCurrency.ToString();
-                Account.Instance.SoftCurrency += moneyReward;
-                Account.Instance.HardCurrency += goldReward;
+                Account.Instance.SoftCurrency += moneyReward + softBonus;
+                Account.Instance.HardCurrency += goldReward + hardBonus;
 
 
 
@@ -139,7 +139,8 @@ public class EndlessFinishUI : MissionFinishUI
                 CurrentCurrency.CashText.text = Account.Instance.SoftCurrency.ToString();
                 CurrentCurrency.GoldText.text = Account.Instance.HardCurrency.ToString();
 
-                moneyReward = stats.WaveRewardsSoft + stats.KillRewards;
+                // The kill rewards have their own row here, so they are not in the wave reward.
+                moneyReward = stats.WaveRewardsSoft;
                 goldReward = stats.WaveRewardsHard;
 
                 if (data == null)

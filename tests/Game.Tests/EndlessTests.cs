@@ -153,12 +153,12 @@ namespace Game.Tests
             Database.Instance.GetTankData(Account.Instance.CurrentShipIndex).RewardMultiplier = 1.5f;
             ClearWave(2);
             Host.Run(3f);
-            // Reward 100 + 2 kills x 25 and 1 gold; the bonus is shown but not paid.
+            // Reward 100 + 2 kills x 25 and 1 gold; the bonus is paid with it.
             string cleared = Run("show EndlessClear/WaveComplete").Replace("\r", "");
             Assert.Contains("Reward\n    Cash \"+ 150\"\n    Gold \"+ 1\"", cleared);
             Assert.Contains("Bonus\n    Cash \"+ 75\"\n    Gold \"+ 0\"", cleared);
-            Assert.Contains("Total\n    Cash \"+ 150\"\n    Gold \"+ 1\"", cleared);
-            Assert.Contains("Shop\n    Cash \"200\"\n    Gold \"3\"", cleared);
+            Assert.Contains("Total\n    Cash \"+ 225\"\n    Gold \"+ 1\"", cleared);
+            Assert.Contains("Shop\n    Cash \"275\"\n    Gold \"3\"", cleared);
 
             Tap("EndlessClear/WaveComplete/NextWave");
             Run("damage Endless/Enemy1 100");
@@ -166,15 +166,15 @@ namespace Game.Tests
             Assert.Equal(0, EndlessManager.Instance.CurrentWaveStats.WaveRewardsSoft);
             LoseVehicle();
             Host.Run(6f);
-            // Wave 1's reward and the 3 kills; drops of both waves; the lost vehicle's repair.
+            // Wave 1's reward, the 3 kills counted once; drops of both waves; the lost vehicle's repair.
             string failed = Run("show EndlessFail/EndofEndless").Replace("\r", "");
-            Assert.Contains("Reward\n    Cash \"+ 175\"\n    Gold \"+ 1\"", failed);
-            Assert.Contains("Bonus\n    Cash \"+ 87\"\n    Gold \"+ 0\"", failed);
+            Assert.Contains("Reward\n    Cash \"+ 100\"\n    Gold \"+ 1\"", failed);
+            Assert.Contains("Bonus\n    Cash \"+ 50\"\n    Gold \"+ 0\"", failed);
             Assert.Contains("UnitsDestroyed\n    Cash \"+ 75\"", failed);
             Assert.Contains("ItemDrops\n    Cash \"+ 100\"\n    Gold \"+ 2\"", failed);
             Assert.Contains("Repair\n    Cash \"- 500\"", failed);
-            Assert.Contains("Total\n    Cash \"+ -63\"\n    Gold \"+ 3\"", failed);
-            Assert.Equal(250, Account.Instance.SoftCurrency);
+            Assert.Contains("Total\n    Cash \"+ -175\"\n    Gold \"+ 3\"", failed);
+            Assert.Equal(325, Account.Instance.SoftCurrency);
             Assert.Equal(3, Account.Instance.HardCurrency);
         }
     }
