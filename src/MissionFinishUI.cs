@@ -149,9 +149,9 @@ public class MissionFinishUI : MonoBehaviour
         if (RewardVideo != null)
             RewardVideo.Interactable = true;
         _missionData = missionData;
-        if (CurrentEpisodeText != null)
+        if (CurrentEpisodeText != null && LoadInScenes.Instance != null)
 		    CurrentEpisodeText.text = LoadInScenes.Instance.CurrentCampaign.ToString();
-        if (CurrentMissionText != null)
+        if (CurrentMissionText != null && LoadInScenes.Instance != null)
             CurrentMissionText.text = LoadInScenes.Instance.CurrentMission.ToString();
 
         // Without LoadInScenes the difficulty falls back to the first entry. Difficultys must have
@@ -179,9 +179,9 @@ public class MissionFinishUI : MonoBehaviour
         if (RewardVideo != null)
             RewardVideo.Interactable = true;
         _specialMissionData = missionData;
-        if (CurrentEpisodeText != null)
+        if (CurrentEpisodeText != null && LoadInScenes.Instance != null)
             CurrentEpisodeText.text = LoadInScenes.Instance.CurrentCampaign.ToString();
-        if (CurrentMissionText != null)
+        if (CurrentMissionText != null && LoadInScenes.Instance != null)
             CurrentMissionText.text = LoadInScenes.Instance.CurrentSpecialMission.ToString();
 
         int diff = LoadInScenes.Instance != null ? LoadInScenes.Instance.Difficulty : 0;
@@ -447,6 +447,7 @@ public class MissionFinishUI : MonoBehaviour
 
                 Account.Instance.HardCurrency += GoldReward;
                 PulseEffect(CurrentCurrency, Account.Instance.SoftCurrency, Account.Instance.HardCurrency, 0.2f);
+                RewardVideo.Interactable = false;
                 AnalyticsManager.CreateEvent("VideoRewards", "2 Gold after Loss");
 
                 break;
@@ -470,7 +471,7 @@ public class MissionFinishUI : MonoBehaviour
                     hardReward = _specialMissionReward.HardCurrencyReward;
                 }
 
-                if (_replay)
+                if (_replay && !LoadInScenes.Instance.isDailyMission)
                 {
                     softReward /= 2;
                     hardReward = 0;
@@ -478,10 +479,12 @@ public class MissionFinishUI : MonoBehaviour
                 Account.Instance.HardCurrency += hardReward;
                 Account.Instance.SoftCurrency += softReward;
                 
-                // The bar shows twice the adjusted reward, since it has now been paid twice.
-                SetBarStats(MissionRewardBar, 0.2f, softReward * 2, hardReward * 2);
+                // The bar shows the adjusted reward paid twice, the first time doubled on a daily
+                // mission.
+                int paidSoft = softReward * (LoadInScenes.Instance.isDailyMission ? 3 : 2);
+                SetBarStats(MissionRewardBar, 0.2f, paidSoft, hardReward * 2);
 
-                int soft = softReward * 2 + softBonus + _itemDropsMoney - _repairCost + _unitsDestroyed;
+                int soft = paidSoft + softBonus + _itemDropsMoney - _repairCost + _unitsDestroyed;
                 int hard = hardReward * 2 + hardBonus + _itemDropsGold;
                 SetBarStats(TotalBar, Speed, soft, hard);
                 PulseEffect(CurrentCurrency, Account.Instance.SoftCurrency, Account.Instance.HardCurrency, Speed * 2);
