@@ -193,5 +193,21 @@ namespace Game.Tests
             Run("damage Mission/Convoy2 150");
             Assert.True(failed);
         }
+
+        [Fact]
+        public void TheJoystickTurnedOffWhileHeldStopsTheVehicle()
+        {
+            PlayMission();
+            var input = new System.Collections.Generic.List<Vector2>();
+            EventManager.OnInput += input.Add;
+            Host.PointerDown(Host.Find("Controls/Joystick"), new Vector2(180f, 190f));
+            Host.Step();
+            Assert.NotEqual(Vector2.zero, input[input.Count - 1]);
+
+            EventManager.SetMovementControl((int)ThrottleType.Paddels);
+            Host.Step();
+
+            Assert.Equal(Vector2.zero, input[input.Count - 1]);
+        }
     }
 }

@@ -186,10 +186,11 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 		void OnDisable()
 		{
-			// The inputs are cleared so a disabled stick does not leave the ship moving, but the
-			// highlights stay as they were.
+			// The inputs are cleared and sent once more, as Update no longer runs, so a disabled
+			// stick does not leave the ship moving; the highlights stay as they were.
 			_horizontal = 0;
 			_vertical = 0;
+			Update();
 
 			if (useX) {
 			}
