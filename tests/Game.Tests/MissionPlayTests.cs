@@ -195,6 +195,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheLoadingScreenWithoutAnAdShowsTheLoadedSceneAndClosesSafely()
+        {
+            StartGame();
+            WelbeVel.LoadingScreen.LoadingScreen screen = WelbeVel.LoadingScreen.LoadingScreen.Instance;
+            screen.Load("Endless");
+            Host.Run(1f);
+            Assert.True(Loaded("Endless"));
+
+            screen.SafetyClose();
+            Assert.False(screen.OverLay.activeSelf);
+        }
+
+        [Fact]
         public void TheJoystickTurnedOffWhileHeldStopsTheVehicle()
         {
             PlayMission();

@@ -201,9 +201,9 @@ public class LoadingScreen : Singleton<LoadingScreen>
 
 	IEnumerator LoadSceneByIndex(int index){
 		async = SceneManager.LoadSceneAsync (index);
-		// Activation is held so the new scene only appears once an ad closes or fails and
-		// ShowScene runs.
-		async.allowSceneActivation = false;
+		// With an ad, activation is held so the new scene only appears once the ad closes or
+		// fails and ShowScene runs; without one nothing would run ShowScene, so it is not held.
+		async.allowSceneActivation = ad == null;
 
 		yield return async;
 	}
@@ -212,7 +212,7 @@ public class LoadingScreen : Singleton<LoadingScreen>
 		
 
 		async = SceneManager.LoadSceneAsync (levelName);
-		async.allowSceneActivation = false;
+		async.allowSceneActivation = ad == null;
 
 		yield return async;
 	}
@@ -283,9 +283,11 @@ public class LoadingScreen : Singleton<LoadingScreen>
 		OverLay.SetActive (false);
         BlackOverLay.SetActive(false);
 		Time.timeScale = 1f;
-		ad.ClearCloseCallBack ();
-		ad.ClearFailCallBack ();
-        ChiefMediationHandler.Instance.bannerView.Destroy();
+		if (ad != null){
+			ad.ClearCloseCallBack ();
+			ad.ClearFailCallBack ();
+		}
+        ChiefMediationHandler.Instance.DestroyBanner();
 
         if (OnSafetyCloseEvent != null) {
 			OnSafetyCloseEvent.Invoke ();
