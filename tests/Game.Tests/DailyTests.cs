@@ -124,6 +124,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void TheTankSlotKeepsTheSkinOfAPanzerIVAlreadyOwned()
+        {
+            StartGame();
+            PlayerPrefs.SetInt("DailyRewardDay", 6);
+            PlayerPrefs.SetString("DailyRewardClaimed", Yesterday());
+            SecurePlayerPrefs.SetString("German_PanzerIV_Stats", "<ShipStats><Unlocked>true</Unlocked><SkinId>Winter</SkinId></ShipStats>");
+            NewStart();
+            Host.Run(1.2f);
+
+            Tap(Days + "Day7/Claim");
+
+            ShipStats saved = WelbeVel.Serialize.SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString("German_PanzerIV_Stats"));
+            Assert.Equal("Winter", saved.SkinId);
+            Assert.Equal(Account.MaxUpgradeLevel, saved.Upgrades[0].Level);
+        }
+
+        [Fact]
         public void TwoDailyMissionsShowDoubledCashTheTimeToMidnightAndThreeRerolls()
         {
             StartGame();

@@ -53,9 +53,11 @@ namespace WelbeVel.DailyReward
 
         public override void ClaimReward(GeneratedRewardSaveData data, Vector3 UIWorldPos, Action callBack)
         {
-            // The stats are built fresh and marked unlocked, so any saved stats under the same key
-            // are overwritten.
-            ShipStats stats = CharacterShip.CreateDefaultShipsStats(true);
+            // The saved stats are kept (a tank already owned keeps its special gun, flag and skin);
+            // fresh ones are built when there are none. Either way the tank is unlocked and fully
+            // upgraded.
+            ShipStats stats = WelbeVel.Serialize.SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString("German_PanzerIV_Stats", string.Empty)) ?? CharacterShip.CreateDefaultShipsStats(true);
+            stats.Upgrades = CharacterShip.CreateDefaultShipsStats(true).Upgrades;
             stats.Unlocked = true;
 
             // save new tank data
