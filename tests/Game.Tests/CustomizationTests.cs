@@ -177,6 +177,20 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWeaponBoughtOnTheSecondPageStaysSelected()
+        {
+            PlayerPrefs.SetInt("HardCurrency", 2000);
+            StartGame();
+            Open("Weapons");
+            Tap(Panels + "WeaponsPanel/Next");
+            TapRow("WeaponsPanel", 0, "Preview");
+            Tap(Panels + "WeaponsPanel/Buy");
+
+            Assert.Equal("SpecialGun4", Saved.SpecialGunId);
+            Assert.True(Host.Find(Panels + "WeaponsPanel/Items").transform.GetChild(0).Find("Selected").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ClosingATabPutsTheSavedFlagSkinAndWeaponBack()
         {
             StartGame();

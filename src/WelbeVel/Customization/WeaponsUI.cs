@@ -77,7 +77,7 @@ namespace WelbeVel.Customization
 
                     var gun = Database.Instance.SpecialGuns[itemIndex];
                     bool unlocked = ItemUnlocked(gun.ID);
-                    bool selected = _currentItemIndex == itemIndex;
+                    bool selected = _currentItemIndex == i;
                     // Only one gun can match the ship's saved special gun ID, so at most one slot
                     // shows as equipped.
                     bool equipped = gun.ID == SkinId(_garagePlayer.ShipStats.SpecialGunId);

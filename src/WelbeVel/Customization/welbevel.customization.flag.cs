@@ -60,8 +60,8 @@ namespace WelbeVel.Customization
                     var flag = flags[currentIndex];
 
                     bool unlocked = ItemUnlocked(flag.ID);
-                    // Compares a row index with a global index, so the two match only on page 0.
-                    bool isSelected = _currentItemIndex == currentIndex;
+                    // Compares row numbers, as _currentItemIndex holds a row and not a global index.
+                    bool isSelected = _currentItemIndex == i;
                     bool isEquipped = flag.ID == SkinId(_garagePlayer.ShipStats.FlagId);
 
                     skinItem.SetIcon(flag.Icon);

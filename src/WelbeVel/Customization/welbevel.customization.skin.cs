@@ -61,7 +61,7 @@ namespace WelbeVel.Customization
                     var skin = _playerShipData.Skins[currentIndex];
 
                     bool unlocked = ItemUnlocked(skin.Id);
-                    bool isSelected = _currentItemIndex == currentIndex;
+                    bool isSelected = _currentItemIndex == i;
                     // An empty saved SkinId counts as "Default".
                     bool isEquipped = skin.Id == SkinId(_garagePlayer.ShipStats.SkinId);
 
