@@ -99,13 +99,14 @@ namespace WelbeVel.UI
             if (pageExpressionInfo == null || pageExpressionInfo.PageText == null)
                 return;
 
-            // Requires CurrentMenu to be set by an earlier SetSelection for {CurrentName}.
+            // {CurrentName} is the name of the menu an earlier SetSelection set, or empty while
+            // there is none.
             string pageExpression = pageExpressionInfo.PageExpression;
 
             // {Current} is 1-based: "{Current}/{Total}" with index 1 and four pages gives "2/4".
             pageExpression = pageExpression.Replace("{Current}", (index + 1).ToString());
             pageExpression = pageExpression.Replace("{Total}", MaxSelection.ToString());
-            pageExpression = pageExpression.Replace("{CurrentName}", CurrentMenu.name);
+            pageExpression = pageExpression.Replace("{CurrentName}", CurrentMenu != null ? CurrentMenu.name : string.Empty);
             pageExpressionInfo.PageText.text = pageExpression;
         }
 
