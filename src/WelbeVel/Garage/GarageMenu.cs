@@ -204,7 +204,11 @@ namespace WelbeVel.Garage
         private void GetAllChildren()
         {
             // Looks through the soft currency button's parent and all its descendants for objects
-            // named "OR".
+            // named "OR"; a menu without the button has none to relabel.
+            if (SoftCurrencyButton == null)
+            {
+                return;
+            }
             Transform[] trans = SoftCurrencyButton.transform.parent.GetComponentsInChildren<Transform>();
             for (int i = 0; i < trans.Length; i++)
             {
