@@ -83,7 +83,9 @@ namespace WelbeVel.Garage
 
         protected virtual void OnDestroy()
         {
-            if (_instances != null)
+            // Only the registered instance removes the entry; a second one with the same ID was
+            // never registered.
+            if (_instances != null && GetInstance(ID) == this)
             {
                 _instances.Remove(ID);
             }
@@ -92,8 +94,8 @@ namespace WelbeVel.Garage
 
         protected virtual void OnEnable()
         {
-            // Next and previous listeners are paired with removals in OnDisable, so re-enabling
-            // does not stack them.
+            // Next, previous and newest listeners are paired with removals in OnDisable, so
+            // re-enabling does not stack them.
             if (NextButton != null)
             {
                 NextButton.onClick.AddListener(ShowNextItem);
@@ -111,8 +113,9 @@ namespace WelbeVel.Garage
 
         protected virtual void ShowNewestMech()
         {
-            int index = Items.Count - (Items.Count - 7);
-            CurrentItemIndex = 7;
+            // The newest item is the last one; the field is set, as ShowItem below shows it.
+            int index = Items.Count - 1;
+            _currentItemIndex = index;
 
 
             ShowItem(index);
@@ -128,6 +131,11 @@ namespace WelbeVel.Garage
             if (PreviousButton != null)
             {
                 PreviousButton.onClick.RemoveListener(ShowPreviousItem);
+            }
+
+            if (NewMechsButton != null)
+            {
+                NewMechsButton.onClick.RemoveListener(ShowNewestMech);
             }
         }
 
@@ -178,14 +186,15 @@ namespace WelbeVel.Garage
             {
                 if(CurrentItemIndex + 1 < Items.Count)
                 {
-                    CurrentItemIndex++;
+                    _currentItemIndex++;
                     ShowItem(CurrentItemIndex);
                 }
             }
             else
             {
-                // Wraps around, e.g. with 5 items, next from 4 gives 0.
-                CurrentItemIndex = (int) Mathf.Repeat(CurrentItemIndex + 1, Items.Count);
+                // Wraps around, e.g. with 5 items, next from 4 gives 0. The field is set, as the
+                // setter would show the item once more before ShowItem below.
+                _currentItemIndex = (int) Mathf.Repeat(CurrentItemIndex + 1, Items.Count);
                 ShowItem(CurrentItemIndex);
             }
 
@@ -197,7 +206,7 @@ namespace WelbeVel.Garage
             {
                 if(CurrentItemIndex-1 >= 0)
                 {
-                    CurrentItemIndex--;
+                    _currentItemIndex--;
                     ShowItem(CurrentItemIndex);
                 }
             }
@@ -205,7 +214,7 @@ namespace WelbeVel.Garage
             {
                 // Repeat keeps the result non-negative, e.g. with 5 items, previous from 0 gives
                 // 4.
-                CurrentItemIndex = (int) Mathf.Repeat(CurrentItemIndex - 1, Items.Count);
+                _currentItemIndex = (int) Mathf.Repeat(CurrentItemIndex - 1, Items.Count);
                 ShowItem(CurrentItemIndex);
             }
         }
