@@ -230,13 +230,12 @@ namespace WelbeVel.Customization
         /// </summary>
         protected override void OnBuyClick(int index)
         {
-            base.OnBuyClick(index);
-
             int itemIndex = GetIndex(index);
             var gun = Database.Instance.SpecialGuns[itemIndex];
 
             if (Account.Instance.PurchaseItem(gun.Price, gun.CurrencyType))
             {
+                base.OnBuyClick(index);
                 UnlockItem(gun.ID);
                 OnEquipClick(index);
             }

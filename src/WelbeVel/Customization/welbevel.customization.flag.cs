@@ -105,12 +105,11 @@ namespace WelbeVel.Customization
 
         protected override void OnBuyClick(int index)
         {
-            base.OnBuyClick(index);
-
-            // Logging happens before the purchase, so failed purchases are logged too. Unlock and
-            // equip run only when the purchase succeeds.
+            // Logging, unlock and equip run only when the purchase succeeds, so a failed purchase
+            // is not logged as purchased.
             if (Singleton<Account>.Instance.PurchaseItem(FlagPrice, CurrencyType.HardCurrency))
             {
+                base.OnBuyClick(index);
                 int tempIndex = GetIndex(index);
 
                 var flag = Singleton<Database>.Instance.Flags[tempIndex];
@@ -129,6 +128,7 @@ namespace WelbeVel.Customization
             var flag = Singleton<Database>.Instance.Flags[tempIndex];
             _garagePlayer.ShipStats.FlagId = flag.ID;
             _garagePlayer.Save();
+            _garagePlayer.SetFlag(flag.ID);
             // Redraws the page so the Equipped and Selected states move to the new flag.
             UpdateItems(_currentPageIndex, false);
         }

@@ -159,8 +159,6 @@ namespace WelbeVel.Customization
 
         protected override void OnBuyClick(int index)
         {
-            base.OnBuyClick(index);
-
             int tempIndex = GetIndex(index);
 
             // The skin is looked up before purchase so its own cost is charged.
@@ -168,6 +166,7 @@ namespace WelbeVel.Customization
 
             if (Singleton<Account>.Instance.PurchaseItem(skin.Cost, CurrencyType.HardCurrency))
             {
+                base.OnBuyClick(index);
                 UnlockItem(skin.Id);
 
                 OnEquipClick(index);

@@ -152,7 +152,8 @@ namespace WelbeVel.Customization
             if (VideoAdButton != null)
             {
                 // This listener is added on every enable. Only SkinUI removes it in OnDisable, so
-                // on other panels each reopen adds one more.
+                // it is removed first here, or on other panels each reopen would add one more.
+                VideoAdButton.onClick.RemoveListener(OnClickVideoAd);
                 VideoAdButton.onClick.AddListener(OnClickVideoAd);
                 VideoAdButton.gameObject.SetActive(false);
                 Singleton<IAP.IAPManager>.Instance.ShowInterstitialAd1();
