@@ -147,11 +147,10 @@ namespace WelbeVel.GemMine
         void Awake1()
         {
             var gemPrefabsList = GemsPrefabs.ToList();
-            // Both removals use the original length. With 7 prefabs the calls are RemoveAt(6) and
-            // then RemoveAt(6) again, and the second call only works if the list still has an
-            // index 6.
+            // Each removal takes the list's current last entry: with 7 prefabs the calls are
+            // RemoveAt(6) and then RemoveAt(5).
             gemPrefabsList.RemoveAt(GemsPrefabs.Length-1);
-            gemPrefabsList.RemoveAt(GemsPrefabs.Length-1);
+            gemPrefabsList.RemoveAt(gemPrefabsList.Count-1);
             GemsPrefabs = null;
 
             var lastGem = gemPrefabsList[gemPrefabsList.Count - 1];
