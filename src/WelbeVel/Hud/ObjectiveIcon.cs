@@ -59,6 +59,7 @@ namespace WelbeVel.Hud
             if (textAlignment == Alignment.Left) _currentText = TextRight;
             if (textAlignment == Alignment.Bottem) _currentText = TextTop;
             if (textAlignment == Alignment.Top) _currentText = TextBottem;
+            if (textAlignment == Alignment.None) _currentText = null;
         }
 
         public void SetArrowRotation(float angle)
@@ -81,8 +82,8 @@ namespace WelbeVel.Hud
         {
             if (_currentText != null)
             {
-                // _currentText stays null until an alignment other than None is set, so no
-                // distance text is written before then.
+                // _currentText is null while the alignment is None, so no distance text is
+                // written then.
                 _currentText.text = Mathf.Round(distance) + " " + unitType;
             }
 
@@ -126,7 +127,8 @@ namespace WelbeVel.Hud
             if (HudObjective.Instance != null) HudObjective.Instance.RemoveIcon(this);
             // The marker lives under the HUD rather than under this object, so it has to be
             // destroyed explicitly.
-            if (UIIcon != null) Destroy(UIIcon.gameObject);
+            // The field is read, as the getter would make a new marker during teardown.
+            if (_UIIcon != null) Destroy(_UIIcon.gameObject);
         }
 
         protected virtual void OnDrawGizmos()
