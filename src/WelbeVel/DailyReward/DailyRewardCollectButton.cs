@@ -156,7 +156,7 @@ namespace WelbeVel.DailyReward
 					Animator.Play("LockedButtonAnim", -1, 0);
 					// The unlock animation plays after UnlockDelay, on unscaled time, so it still
 					// runs while the game is paused.
-					DOVirtual.DelayedCall(UnlockDelay, () =>
+					_animTween = DOVirtual.DelayedCall(UnlockDelay, () =>
 					{
 						Animator.Play("Unlock", -1, 0);
 					}).SetUpdate(true);

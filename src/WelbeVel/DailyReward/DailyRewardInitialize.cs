@@ -38,12 +38,12 @@ namespace WelbeVel.DailyReward
                 return;
             }
 
-            // The menu opens only when CheckRewardsState is true. It opens after a 1 s unscaled
-            // delay, and only if MenuManager still exists then.
+            // The menu opens only when CheckRewardsState is true. It opens after DelayTime (1 s)
+            // of unscaled delay, and only if MenuManager still exists then.
             if (!_showOnlyOnes && DailyRewardsUI.CheckRewardsState())
             {
                 _showOnlyOnes = true;
-                _openMenuDelay = DOVirtual.DelayedCall(1f, () =>
+                _openMenuDelay = DOVirtual.DelayedCall(DelayTime, () =>
                 {
                     if (MenuManager.Instance != null)
                     {
