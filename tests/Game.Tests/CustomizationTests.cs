@@ -177,7 +177,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AWeaponBoughtOnTheSecondPageStaysSelected()
+        public void AWeaponBoughtOnTheSecondPageIsSelectedThereOnly()
         {
             PlayerPrefs.SetInt("HardCurrency", 2000);
             StartGame();
@@ -187,7 +187,10 @@ namespace Game.Tests
             Tap(Panels + "WeaponsPanel/Buy");
 
             Assert.Equal("SpecialGun4", Saved.SpecialGunId);
-            Assert.True(Host.Find(Panels + "WeaponsPanel/Items").transform.GetChild(0).Find("Selected").gameObject.activeSelf);
+            Transform rows = Host.Find(Panels + "WeaponsPanel/Items").transform;
+            Assert.True(rows.GetChild(0).Find("Selected").gameObject.activeSelf);
+            Tap(Panels + "WeaponsPanel/Previous");
+            Assert.False(rows.GetChild(0).Find("Selected").gameObject.activeSelf);
         }
 
         [Fact]

@@ -331,7 +331,8 @@ namespace WelbeVel.Customization
             if (_currentPageIndex + 1 <= maxPages)
             {
                 _currentPageIndex++;
-                UpdateItems(_currentPageIndex);
+                // The selection is a row, so the new page starts from its equipped row, as on open.
+                UpdateItems(_currentPageIndex, true);
                 if (BuyButton != null)
                     BuyButton.gameObject.SetActive(false);
                 if (VideoAdButton != null)
@@ -349,7 +350,7 @@ namespace WelbeVel.Customization
             if (_currentPageIndex - 1 >= 0)
             {
                 _currentPageIndex--;
-                UpdateItems(_currentPageIndex);
+                UpdateItems(_currentPageIndex, true);
                 if (BuyButton != null)
                     BuyButton.gameObject.SetActive(false);
                 if (VideoAdButton != null)
