@@ -177,6 +177,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void AWeaponBoughtOnTheSecondPageIsSelectedThereOnly()
+        {
+            PlayerPrefs.SetInt("HardCurrency", 2000);
+            StartGame();
+            Open("Weapons");
+            Tap(Panels + "WeaponsPanel/Next");
+            TapRow("WeaponsPanel", 0, "Preview");
+            Tap(Panels + "WeaponsPanel/Buy");
+
+            Assert.Equal("SpecialGun4", Saved.SpecialGunId);
+            Transform rows = Host.Find(Panels + "WeaponsPanel/Items").transform;
+            Assert.True(rows.GetChild(0).Find("Selected").gameObject.activeSelf);
+            Tap(Panels + "WeaponsPanel/Previous");
+            Assert.False(rows.GetChild(0).Find("Selected").gameObject.activeSelf);
+        }
+
+        [Fact]
         public void ClosingATabPutsTheSavedFlagSkinAndWeaponBack()
         {
             StartGame();

@@ -210,5 +210,34 @@ namespace Game.Tests
             Run("damage Mission/Convoy2 150");
             Assert.True(failed);
         }
+
+        [Fact]
+        public void TheLoadingScreenWithoutAnAdShowsTheLoadedSceneAndClosesSafely()
+        {
+            StartGame();
+            WelbeVel.LoadingScreen.LoadingScreen screen = WelbeVel.LoadingScreen.LoadingScreen.Instance;
+            screen.Load("Endless");
+            Host.Run(1f);
+            Assert.True(Loaded("Endless"));
+
+            screen.SafetyClose();
+            Assert.False(screen.OverLay.activeSelf);
+        }
+
+        [Fact]
+        public void TheJoystickTurnedOffWhileHeldStopsTheVehicle()
+        {
+            PlayMission();
+            var input = new System.Collections.Generic.List<Vector2>();
+            EventManager.OnInput += input.Add;
+            Host.PointerDown(Host.Find("Controls/Joystick"), new Vector2(180f, 190f));
+            Host.Step();
+            Assert.NotEqual(Vector2.zero, input[input.Count - 1]);
+
+            EventManager.SetMovementControl((int)ThrottleType.Paddels);
+            Host.Step();
+
+            Assert.Equal(Vector2.zero, input[input.Count - 1]);
+        }
     }
 }

@@ -77,7 +77,7 @@ namespace WelbeVel.Customization
 
                     var gun = Database.Instance.SpecialGuns[itemIndex];
                     bool unlocked = ItemUnlocked(gun.ID);
-                    bool selected = _currentItemIndex == itemIndex;
+                    bool selected = _currentItemIndex == i;
                     // Only one gun can match the ship's saved special gun ID, so at most one slot
                     // shows as equipped.
                     bool equipped = gun.ID == SkinId(_garagePlayer.ShipStats.SpecialGunId);
@@ -230,13 +230,12 @@ namespace WelbeVel.Customization
         /// </summary>
         protected override void OnBuyClick(int index)
         {
-            base.OnBuyClick(index);
-
             int itemIndex = GetIndex(index);
             var gun = Database.Instance.SpecialGuns[itemIndex];
 
             if (Account.Instance.PurchaseItem(gun.Price, gun.CurrencyType))
             {
+                base.OnBuyClick(index);
                 UnlockItem(gun.ID);
                 OnEquipClick(index);
             }

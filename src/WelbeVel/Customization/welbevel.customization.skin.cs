@@ -61,7 +61,7 @@ namespace WelbeVel.Customization
                     var skin = _playerShipData.Skins[currentIndex];
 
                     bool unlocked = ItemUnlocked(skin.Id);
-                    bool isSelected = _currentItemIndex == currentIndex;
+                    bool isSelected = _currentItemIndex == i;
                     // An empty saved SkinId counts as "Default".
                     bool isEquipped = skin.Id == SkinId(_garagePlayer.ShipStats.SkinId);
 
@@ -159,8 +159,6 @@ namespace WelbeVel.Customization
 
         protected override void OnBuyClick(int index)
         {
-            base.OnBuyClick(index);
-
             int tempIndex = GetIndex(index);
 
             // The skin is looked up before purchase so its own cost is charged.
@@ -168,6 +166,7 @@ namespace WelbeVel.Customization
 
             if (Singleton<Account>.Instance.PurchaseItem(skin.Cost, CurrencyType.HardCurrency))
             {
+                base.OnBuyClick(index);
                 UnlockItem(skin.Id);
 
                 OnEquipClick(index);

@@ -152,7 +152,8 @@ namespace WelbeVel.Customization
             if (VideoAdButton != null)
             {
                 // This listener is added on every enable. Only SkinUI removes it in OnDisable, so
-                // on other panels each reopen adds one more.
+                // it is removed first here, or on other panels each reopen would add one more.
+                VideoAdButton.onClick.RemoveListener(OnClickVideoAd);
                 VideoAdButton.onClick.AddListener(OnClickVideoAd);
                 VideoAdButton.gameObject.SetActive(false);
                 Singleton<IAP.IAPManager>.Instance.ShowInterstitialAd1();
@@ -330,7 +331,8 @@ namespace WelbeVel.Customization
             if (_currentPageIndex + 1 <= maxPages)
             {
                 _currentPageIndex++;
-                UpdateItems(_currentPageIndex);
+                // The selection is a row, so the new page starts from its equipped row, as on open.
+                UpdateItems(_currentPageIndex, true);
                 if (BuyButton != null)
                     BuyButton.gameObject.SetActive(false);
                 if (VideoAdButton != null)
@@ -348,7 +350,7 @@ namespace WelbeVel.Customization
             if (_currentPageIndex - 1 >= 0)
             {
                 _currentPageIndex--;
-                UpdateItems(_currentPageIndex);
+                UpdateItems(_currentPageIndex, true);
                 if (BuyButton != null)
                     BuyButton.gameObject.SetActive(false);
                 if (VideoAdButton != null)
