@@ -20,9 +20,14 @@ public class IAPShopButton : IAPButtonDefault
         {
             GarageMenu.OnItemChanged += OnItemChanged;
             Debug.Log("购买完全体按钮");
+            // Shown or hidden now for the current selection: hiding it here would run OnDisable,
+            // which unsubscribes OnItemChanged, so nothing could show it again.
+            OnItemChanged();
         }
-        // The button starts hidden, and OnItemChanged shows it again later.
-        gameObject.SetActive(false);
+        else
+        {
+            gameObject.SetActive(false);
+        }
     }
 
     /// <summary>

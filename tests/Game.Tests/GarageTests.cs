@@ -85,6 +85,7 @@ namespace Game.Tests
             Assert.Null(Host.Find("Canvas/Garage/Store"));
 
             Tap("Canvas/Garage/Previous");
+            Assert.NotNull(Host.Find("Canvas/Garage/Store/Shop"));
             string garage = Garage();
             Assert.Contains("Special\n      Price \"价格：88元\"", garage.Replace("\r", ""));
             Assert.Contains("+50% 奖励", garage);
