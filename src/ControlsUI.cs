@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.Events;
 using WelbeVel;
 using WelbeVel.UI;
 
@@ -20,20 +21,23 @@ public class ControlsUI : MonoBehaviour {
 	[Tooltip("Only assign if the menu is within a gameplay scene.")]
 	public GameCamera InGameCamera = null;
 
+	// The listeners added in OnEnable, kept so that OnDisable removes the same ones.
+	private UnityAction paddelsListener, joystickListener, tiltListener, touchListener, releasedListener;
+
 	protected virtual void OnEnable() {
         // Runs on every enable, hiding the named siblings each time the panel opens.
         GetObjectComponent();
         if (PaddelsButton != null) {
-			PaddelsButton.onClick.AddListener( () => { OnMovementControls( ThrottleType.Paddels ); } );
+			PaddelsButton.onClick.AddListener( paddelsListener = () => { OnMovementControls( ThrottleType.Paddels ); } );
 		}
 		if (JoystickButton != null) {
-			JoystickButton.onClick.AddListener( () => { OnMovementControls( ThrottleType.Joystick ); } );
+			JoystickButton.onClick.AddListener( joystickListener = () => { OnMovementControls( ThrottleType.Joystick ); } );
 		}
 		if (TiltButton != null) {
-			TiltButton.onClick.AddListener( () => { OnRotateControls( ControlType.Tilt ); } );
+			TiltButton.onClick.AddListener( tiltListener = () => { OnRotateControls( ControlType.Tilt ); } );
 		}
 		if (TouchButton != null) {
-			TouchButton.onClick.AddListener( () => { OnRotateControls( ControlType.Touch ); } );
+			TouchButton.onClick.AddListener( touchListener = () => { OnRotateControls( ControlType.Touch ); } );
 		}
 
 		if (SensitivitySlider != null) {
@@ -48,7 +52,7 @@ public class ControlsUI : MonoBehaviour {
 			}
 
 			// Sensitivity is saved only on release, not on every drag step.
-			SensitivitySlider.OnReleased.AddListener( () => { OnSensitivityChanged( SensitivitySlider.value ); } );
+			SensitivitySlider.OnReleased.AddListener( releasedListener = () => { OnSensitivityChanged( SensitivitySlider.value ); } );
 		}
 
 		if (AimToggleButton != null) {
@@ -96,20 +100,20 @@ public class ControlsUI : MonoBehaviour {
 	
 	protected void OnDisable() {
 		if (PaddelsButton != null) {
-			PaddelsButton.onClick.RemoveListener( () => { OnMovementControls( ThrottleType.Paddels ); } );
+			PaddelsButton.onClick.RemoveListener( paddelsListener );
 		}
 		if (JoystickButton != null) {
-			JoystickButton.onClick.RemoveListener( () => { OnMovementControls( ThrottleType.Joystick ); } );
+			JoystickButton.onClick.RemoveListener( joystickListener );
 		}
 		if (TiltButton != null) {
-			TiltButton.onClick.RemoveListener( () => { OnRotateControls( ControlType.Tilt ); } );
+			TiltButton.onClick.RemoveListener( tiltListener );
 		}
 		if (TouchButton != null) {
-			TouchButton.onClick.RemoveListener( () => { OnRotateControls( ControlType.Touch ); } );
+			TouchButton.onClick.RemoveListener( touchListener );
 		}
 
 		if (SensitivitySlider != null) {
-			SensitivitySlider.OnReleased.RemoveListener( () => { OnSensitivityChanged( SensitivitySlider.value ); } );
+			SensitivitySlider.OnReleased.RemoveListener( releasedListener );
 		}
 
 		if (AimToggleButton != null) {

@@ -109,12 +109,17 @@ namespace Game.Tests
             StartGame();
             bool? targeting = null;
             EventManager.OnToggleTargeting += on => targeting = on;
+            var changes = new List<int>();
+            EventManager.OnMovementSetupChanged += changes.Add;
             Tap("Canvas/Hub/Settings_BTN");
             Assert.True(Button("Joystick").Selected);
             Assert.True(Button("Touch").Selected);
             Assert.True(Button("AutoAim").Selected);
+            Tap("Canvas/Settings/Back");
+            Tap("Canvas/Hub/Settings_BTN");
 
             Tap(Controls + "Paddels");
+            Assert.Equal(new[] { (int)ThrottleType.Paddels }, changes);
             Tap(Controls + "Tilt");
             Tap(Controls + "Sensitivity/Fast");
             Tap(Controls + "AutoAim");
