@@ -372,8 +372,8 @@ public class Account : Singleton<Account> {
         _loaded = true;
         RotateControls = (ControlType)PlayerPrefs.GetInt("RotateControls", 1);
         AutoAim = PlayerPrefs.GetInt("AutoAim", 1) == 1 ;
-		// Has no default of its own, so a missing key gives sensitivity 0 instead of 0.5.
-		RotateSensitivity = PlayerPrefs.GetFloat("RotateSensitivity");
+		// A missing key gives the default sensitivity 0.5.
+		RotateSensitivity = PlayerPrefs.GetFloat("RotateSensitivity", 0.5f);
 		MovementControls = (ThrottleType)PlayerPrefs.GetInt("MovementControls", 1);
 
 

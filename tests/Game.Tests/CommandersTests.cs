@@ -115,6 +115,7 @@ namespace Game.Tests
             Assert.True(Button("Joystick").Selected);
             Assert.True(Button("Touch").Selected);
             Assert.True(Button("AutoAim").Selected);
+            Assert.Contains("Sensitivity value=0.5", Run("show " + Controls + "Sensitivity"));
             Tap("Canvas/Settings/Back");
             Tap("Canvas/Hub/Settings_BTN");
 
