@@ -303,13 +303,9 @@ public class GaragePlayer : CharacterShip
 
     protected void SetShipShader(Material mat)
     {        
-        // Covers every renderer under the tank, guns and tracks included, with the single material
-        // given.
-        Renderer[] children = GetComponentsInChildren<Renderer>();
-        foreach (Renderer child in children)
-        {
-            child.sharedMaterial = mat;
-        }
+        // Only the hull renderer, whose material the given one is made from; the guns and tracks
+        // keep their own materials.
+        shipInfo.MeshRenderer.sharedMaterial = mat;
     }
 
     protected void SetGunShader(Material mat)

@@ -156,6 +156,8 @@ namespace Game.Tests
         {
             PlayerPrefs.SetInt("SoftCurrency", 5000);
             StartGame();
+            Renderer track = Vehicle("US_M4_Sherman").ShipInfo.Tracks[0];
+            Material trackMaterial = track.sharedMaterial;
 
             Tap("Canvas/Garage/Upgrades/Armor");
             string upgrades = Run("show Canvas/Garage/Upgrades");
@@ -173,6 +175,7 @@ namespace Game.Tests
             Tap("Canvas/Garage/Upgrades/Gun");
             Assert.Contains("Value \"48\"", Run("show Canvas/Garage/Upgrades/Stats"));
             Assert.Null(Host.Find("Canvas/Garage/Upgrades/Armor/Bars/Bar2"));
+            Assert.Same(trackMaterial, track.sharedMaterial);
         }
 
         [Fact]
