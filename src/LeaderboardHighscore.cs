@@ -95,8 +95,8 @@ public class LeaderboardHighscore : MonoBehaviour
 
         if (!Social.localUser.authenticated)
         {
-            //if not logged in, also keep the score locally.
-            SecurePlayerPrefs.SetInt("EndlessKills", EndlessManager.Instance.TotalWaveStats.Kills);
+            //if not logged in, also keep the score locally, unless a higher one is kept already.
+            SecurePlayerPrefs.SetInt("EndlessKills", Mathf.Max(EndlessManager.Instance.TotalWaveStats.Kills, SecurePlayerPrefs.GetInt("EndlessKills", 0)));
             Debug.Log("!social.localuser.authenticated");
         }
 

@@ -33,13 +33,15 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnEndlessRunPlayedSignedOutIsPostedWhenThePlayerSignsInOnTheRanks()
+        public void TheBestEndlessRunPlayedSignedOutIsPostedWhenThePlayerSignsInOnTheRanks()
         {
             StartGame();
             Listen();
             Run("tap Canvas/Hub/Modes/Endless", "wait 1", "tap LoadingScreen/OverLay/StartBattle");
             Run("damage Endless/Enemy1 100", "damage Player 400", "tap EndlessUI/EmergencyRepair/Close", "wait 8");
             Assert.Contains("Post score success: False", log);
+            Run("tap EndlessFail/EndofEndless/Restart", "wait 1", "tap LoadingScreen/OverLay/StartBattle");
+            Run("damage Player 400", "tap EndlessUI/EmergencyRepair/Close", "wait 8");
 
             Run("tap EndlessFail/EndofEndless/Menu", "wait 1", "tap Canvas/Hub/Social/Ranks_BTN");
             Tap("Canvas/Leaderboard/NotLoggedIn/LogIn");
