@@ -18,11 +18,17 @@ public class CurrentWeaponUI : MonoBehaviour {
 		if(GarageMenu != null) {
 			GarageMenu.OnItemChanged += OnItemChanged;
 		}
+		if(_garagePlayer != null) {
+			_garagePlayer.OnShipStatsChanged += OnItemChanged;
+		}
 	}
 
 	protected void OnDisable() {
 		if(GarageMenu != null) {
 			GarageMenu.OnItemChanged -= OnItemChanged;
+		}
+		if(_garagePlayer != null) {
+			_garagePlayer.OnShipStatsChanged -= OnItemChanged;
 		}
 	}
 
