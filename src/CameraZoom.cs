@@ -167,12 +167,14 @@ public class CameraZoom : MonoBehaviour {
 
     void EnableScope()
     {
+        if (scope != null) { scope.SetActive(true); }
         if (VisionBlock != null) { VisionBlock.SetActive(true); }
     }
 
     void DisableScope()
     {
         if (scope != null) { scope.SetActive(false); }
+        if (VisionBlock != null) { VisionBlock.SetActive(false); }
     }
 
     #region Events
