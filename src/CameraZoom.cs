@@ -81,6 +81,7 @@ public class CameraZoom : MonoBehaviour {
 
     public void ResetZoom()
     {
+        zoomLv = 0;
         Zoom(0);        
     }
 
