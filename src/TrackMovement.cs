@@ -81,10 +81,10 @@ public class TrackMovement : MonoBehaviour {
                     moveAmount = ScrollSpeed * Time.deltaTime * moveSpeed;
                     // On a left turn the left track is the inner one and moves at the
                     // CompensationSpeed fraction of the outer track.
-                    leftOffset += moveAmount * CompensationSpeed;
-                    rightOffset += moveAmount;
-                    RotateWheels(LeftWheels, -1, moveAmount * CompensationSpeed);
-                    RotateWheels(RightWheels, -1, moveAmount);
+                    leftOffset -= moveAmount * CompensationSpeed;
+                    rightOffset -= moveAmount;
+                    RotateWheels(LeftWheels, 1, moveAmount * CompensationSpeed);
+                    RotateWheels(RightWheels, 1, moveAmount);
                 }
             }
             else if (controller.steerInput > 0) {
