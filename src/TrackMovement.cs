@@ -115,14 +115,14 @@ public class TrackMovement : MonoBehaviour {
             RotateWheels(RightWheels, 1, moveAmount);
         }
         else {
-            // Uses the reverse maximum and the absolute speed. Offsets still decrease as when
-            // driving forward, so the texture scrolls the same way in reverse.
+            // Uses the reverse maximum and the absolute speed. Offsets increase and the wheels turn
+            // back, so the texture scrolls the other way than when driving forward.
             moveSpeed = Mathf.InverseLerp(0, controller.maxSpeedReverse, Mathf.Abs(controller.speed));
             moveAmount = ScrollSpeed * Time.deltaTime * moveSpeed;
-            leftOffset -= moveAmount;
-            RotateWheels(LeftWheels, 1, moveAmount);
-            rightOffset -= moveAmount;
-            RotateWheels(RightWheels, 1, moveAmount);
+            leftOffset += moveAmount;
+            RotateWheels(LeftWheels, -1, moveAmount);
+            rightOffset += moveAmount;
+            RotateWheels(RightWheels, -1, moveAmount);
         }
         // Renderer.material creates a per-renderer material instance, so each vehicle's tracks
         // scroll independently.
