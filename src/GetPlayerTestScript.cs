@@ -16,8 +16,13 @@ public class GetPlayerTestScript : MonoBehaviour
     /// </summary>
     private void OnEnable()
     {
-        // This is added on every enable and never removed, so each enable adds another handler.
+        // Added on every enable and removed again in OnDisable.
         EventManager.OnRegisterPlayer += new EventManager.GenericDelegate<Transform>(RegisterPlayer);
+    }
+
+    private void OnDisable()
+    {
+        EventManager.OnRegisterPlayer -= new EventManager.GenericDelegate<Transform>(RegisterPlayer);
     }
 
     /// <summary>
