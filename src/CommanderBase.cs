@@ -111,7 +111,7 @@ public abstract class CommanderBase : MonoBehaviour
 		}
 		var rankText = _game.transform.Find("LVL");
 		var _text = rankText.GetComponent<Text> ();
-		_text.GetComponent<Text> ().text = "等级<size=30> 5 </ size > ";
+		_text.GetComponent<Text> ().text = "等级<size=30> 5 </size> ";
 	}
 		
 

@@ -83,6 +83,7 @@ namespace Game.Tests
             Assert.DoesNotContain("AutomaticGuns", free);
             Assert.Contains("Value \"+ 5\"", free);
             Assert.Contains("PrimaryGun \"机动\"", free);
+            Assert.Contains("LVL \"等级<size=30> 5 </size> \"", free);
 
             string goldOnly = Run("show " + List + "Commander2");
             Assert.Contains("Gold", goldOnly);
