@@ -435,14 +435,14 @@ public partial class Database : Singleton<Database> {
     public Database.Gun GetGun(string ID) {
         Database.Gun data = Guns.Find(x => x.ID == ID);
         if (data == null) Debug.LogError("Unable to find Gun! ID: " + ID);
-        InitGun(data);
+        else InitGun(data);
         return data;
     }
 
     public Database.Tank GetTank(string ID) {
         Database.Tank data = Tanks.Find(x => x.ID == ID);
         if (data == null) Debug.LogError("Unable to find Ship: " + ID);
-        InitTank(data);
+        else InitTank(data);
         return data;
     }
 
@@ -467,21 +467,21 @@ public partial class Database : Singleton<Database> {
     public Database.Enemy GetEnemy(TankType type) {
         Database.Enemy data = Enemies.Find(x => x.Type == type);
         if (data == null) Debug.LogError("Unable to find Enemy!");
-        InitEnemy(data);
+        else InitEnemy(data);
         return data;
     }
 
     public Database.Projectile GetProjectile(ProjectileType type) {
         Database.Projectile data = Projectiles.Find(x => x.Type == type);
         if (data == null) Debug.LogError("Unable to find Projectile!");
-        InitProjectile(data);
+        else InitProjectile(data);
         return data;
     }
 
     public Database.Pickup GetPickup(PickupType type) {
         Database.Pickup data = Pickups.Find(x => x.Type == type);
         if (data == null) Debug.LogError("Unable to find Pickup!");
-        InitPickup(data);
+        else InitPickup(data);
         return data;
     }
 
@@ -499,7 +499,7 @@ public partial class Database : Singleton<Database> {
     public Database.DialogueCharacter GetDialogueCharacter(DialogueCharacterID ID) {
         Database.DialogueCharacter data = DialogueCharacters.Find(x => x.DialogueCharacterID == ID);
         if (data == null) Debug.LogError("Unable to find DialogueCharacter!");
-        InitDialogueCharacter(data);
+        else InitDialogueCharacter(data);
         return data;
     }
 
