@@ -86,9 +86,10 @@ public class CharacterShip : Ship
         // ShipObject is set.
         if (OnShipSpawned != null)
             OnShipSpawned();
-        // Runs after the unknown-ID branch too, where Data may still be null or left from an
-        // earlier spawn.
-        setUIFriendlyName();
+        // Runs after the unknown-ID branch too, where Data is left from an earlier spawn, or is
+        // still null before any spawn and then has no name to set.
+        if (Data != null)
+            setUIFriendlyName();
     }
 
     public ShipObject ShipObject { get; set; }
