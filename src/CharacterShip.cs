@@ -245,9 +245,7 @@ public class CharacterShip : Ship
             GameObject g = Instantiate(gun, parent);
 
             g.transform.localPosition = Vector3.zero;
-            // Unlike InitializeShip, this sets world rotation, so a replacement gun starts
-            // unrotated in world space, not aligned to its mount.
-            g.transform.rotation = Quaternion.identity;
+            g.transform.localEulerAngles = Vector3.zero;
             g.transform.localScale = Vector3.one;
 
             // Reference the gun compoenent and set some of its variables
