@@ -69,5 +69,9 @@ public class CurrentWeaponUI : MonoBehaviour {
 				}
 			}
 		}
+		else {
+			Glow.gameObject.SetActive( false );
+			Image.gameObject.SetActive( false );
+		}
 	}
 }
