@@ -24,6 +24,14 @@ public class ConvoyUI : MonoBehaviour {
 		EventManager.OnRegisterAlly -= RegisterEnemy;
 	}
 
+	protected void OnDestroy() {
+		for ( int i = 0; i < _enemysHealth.Count; i++ ) {
+			if ( _enemysHealth[ i ] != null ) {
+				_enemysHealth[ i ].OnHit -= OnEnemyHit;
+			}
+		}
+	}
+
 	/// <summary>
 	/// The bar is revealed only once an ally with a Health component registers; allies without one
 	/// are ignored.
