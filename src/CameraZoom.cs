@@ -81,6 +81,7 @@ public class CameraZoom : MonoBehaviour {
 
     public void ResetZoom()
     {
+        zoomLv = 0;
         Zoom(0);        
     }
 
@@ -167,12 +168,14 @@ public class CameraZoom : MonoBehaviour {
 
     void EnableScope()
     {
+        if (scope != null) { scope.SetActive(true); }
         if (VisionBlock != null) { VisionBlock.SetActive(true); }
     }
 
     void DisableScope()
     {
         if (scope != null) { scope.SetActive(false); }
+        if (VisionBlock != null) { VisionBlock.SetActive(false); }
     }
 
     #region Events

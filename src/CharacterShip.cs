@@ -86,9 +86,10 @@ public class CharacterShip : Ship
         // ShipObject is set.
         if (OnShipSpawned != null)
             OnShipSpawned();
-        // Runs after the unknown-ID branch too, where Data may still be null or left from an
-        // earlier spawn.
-        setUIFriendlyName();
+        // Runs after the unknown-ID branch too, where Data is left from an earlier spawn, or is
+        // still null before any spawn and then has no name to set.
+        if (Data != null)
+            setUIFriendlyName();
     }
 
     public ShipObject ShipObject { get; set; }
@@ -244,9 +245,7 @@ public class CharacterShip : Ship
             GameObject g = Instantiate(gun, parent);
 
             g.transform.localPosition = Vector3.zero;
-            // Unlike InitializeShip, this sets world rotation, so a replacement gun starts
-            // unrotated in world space, not aligned to its mount.
-            g.transform.rotation = Quaternion.identity;
+            g.transform.localEulerAngles = Vector3.zero;
             g.transform.localScale = Vector3.one;
 
             // Reference the gun compoenent and set some of its variables

@@ -18,11 +18,17 @@ public class CurrentWeaponUI : MonoBehaviour {
 		if(GarageMenu != null) {
 			GarageMenu.OnItemChanged += OnItemChanged;
 		}
+		if(_garagePlayer != null) {
+			_garagePlayer.OnShipStatsChanged += OnItemChanged;
+		}
 	}
 
 	protected void OnDisable() {
 		if(GarageMenu != null) {
 			GarageMenu.OnItemChanged -= OnItemChanged;
+		}
+		if(_garagePlayer != null) {
+			_garagePlayer.OnShipStatsChanged -= OnItemChanged;
 		}
 	}
 
@@ -62,6 +68,10 @@ public class CurrentWeaponUI : MonoBehaviour {
 					Image.gameObject.SetActive( false );
 				}
 			}
+		}
+		else {
+			Glow.gameObject.SetActive( false );
+			Image.gameObject.SetActive( false );
 		}
 	}
 }

@@ -83,6 +83,7 @@ namespace Game.Tests
             Assert.DoesNotContain("AutomaticGuns", free);
             Assert.Contains("Value \"+ 5\"", free);
             Assert.Contains("PrimaryGun \"机动\"", free);
+            Assert.Contains("LVL \"等级<size=30> 5 </size> \"", free);
 
             string goldOnly = Run("show " + List + "Commander2");
             Assert.Contains("Gold", goldOnly);
@@ -109,12 +110,18 @@ namespace Game.Tests
             StartGame();
             bool? targeting = null;
             EventManager.OnToggleTargeting += on => targeting = on;
+            var changes = new List<int>();
+            EventManager.OnMovementSetupChanged += changes.Add;
             Tap("Canvas/Hub/Settings_BTN");
             Assert.True(Button("Joystick").Selected);
             Assert.True(Button("Touch").Selected);
             Assert.True(Button("AutoAim").Selected);
+            Assert.Contains("Sensitivity value=0.5", Run("show " + Controls + "Sensitivity"));
+            Tap("Canvas/Settings/Back");
+            Tap("Canvas/Hub/Settings_BTN");
 
             Tap(Controls + "Paddels");
+            Assert.Equal(new[] { (int)ThrottleType.Paddels }, changes);
             Tap(Controls + "Tilt");
             Tap(Controls + "Sensitivity/Fast");
             Tap(Controls + "AutoAim");
