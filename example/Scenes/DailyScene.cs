@@ -38,7 +38,7 @@ namespace Example
             Build.Button(menu, "Close", "关闭", () => MenuManager.Instance.CloseMenu("DailyRewards"));
 
             GameObject holder = Build.Obj("Rewards", menu);
-            List<RewardBase> list = new List<RewardBase>();
+            List<RewardBase> rewards = new List<RewardBase>();
             int[] cash = { 100, 150, 200, 250, 300, 400 };
             for (int i = 0; i < cash.Length; i++)
             {
@@ -48,7 +48,7 @@ namespace Example
                 Build.Set(money, "_icon", Resources.Load<Sprite>("DailyRewards/Cash"));
                 money.AmountMinMax = new MinMaxInt { Min = cash[i], Max = cash[i] + 50 };
                 money.RewardPriority = 1;
-                list.Add(money);
+                rewards.Add(money);
             }
             IAPReward tank = holder.AddComponent<IAPReward>();
             tank.id = "German_PanzerIV";
@@ -56,13 +56,13 @@ namespace Example
             Build.Set(tank, "_icon", Resources.Load<Sprite>("DailyRewards/German_PanzerIV"));
             tank.AmountMinMax = new MinMaxInt { Min = 1, Max = 2 };
             tank.RewardPriority = 1000;
-            list.Add(tank);
-            calendar.Rewards = list.ToArray();
+            rewards.Add(tank);
+            calendar.Rewards = rewards.ToArray();
 
             GameObject days = Build.Obj("Days", menu);
             days.transform.localPosition = new Vector3(0f, -5f, 0f);
-            calendar.RewardButtons = new DailyRewardCollectButton[list.Count];
-            for (int i = 0; i < list.Count; i++)
+            calendar.RewardButtons = new DailyRewardCollectButton[rewards.Count];
+            for (int i = 0; i < rewards.Count; i++)
             {
                 calendar.RewardButtons[i] = Day(days, i);
             }

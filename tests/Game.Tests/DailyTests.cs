@@ -41,8 +41,8 @@ namespace Game.Tests
 
         private static int DoubledCash(int slot, int difficulty)
         {
-            int cash, scrap;
-            Daily(slot).GetReward(difficulty, out cash, out scrap);
+            int cash, gold;
+            Daily(slot).GetReward(difficulty, out cash, out gold);
             return cash * 2;
         }
 
