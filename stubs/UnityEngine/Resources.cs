@@ -117,8 +117,7 @@ namespace UnityEngine
                     if (!s_loading.Add(key)) { Debug.LogError("Resources: circular reference while loading " + path); return null; }
                     try
                     {
-                        var so = MakeScriptableObject(root, type, " in " + path, so0 => { so0.name = LastSegment(path); s_cache[key] = so0; });
-                        return so;
+                        return MakeScriptableObject(root, type, " in " + path, so0 => { so0.name = LastSegment(path); s_cache[key] = so0; });
                     }
                     finally { s_loading.Remove(key); }
                 }

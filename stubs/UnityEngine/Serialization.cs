@@ -433,9 +433,8 @@ namespace UnityEngine
             if (depth > 10) return v;
             if (vt.IsValueType)
             {
-                object boxed = v;   // already a copy
-                CopyFields(v, boxed, map, depth);
-                return boxed;
+                CopyFields(v, v, map, depth);   // already a copy
+                return v;
             }
             var n = SerialRules.Create(vt);
             CopyFields(v, n, map, depth);
