@@ -164,11 +164,11 @@ namespace DG.Tweening
                     {
                         lastStep = step;
                         float fade = fadeOut ? 1f - e : 1f;
-                        double ang = rnd.NextDouble() * Math.PI * 2;
-                        double ang2 = (rnd.NextDouble() - 0.5) * Math.PI * Math.Min(1.0, randomness / 180.0);
-                        offset = new Vector3((float)(Math.Cos(ang) * Math.Cos(ang2)) * strength.x * fade,
-                                             (float)(Math.Sin(ang) * Math.Cos(ang2)) * strength.y * fade,
-                                             (float)Math.Sin(ang2) * strength.z * fade);
+                        double azimuth = rnd.NextDouble() * Math.PI * 2;
+                        double elevation = (rnd.NextDouble() - 0.5) * Math.PI * Math.Min(1.0, randomness / 180.0);
+                        offset = new Vector3((float)(Math.Cos(azimuth) * Math.Cos(elevation)) * strength.x * fade,
+                                             (float)(Math.Sin(azimuth) * Math.Cos(elevation)) * strength.y * fade,
+                                             (float)Math.Sin(elevation) * strength.z * fade);
                     }
                     var p = new Vector3(from.x + offset.x, from.y + offset.y, from.z + offset.z);
                     if (snapping) p = new Vector3((float)Math.Round(p.x), (float)Math.Round(p.y), (float)Math.Round(p.z));

@@ -99,8 +99,8 @@ namespace UnityEngine
         {
             if (value != null)
             {
-                var m1 = FindMethodByName(t, name, 1);
-                if (m1 != null && m1.GetParameters()[0].ParameterType.IsInstanceOfType(value)) return m1;
+                var withArg = FindMethodByName(t, name, 1);
+                if (withArg != null && withArg.GetParameters()[0].ParameterType.IsInstanceOfType(value)) return withArg;
             }
             return FindMethodByName(t, name, 0) ?? (value == null ? FindMethodByName(t, name, 1) : null);
         }

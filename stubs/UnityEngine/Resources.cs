@@ -117,7 +117,7 @@ namespace UnityEngine
                     if (!s_loading.Add(key)) { Debug.LogError("Resources: circular reference while loading " + path); return null; }
                     try
                     {
-                        return MakeScriptableObject(root, type, " in " + path, so0 => { so0.name = LastSegment(path); s_cache[key] = so0; });
+                        return MakeScriptableObject(root, type, " in " + path, so => { so.name = LastSegment(path); s_cache[key] = so; });
                     }
                     finally { s_loading.Remove(key); }
                 }
