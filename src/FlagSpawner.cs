@@ -26,7 +26,7 @@ public class FlagSpawner : MonoBehaviour {
             //get player ship mat
             MeshRenderer PlayerMeshRenderer = transform.parent.GetComponentInChildren<MeshRenderer>();
             if (PlayerMeshRenderer != null) {
-                SkinnedMeshRenderer[] Meshes = (SkinnedMeshRenderer[])GetComponentsInChildren<SkinnedMeshRenderer>();
+                SkinnedMeshRenderer[] Meshes = GetComponentsInChildren<SkinnedMeshRenderer>();
                 foreach (SkinnedMeshRenderer mesh in Meshes) {
                     // Only children named exactly "Flag_Pole" get the vehicle material.
                     if (mesh.name == "Flag_Pole") {
