@@ -406,16 +406,14 @@ public partial class Database : Singleton<Database> {
     /// above the count throws ArgumentOutOfRangeException.
     /// </summary>
     public MissionDataObject GetMission(int level) {
-        MissionDataObject data = Missions[Mathf.Max(level - 1, 0)];
-        return data;
+        return Missions[Mathf.Max(level - 1, 0)];
     }
 
     /// <summary>
     /// Same 1-based indexing and clamping as GetMission, applied to SpecialMissions.
     /// </summary>
     public SpecialMissionDataObject GetSpecialMission(int level) {
-        SpecialMissionDataObject data = SpecialMissions[Mathf.Max(level - 1, 0)];
-        return data;
+        return SpecialMissions[Mathf.Max(level - 1, 0)];
     }
 
     /// <summary>
