@@ -285,7 +285,7 @@ public class CanPlaySpecialMission : MonoBehaviour
         bool canPlay = true;
         Debug.Log("Starting mission!");
         Debug.Log("currentt spcial" + LoadInScenes.Instance.CurrentSpecialMission);
-        Debug.Log("last spec" + 5);
+        Debug.Log("last spec" + LevelManager.LastSpecialMissionIndex);
         if (canPlay)
         {   
             // stops you from going in lsm

@@ -367,7 +367,7 @@ public class CharacterShip : Ship
             var u = new UpgradeSlotInfo();
             u.SlotType = (UpgradeSlotType)i;
             if (fullyUpgraded)
-                u.Level = 5;
+                u.Level = Account.MaxUpgradeLevel;
             shipStats.Upgrades.Add(u);
         }
 

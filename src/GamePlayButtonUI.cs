@@ -48,7 +48,7 @@ using WelbeVel.UI;
                     {
                         int i = LoadInScenes.Instance.CurrentMission;
                         // Mission index 39 counts as the last regular mission.
-                        if (i == 39)
+                        if (i == LevelManager.LastLevelIndex)
                         {
                             Type = ButtonType.CompletedDifficulty;
                         }
@@ -57,7 +57,7 @@ using WelbeVel.UI;
                     {
                         int i = LoadInScenes.Instance.CurrentSpecialMission;
                         // With five special missions, number 5 is the last one.
-                        if (i == 5)
+                        if (i == LevelManager.LastSpecialMissionIndex)
                         {
                             Type = ButtonType.CompletedDifficulty;
                         }
@@ -130,7 +130,7 @@ using WelbeVel.UI;
                 if (LoadInScenes.Instance.isSpecialMission)
                 {
                     int i = LoadInScenes.Instance.CurrentSpecialMission;
-                    if (i < 5)
+                    if (i < LevelManager.LastSpecialMissionIndex)
                     {
                         EventManager.LoadNextSpecialMission();
                     }
