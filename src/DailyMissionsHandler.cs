@@ -145,16 +145,16 @@ public class DailyMissionsHandler : MonoBehaviour
 		// every frame, so the objects stay hidden even if something else turns them on again.
 		Transform[] objects = transform.parent.GetComponentsInChildren<Transform>();
 
-		for (int transform = 0; transform < objects.Length; transform++)
+		for (int i = 0; i < objects.Length; i++)
 		{
-			if (objects[transform].name == "FreeStuff (2)")
+			if (objects[i].name == "FreeStuff (2)")
 			{
-				objects[transform].gameObject.SetActive(false);
+				objects[i].gameObject.SetActive(false);
 			}
 
-			if (objects[transform].name == "FreeStuff (1)")
+			if (objects[i].name == "FreeStuff (1)")
 			{
-				objects[transform].gameObject.SetActive(false);
+				objects[i].gameObject.SetActive(false);
 			}
 		}
 	}	
@@ -166,16 +166,16 @@ public class DailyMissionsHandler : MonoBehaviour
 		// has no grandparent.
 		Transform[] objects = transform.parent.parent.GetComponentsInChildren<Transform>();
 
-		for (int transform = 0; transform < objects.Length; transform++)
+		for (int i = 0; i < objects.Length; i++)
 		{
-			if (objects[transform].name == "FreeStuff (2)")
+			if (objects[i].name == "FreeStuff (2)")
 			{
-				objects[transform].gameObject.SetActive(false);
+				objects[i].gameObject.SetActive(false);
 			}
 
-			if (objects[transform].name == "FreeStuff (1)")
+			if (objects[i].name == "FreeStuff (1)")
 			{
-				objects[transform].gameObject.SetActive(false);
+				objects[i].gameObject.SetActive(false);
 			}
 		}
 	}
@@ -276,18 +276,18 @@ public class DailyMissionsHandler : MonoBehaviour
 		// Chinese strings.
 		Transform[] objects = transform.GetComponentsInChildren<Transform>();
 		
-		for (int transform = 0; transform < objects.Length; transform++)
+		for (int i = 0; i < objects.Length; i++)
 		{
-			if (objects[transform].name == "Mission") //type Text
+			if (objects[i].name == "Mission") //type Text
 			{
 				string Mission; 
-				Mission = objects[transform].GetComponentInChildren<Text>().text;
-				objects[transform].GetComponentInChildren<Text>().text = Mission.Replace("MISSION", "任务");
+				Mission = objects[i].GetComponentInChildren<Text>().text;
+				objects[i].GetComponentInChildren<Text>().text = Mission.Replace("MISSION", "任务");
 
 			}			
-			if (objects[transform].name == "Unlock difficulty") //type Text
+			if (objects[i].name == "Unlock difficulty") //type Text
 			{
-				objects[transform].GetComponentInChildren<Text>().text = "开始任务";
+				objects[i].GetComponentInChildren<Text>().text = "开始任务";
 
 			}
 
@@ -378,10 +378,10 @@ public class DailyMissionsHandler : MonoBehaviour
 			mission1Name = mission1Name.Remove(mission1Name.Length - 2, 1);
 		}
 
-		int newInt = int.Parse(missionNumber);
-		MissionBriefing.SetMissionLevel(newInt);
+		int missionLevel = int.Parse(missionNumber);
+		MissionBriefing.SetMissionLevel(missionLevel);
 
-		EventManager.SetMission(newInt);
+		EventManager.SetMission(missionLevel);
 		EventManager.SetDifficulty(mission1Difficulty);
 
         // Kills all tweens before the Single scene load, so no tween touches objects that are
@@ -393,11 +393,11 @@ public class DailyMissionsHandler : MonoBehaviour
 		// The base scene depends on the mission number: 1–28 use Level_Scene, 29–35 use
 		// CampaignBulge, and higher numbers use CampaignBaltics. The shared scenes and the mission
 		// scene are then loaded on top of it.
-		if (newInt <= 28)
+		if (missionLevel <= 28)
         {
 			asyncOperators.Add(SceneManager.LoadSceneAsync("Level_Scene", LoadSceneMode.Single));
 		}
-		else if (newInt <= 35)
+		else if (missionLevel <= 35)
 		{
 			asyncOperators.Add(SceneManager.LoadSceneAsync("CampaignBulge", LoadSceneMode.Single));
 		}
@@ -412,7 +412,7 @@ public class DailyMissionsHandler : MonoBehaviour
 
 		asyncOperators.Add(SceneManager.LoadSceneAsync("DefeatAnimation", LoadSceneMode.Additive));
 
-		asyncOperators.Add(SceneManager.LoadSceneAsync("Mission" + newInt, LoadSceneMode.Additive));
+		asyncOperators.Add(SceneManager.LoadSceneAsync("Mission" + missionLevel, LoadSceneMode.Additive));
 
 		Singleton<LoadInScenes>.Instance.ShowAdvertisement = false;
 
@@ -438,21 +438,21 @@ public class DailyMissionsHandler : MonoBehaviour
 			mission2Name = mission2Name.Remove(mission2Name.Length - 2, 1);
 		}
 
-		int newInt = int.Parse(missionNumber);
-		MissionBriefing.SetMissionLevel(newInt);
+		int missionLevel = int.Parse(missionNumber);
+		MissionBriefing.SetMissionLevel(missionLevel);
 
-		EventManager.SetMission(newInt);
+		EventManager.SetMission(missionLevel);
 		EventManager.SetDifficulty(mission2Difficulty);
 
 		DOTween.KillAll();
 
 		asyncOperators.Clear();
 
-		if (newInt <= 28)
+		if (missionLevel <= 28)
 		{
 			asyncOperators.Add(SceneManager.LoadSceneAsync("Level_Scene", LoadSceneMode.Single));
 		}
-		else if (newInt <= 35)
+		else if (missionLevel <= 35)
 		{
 			asyncOperators.Add(SceneManager.LoadSceneAsync("CampaignBulge", LoadSceneMode.Single));
 		}
@@ -467,7 +467,7 @@ public class DailyMissionsHandler : MonoBehaviour
 
 		asyncOperators.Add(SceneManager.LoadSceneAsync("DefeatAnimation", LoadSceneMode.Additive));
 
-		asyncOperators.Add(SceneManager.LoadSceneAsync("Mission" + newInt, LoadSceneMode.Additive));
+		asyncOperators.Add(SceneManager.LoadSceneAsync("Mission" + missionLevel, LoadSceneMode.Additive));
 
 		Singleton<LoadInScenes>.Instance.ShowAdvertisement = false;
 
