@@ -56,8 +56,8 @@ public class AdMobHandler : AAdsHandler
     {
         // The activity must declare a showRewardedAd method. AndroidJavaObject.Call looks it up by
         // name at runtime, so a rename on either side breaks only when this runs.
-        using AndroidJavaObject @class = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        using AndroidJavaObject jo = @class.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("showRewardedAd");
     }
 
@@ -87,16 +87,16 @@ public class AdMobHandler : AAdsHandler
 
     public override void ShowInterstitialAd()
     {
-        using AndroidJavaObject @class = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        using AndroidJavaObject jo = @class.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("showInterstitialAd");
         Debug.Log("执行到 AdMobHandler::ShowInterstitialAd");
     }
 
     public override void ShowInterstitialAd(string tag)
     {
-        using AndroidJavaObject @class = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        using AndroidJavaObject jo = @class.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         // The tagged overload calls a separate activity method, showInterstitialAd1. The tag
         // itself is not passed along.
         jo.Call("showInterstitialAd1");
@@ -119,8 +119,8 @@ public class AdMobHandler : AAdsHandler
 
     public override void ShowBannerAd()
     {
-        using AndroidJavaObject @class = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        using AndroidJavaObject jo = @class.GetStatic<AndroidJavaObject>("currentActivity");
+        using AndroidJavaObject unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        using AndroidJavaObject jo = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
         jo.Call("showBanner");
     }
 
