@@ -10,10 +10,10 @@ public class ConvoyUI : MonoBehaviour {
 	public GameObject ConvoySliderObj;
 	public Image ConvoySlider;
 
-	protected List< Health > _enemysHealth = new List< Health >();
+	protected List< Health > _alliesHealth = new List< Health >();
 
 	protected void OnEnable() {
-		EventManager.OnRegisterAlly += RegisterEnemy;
+		EventManager.OnRegisterAlly += RegisterAlly;
 
 		if ( ConvoySliderObj != null ) {
 			ConvoySliderObj.SetActive( false );
@@ -21,13 +21,13 @@ public class ConvoyUI : MonoBehaviour {
 	}
 
 	protected void OnDisable() {
-		EventManager.OnRegisterAlly -= RegisterEnemy;
+		EventManager.OnRegisterAlly -= RegisterAlly;
 	}
 
 	protected void OnDestroy() {
-		for ( int i = 0; i < _enemysHealth.Count; i++ ) {
-			if ( _enemysHealth[ i ] != null ) {
-				_enemysHealth[ i ].OnHit -= OnEnemyHit;
+		for ( int i = 0; i < _alliesHealth.Count; i++ ) {
+			if ( _alliesHealth[ i ] != null ) {
+				_alliesHealth[ i ].OnHit -= OnAllyHit;
 			}
 		}
 	}
@@ -36,12 +36,12 @@ public class ConvoyUI : MonoBehaviour {
 	/// The bar is revealed only once an ally with a Health component registers; allies without one
 	/// are ignored.
 	/// </summary>
-	protected void RegisterEnemy( Transform trans ) {
+	protected void RegisterAlly( Transform trans ) {
 		Health health = trans.GetComponent< Health >();
 
 		if ( health != null ) {
-			_enemysHealth.Add( health );
-			health.OnHit += OnEnemyHit;
+			_alliesHealth.Add( health );
+			health.OnHit += OnAllyHit;
 
 			if ( ConvoySliderObj != null ) {
 				ConvoySliderObj.SetActive( true );
@@ -49,23 +49,23 @@ public class ConvoyUI : MonoBehaviour {
 		}
 	}
 
-	protected void OnEnemyHit() {
-		float enemyHealth = 0;
-		int enemyCount = 0;
-		for ( int i = 0; i < _enemysHealth.Count; i++ ) {
-			Health health = _enemysHealth[ i ];
+	protected void OnAllyHit() {
+		float allyHealth = 0;
+		int allyCount = 0;
+		for ( int i = 0; i < _alliesHealth.Count; i++ ) {
+			Health health = _alliesHealth[ i ];
 
 			if ( health != null ) {
-				enemyCount++;
+				allyCount++;
 
 				// Each ally contributes a 0..1 fraction, e.g. 30/60 and 60/60 average to 0.75.
-				enemyHealth += health.CurrentHealth / health.StartHealth;
+				allyHealth += health.CurrentHealth / health.StartHealth;
 			}
 		}
 
 		// Destroyed allies compare equal to null and drop out of both sums, so the rest still
 		// average to 0..1.
-		ConvoySlider.fillAmount = ( enemyHealth / enemyCount );
+		ConvoySlider.fillAmount = ( allyHealth / allyCount );
 	}
 
 }
