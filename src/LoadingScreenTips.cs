@@ -48,12 +48,12 @@ public class LoadingScreenTips : MonoBehaviour
                 lastTip = index;
             }
 
-			OnEnable1(text);
+			ShowTip(text);
 
 		}
 
 
-		void OnEnable1 (string tip) 
+		void ShowTip (string tip) 
 		{
 			// The text shown is the localised tip picked above.
 			this.text.text = tip;

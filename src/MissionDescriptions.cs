@@ -57,10 +57,10 @@ public class MissionDescriptions : MonoBehaviour
         EventManager.OnSetMission += EventManager_SetMission;
         // The first episode or special mission is shown again on every enable, so returning to the
         // screen resets the description.
-        OnEnable1();
+        ShowFirstDescription();
     }
 
-    private void OnEnable1()
+    private void ShowFirstDescription()
     {
         if (episodeTitlesData.Count > 1)
         {

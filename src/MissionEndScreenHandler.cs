@@ -16,7 +16,7 @@ public class MissionEndScreenHandler : MonoBehaviour
 	}
 
     //获取所有的子物体，遍历子物体，如果子物体上有Text组件，显示Text内容
-    void GetAllChildren1()
+    void GetAllChildren()
     {
         Transform[] transs = FailScreen.transform.GetComponentsInChildren<Transform>();
         for (int i = 0; i < transs.Length; i++)

@@ -19,7 +19,7 @@ public class PlayEndless : MonoBehaviour
     }
 
     //获取父物体下所有子对象
-    void GetAllChildren1()
+    void GetAllChildren()
     {
         //父对象下所有子对象
         Transform[] childs = transform.parent.GetComponentsInChildren<Transform>();
