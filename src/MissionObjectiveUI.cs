@@ -38,7 +38,7 @@ public class MissionObjectiveUI : MonoBehaviour
 
     protected virtual void Awake()
     {
-        MissionEvents.OnNewObjectiveBegin += MissionEvents_OnObjectiveComplete;
+        MissionEvents.OnNewObjectiveBegin += MissionEvents_OnNewObjectiveBegin;
         EventManager.OnRegisterPlayer += OnRegisterPlayer;
         EventManager.OnWaveStart += EventManager_OnWaveStart;
     }
@@ -48,9 +48,9 @@ public class MissionObjectiveUI : MonoBehaviour
     {
         // Right after Start the objective list is usually empty. The same replacement runs again
         // after each objective begins and each condition update.
-        GetAllChildren();
+        TranslateObjectiveTexts();
     }
-    void GetAllChildren()
+    void TranslateObjectiveTexts()
     {//修改中文
         for (int i = 0; i < objectives.Count; i++)
         {
@@ -70,7 +70,7 @@ public class MissionObjectiveUI : MonoBehaviour
 
     protected void OnDestroy()
     {
-        MissionEvents.OnNewObjectiveBegin -= MissionEvents_OnObjectiveComplete;
+        MissionEvents.OnNewObjectiveBegin -= MissionEvents_OnNewObjectiveBegin;
         EventManager.OnRegisterPlayer -= OnRegisterPlayer;
         EventManager.OnWaveStart -= EventManager_OnWaveStart;
     }
@@ -131,10 +131,10 @@ public class MissionObjectiveUI : MonoBehaviour
         _textIndex = 0;
     }
 
-    void MissionEvents_OnObjectiveComplete()
+    void MissionEvents_OnNewObjectiveBegin()
     {
         OnObjectiveBegin();
-        GetAllChildren();
+        TranslateObjectiveTexts();
     }
 
     protected virtual void OnObjectiveBegin()
@@ -232,7 +232,7 @@ public class MissionObjectiveUI : MonoBehaviour
             objective.texts[i].text = objective.prefix[i] + suffix[i];
         }
         // The rows are rebuilt from the untranslated prefixes, so the replacement runs again.
-        GetAllChildren();
+        TranslateObjectiveTexts();
     }
 
     /// <summary>

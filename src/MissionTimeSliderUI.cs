@@ -39,10 +39,10 @@ public class MissionTimeSliderUI : MonoBehaviour
 		sliderBack = GetComponent<Image>();
 		// Hides the timer until an objective time limit event arrives.
 		SetActive(false);
-		GetAllChildren1();
+		TranslateDescription();
 	}
 
-	void GetAllChildren1()
+	void TranslateDescription()
 	{
 		if (!string.IsNullOrEmpty(objectiveDescription) && objectiveDescription != "")
 		{
@@ -82,7 +82,7 @@ public class MissionTimeSliderUI : MonoBehaviour
 	{
 		timeLimit = _timeLimit;
 		objectiveDescription = _objectiveDescription;
-		GetAllChildren1();
+		TranslateDescription();
 		// Backdates the start so a timer resumed mid-way continues: limit 60, remaining 45 puts
 		// startTime 15 seconds ago.
 		startTime = Time.time - ( _timeLimit - _remainingTime);
