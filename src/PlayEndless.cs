@@ -44,8 +44,8 @@ public class PlayEndless : MonoBehaviour
     {
         // If "ENDLESS" is not visited before "Special Missions", the second one is moved to the
         // origin. The sibling order therefore matters.
-        Vector3 v1 = new Vector3(0,0,0);
-        Vector3 v2 = new Vector3(0,0,0);
+        Vector3 endlessPosition = new Vector3(0,0,0);
+        Vector3 specialMissionsPosition = new Vector3(0,0,0);
         Transform[] childs = transform.parent.GetComponentsInChildren<Transform>();
 
         for (int i = 0; i < childs.Length; i++)
@@ -54,7 +54,7 @@ public class PlayEndless : MonoBehaviour
             if (childs[i].name== "ENDLESS")
              {
                 
-                 v1 = childs[i].position;
+                 endlessPosition = childs[i].position;
                  childs[i].gameObject.SetActive(false);//把背景的防空赞 隐藏
              }  
                 // The position of "Special Missions" is saved before it moves, so "Daily Missions"
@@ -66,15 +66,15 @@ public class PlayEndless : MonoBehaviour
                  // throws.
                  childs[i].Find("Title").GetComponent<Text>().text="特殊任务";
                  childs[i].Find("SubText").GetComponent<Text>().text="在这些特殊任务中\n磨练你的技能";
-                 v2 = childs[i].position;
-                 childs[i].position = v1;
+                 specialMissionsPosition = childs[i].position;
+                 childs[i].position = endlessPosition;
              }   
                 if (childs[i].name== "Daily Missions") 
             {
 
                  childs[i].Find("Title").GetComponent<Text>().text="每日任务";
                  childs[i].Find("SubText").GetComponent<Text>().text="每天完成这些\n奖励任务";   
-                 childs[i].position = v2;
+                 childs[i].position = specialMissionsPosition;
             }   
 
          if (childs[i].name== "New") 
