@@ -21,8 +21,7 @@ public class MissionEndScreenHandler : MonoBehaviour
         Transform[] transs = FailScreen.transform.GetComponentsInChildren<Transform>();
         for (int i = 0; i < transs.Length; i++)
         {
-            bool bl = transs[i].GetComponent<UnityEngine.UI.Text>() != null;
-            if (bl)
+            if (transs[i].GetComponent<UnityEngine.UI.Text>() != null)
             {
                 Debug.Log("名称:" + transs[i].name + "_内容:" + transs[i].GetComponent<UnityEngine.UI.Text>().text);
             }
