@@ -163,7 +163,7 @@ public class MissionFinishUI : MonoBehaviour
         _unitsDestroyed = (int) GameStats.Instance.UnitsDestroyed;
         _itemDropsMoney = Mathf.RoundToInt(GameStats.Instance.TotalPickedUpCash);
         _itemDropsGold = Mathf.RoundToInt(GameStats.Instance.TotalPickedUpGold);
-        _repairCost = (int)GameStats.Instance.DamageCost;
+        _repairCost = GameStats.Instance.DamageCost;
 
         // The rewards are computed and paid here, before the pause, so they are banked even if the
         // screen is closed at once.
@@ -191,7 +191,7 @@ public class MissionFinishUI : MonoBehaviour
         _unitsDestroyed = (int)GameStats.Instance.UnitsDestroyed;
         _itemDropsMoney = Mathf.RoundToInt(GameStats.Instance.TotalPickedUpCash);
         _itemDropsGold = Mathf.RoundToInt(GameStats.Instance.TotalPickedUpGold);
-        _repairCost = (int)GameStats.Instance.DamageCost;
+        _repairCost = GameStats.Instance.DamageCost;
 
         SetEndScreenResult();
 
