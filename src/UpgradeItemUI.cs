@@ -121,7 +121,7 @@ public class UpgradeItemUI : MonoBehaviour
         {
             // The preview level is clamped to 0..5, the same maximum that SetButtonInfomation
             // treats as full.
-            ShipStatsUI.SetUpgradeLevel(shipData.GetUpgradeLevel(SlotType, true), shipData.GetUpgradeLevel(SlotType, false), Mathf.Clamp(_currentSlotInfo.Level + 1, 0, 5));
+            ShipStatsUI.SetUpgradeLevel(shipData.GetUpgradeLevel(SlotType, true), shipData.GetUpgradeLevel(SlotType, false), Mathf.Clamp(_currentSlotInfo.Level + 1, 0, Account.MaxUpgradeLevel));
             
             // Applied through a DOTween delayed call instead of immediately.
             DOVirtual.DelayedCall(0.001f, () => 
@@ -175,7 +175,7 @@ public class UpgradeItemUI : MonoBehaviour
     {
         // Level 5 is the maximum: the button shows the localized full label and both currency
         // icons are hidden.
-        if (level == 5)
+        if (level == Account.MaxUpgradeLevel)
         {
             if (UpradeButton != null)
             {
