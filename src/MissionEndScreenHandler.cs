@@ -16,13 +16,12 @@ public class MissionEndScreenHandler : MonoBehaviour
 	}
 
     //获取所有的子物体，遍历子物体，如果子物体上有Text组件，显示Text内容
-    void GetAllChildren1()
+    void GetAllChildren()
     {
         Transform[] transs = FailScreen.transform.GetComponentsInChildren<Transform>();
         for (int i = 0; i < transs.Length; i++)
         {
-            bool bl = transs[i].GetComponent<UnityEngine.UI.Text>() != null;
-            if (bl)
+            if (transs[i].GetComponent<UnityEngine.UI.Text>() != null)
             {
                 Debug.Log("名称:" + transs[i].name + "_内容:" + transs[i].GetComponent<UnityEngine.UI.Text>().text);
             }
