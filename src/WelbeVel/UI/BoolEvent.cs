@@ -1,0 +1,8 @@
+namespace WelbeVel.UI
+{
+    [System.Serializable]
+    public class BoolEvent : UnityEngine.Events.UnityEvent<bool> 
+    {
+    
+    }
+}
