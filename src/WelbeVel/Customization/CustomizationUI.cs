@@ -72,14 +72,14 @@ namespace WelbeVel.Customization
                 BuyButton.gameObject.SetActive(false);
 
             SetButtonInfo();
-            GetAllChildren1();
+            GetAllChildren();
         }
 
         /// <summary>
         /// Relabels the tab headers by GameObject name, searching from two levels up the hierarchy.
         /// It assumes each matched tab has a Text child.
         /// </summary>
-        private void GetAllChildren1()
+        private void GetAllChildren()
         {
             Transform[] allchildren = transform.parent.parent.GetComponentsInChildren<Transform>();
             for (int i = 0; i < allchildren.Length; i++)

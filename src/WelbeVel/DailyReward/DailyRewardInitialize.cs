@@ -51,10 +51,10 @@ namespace WelbeVel.DailyReward
                     }
                 }).SetUpdate(true);
             }
-			Start1();
+			ShowPopupWindow();
         }
 
-		private void Start1()
+		private void ShowPopupWindow()
 		{
 			// This calls the Android activity's "showPopupWindow" through JNI. It needs the
 			// Android player and fails on other platforms.

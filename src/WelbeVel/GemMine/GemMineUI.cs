@@ -144,7 +144,7 @@ namespace WelbeVel.GemMine
         /// Value to 200. With 7 prefabs, 5 are left and the prefabs at indexes 3 and 4 trade
         /// places.
         /// </summary>
-        void Awake1()
+        void AdjustGemPrefabs()
         {
             var gemPrefabsList = GemsPrefabs.ToList();
             // Each removal takes the list's current last entry: with 7 prefabs the calls are

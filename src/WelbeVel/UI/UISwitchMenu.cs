@@ -39,7 +39,7 @@ namespace WelbeVel.UI
                 return buttonLength > menuLength ? buttonLength: menuLength;   
             }
         }
-        private void Start1()
+        private void LogPageExpressions()
         {
             for (int i = 0; i < PageExpressions.Length; i++)
             {
@@ -112,7 +112,7 @@ namespace WelbeVel.UI
 
         public virtual void SetPageText(int index, PageExpressionInfo[] pageExpressionInfo)
         {
-            Start1();
+            LogPageExpressions();
             foreach (PageExpressionInfo pag in pageExpressionInfo)
             {
                 SetPageText(index, pag);
