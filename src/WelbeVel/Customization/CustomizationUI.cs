@@ -121,17 +121,17 @@ namespace WelbeVel.Customization
         /// Returns the label unchanged when it has no Chinese mapping, so calling it twice is
         /// harmless.
         /// </summary>
-        private string GetButtontext(string _string)
+        private string GetButtontext(string label)
         {
-            switch (_string) {
+            switch (label) {
                 case "Next":
-                    _string = "下一页";
+                    label = "下一页";
                     break;
                 case "Previous":
-                    _string = "上一页";
+                    label = "上一页";
                     break;
             }
-            return _string;
+            return label;
         }
 
         /// <summary>

@@ -97,18 +97,18 @@ namespace WelbeVel.Garage
         {
             List<GaragePlayer> garagePlayers = new List<GaragePlayer>();
 
-            foreach (Database.Tank tanks in Database.Instance.Tanks)
+            foreach (Database.Tank tank in Database.Instance.Tanks)
             {
                 // Only tanks flagged ShopItem get a showroom instance, so Items indices need not
                 // match Database.Instance.Tanks indices.
-                if (!tanks.ShopItem) continue;
+                if (!tank.ShopItem) continue;
 
                 GameObject boatInstance = Instantiate(BoatPrefab, ItemParent);
-                boatInstance.name = tanks.ID;
+                boatInstance.name = tank.ID;
                 GaragePlayer garagePlayer = boatInstance.GetComponent<GaragePlayer>();
                 // Kinematic, so physics never moves the display model.
                 garagePlayer.Rigidbody.isKinematic = true;
-                garagePlayer.SpawnShip(tanks.ID);
+                garagePlayer.SpawnShip(tank.ID);
                 // The pose is reset after SpawnShip so the model sits at the parent origin.
                 boatInstance.transform.localRotation = Quaternion.identity;
                 boatInstance.transform.localPosition = Vector3.zero;
@@ -210,17 +210,17 @@ namespace WelbeVel.Garage
             }
         }
 
-        public void ItemPurchased(int value) 
+        public void ItemPurchased(int index) 
         {
             // Stats are loaded first so the unlocked flag is saved together with the stored stats.
-            GaragePlayer garagePlayer = Items[value];
+            GaragePlayer garagePlayer = Items[index];
             garagePlayer.Load();
             garagePlayer.ShipStats.Unlocked = true;
             garagePlayer.Save();
             garagePlayer.ResetAllMaterials();
 
             // The buttons and events are refreshed only when the bought item is the one on screen.
-            if (value == _currentItemIndex)
+            if (index == _currentItemIndex)
             {
                 LockedEvent(false, false, false);
                 SetPurchaseButtons();

@@ -66,11 +66,11 @@ namespace WelbeVel.UI
         /// <summary>
         /// 是生命值起作用的代码
         /// </summary>
-        protected virtual void EventManager_OnPlayerHealthChanged(float item)
+        protected virtual void EventManager_OnPlayerHealthChanged(float health)
         {
             if (HealthBar != null)
             {
-                HealthBar.fillAmount = item;
+                HealthBar.fillAmount = health;
 
             }
 
@@ -101,7 +101,7 @@ namespace WelbeVel.UI
             }
         }
 
-        protected virtual void EventManager_OnPlayerSpeedChanged(float item)
+        protected virtual void EventManager_OnPlayerSpeedChanged(float speed)
         {
         }
     }

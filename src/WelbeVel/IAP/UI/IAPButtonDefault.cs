@@ -122,66 +122,66 @@ namespace WelbeVel.IAP.UI
         /// </summary>
         public string GetPrice(string _id)
         {            
-            string productName = "";
+            string price = "";
 
             if (_id == "Hardcurrency1")
             {
-                productName += "免费获得";
+                price += "免费获得";
             }
             else if (_id == "Hardcurrency2")
             {
-                productName += "免费获得";             
+                price += "免费获得";             
                 
             }
             else if (_id == "Hardcurrency3")
             {
-                productName += "价格：15元";
+                price += "价格：15元";
                 
             }
             else if (_id == "Hardcurrency4")
             {
-                productName += "价格：30元"; 
+                price += "价格：30元"; 
                 
             }
             else if (_id == "Hardcurrency5")
             {
-                productName += "价格：60元"; 
+                price += "价格：60元"; 
                 
             }
             else if (_id == "Hardcurrency6")
             {
-                productName += "价格：100元"; 
+                price += "价格：100元"; 
                 
             }
 
             else if (_id == "Hardcurrency6_Sale")
             {
-                productName += "价格：100元"; 
+                price += "价格：100元"; 
             }
 
             else if (_id == "DWN.016-ELM")
             {
-                productName += "价格：50元"; 
+                price += "价格：50元"; 
                 
             }
             else if (_id == "978-AZQEE_Red_Sun")
             {
-                productName += "价格：55元"; 
+                price += "价格：55元"; 
             }
             else if (_id == "Babylon")
             {
-                productName += "价格：80元"; 
+                price += "价格：80元"; 
             }
             else if (_id == "Archangel")
             {
-                productName += "价格：88元"; 
+                price += "价格：88元"; 
             }
             else
             {
                 Debug.Log("位置商品:" + _id);
             }
 
-            return productName;
+            return price;
         }
 
         /// <summary>
