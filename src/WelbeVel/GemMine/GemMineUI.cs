@@ -159,8 +159,7 @@ namespace WelbeVel.GemMine
 
             gemPrefabsList[gemPrefabsList.Count - 2].Value = 200;
 
-            var array = gemPrefabsList.ToArray();
-            GemsPrefabs = array;
+            GemsPrefabs = gemPrefabsList.ToArray();
         }
 
         private void SetState()

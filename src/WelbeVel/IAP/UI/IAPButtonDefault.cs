@@ -98,21 +98,17 @@ namespace WelbeVel.IAP.UI
         /// </summary>
         public virtual void SetProductInfo(ProductMetadata metadata)
         {
-            // True when PriceText is assigned.
-            bool PriceTextNull = PriceText != null;
-            if (PriceTextNull)
+            if (PriceText != null)
             {
                 PriceText.text = GetPrice(IAPProduct.ID);
             }
 
-            bool TitleTextNull = TitleText != null;
-            if (TitleTextNull)
+            if (TitleText != null)
             {
                 TitleText.text = GetName(IAPProduct.ID);
             }
 
-            bool DescriptionTextNull = DescriptionText != null;
-            if (DescriptionTextNull)
+            if (DescriptionText != null)
             {
                 DescriptionText.text = "123";
             }
