@@ -43,8 +43,8 @@ namespace UnityStandardAssets.CrossPlatformInput
 		private CrossPlatformInputManager.VirtualAxis horizontalVirtualAxis;
 		private CrossPlatformInputManager.VirtualAxis verticalVirtualAxis;
 
-		protected float _vertical;
 		protected float _horizontal;
+		protected float _vertical;
 
 		protected Canvas _canvas;
 
@@ -85,11 +85,9 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 			if (useX) {
 				if (Mathf.Abs (relative.x) > deadzone) {
-					// The X offset drives _vertical and the Y offset drives _horizontal, so the
-					// names are swapped against their axes.
-					_vertical = invertX ? relative.x : -relative.x; 
+					_horizontal = invertX ? relative.x : -relative.x; 
 				} else {
-					_vertical =  0f;
+					_horizontal =  0f;
 				}
 
 				if (useHighlights) {
@@ -107,9 +105,9 @@ namespace UnityStandardAssets.CrossPlatformInput
 				
 			if (useY) {
 				if (Mathf.Abs (relative.y) > deadzone) {
-					_horizontal = invertY ? -relative.y : relative.y;
+					_vertical = invertY ? -relative.y : relative.y;
 				} else {
-					_horizontal =  0f;
+					_vertical =  0f;
 				}
 
 				if (useHighlights) {
@@ -126,22 +124,22 @@ namespace UnityStandardAssets.CrossPlatformInput
 
 		protected void Update()
 		{
-			EventManager.UpdateInput(new Vector2(_vertical, _horizontal));
+			EventManager.UpdateInput(new Vector2(_horizontal, _vertical));
 
 			// Positive stick Y goes to throttle, and zero or negative goes to brake.
-			if(_horizontal > 0)
+			if(_vertical > 0)
 			{
-				EventManager.UpdateThrottleInput(_horizontal);
+				EventManager.UpdateThrottleInput(_vertical);
 			}
 			else
 			{
-				EventManager.UpdateBrakeInput(-_horizontal);
+				EventManager.UpdateBrakeInput(-_vertical);
 			}
 
 			// if we are pressing a lot in the center,then we want to use smaller amount of steering at higher speed.
-			float steeringSpeedModifier = Mathf.Lerp(0.3f, 0.1f, Mathf.Abs(_horizontal));
+			float steeringSpeedModifier = Mathf.Lerp(0.3f, 0.1f, Mathf.Abs(_vertical));
 
-			EventManager.UpdateSteeringInput(_vertical * steeringSpeedModifier);
+			EventManager.UpdateSteeringInput(_horizontal * steeringSpeedModifier);
 		}
 
 		void CreateVirtualAxes() {
@@ -188,8 +186,8 @@ namespace UnityStandardAssets.CrossPlatformInput
 		{
 			// The inputs are cleared and sent once more, as Update no longer runs, so a disabled
 			// stick does not leave the ship moving; the highlights stay as they were.
-			_horizontal = 0;
 			_vertical = 0;
+			_horizontal = 0;
 			Update();
 
 			if (useX) {

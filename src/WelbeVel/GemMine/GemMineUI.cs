@@ -414,13 +414,13 @@ namespace WelbeVel.GemMine
                         // This gives the index of the next gem to fill. With 5 gems and the timer
                         // 30% elapsed, floor(1.5)+1 = 2, so the next gem comes due at 2/5 of
                         // MaxHours.
-                        var gemsecond = Math.Floor(_timeInfo.NormalizedTimeInvert * MaxGems) + 1;
+                        var nextGem = Math.Floor(_timeInfo.NormalizedTimeInvert * MaxGems) + 1;
 
 
                         // This is the remaining time at which that gem arrives. With a 24h span
                         // and gem 2, 24h - 9.6h = 14.4h remain at that point, and the remaining
                         // time minus this offset is the countdown to it.
-                        var realSecOffset = TimeSpan.FromHours(MaxHours) - TimeSpan.FromHours(MaxHours /(double) MaxGems * gemsecond);
+                        var realSecOffset = TimeSpan.FromHours(MaxHours) - TimeSpan.FromHours(MaxHours /(double) MaxGems * nextGem);
 
                         NextGemTimeText.text = DrawTime(_timeInfo.TimeSpan - realSecOffset);
                     }
