@@ -202,35 +202,35 @@ namespace WelbeVel.Customization
                 var newButton = Instantiate(SkinItemPrefab.gameObject, SpawnParent);
                 Utility.UtilityFunctions.ResetLocalRectTransform((RectTransform)newButton.transform);
 
-                var skinItems = newButton.GetComponent<SkinItem>();
-                ListItems[i] = skinItems;
+                var skinItem = newButton.GetComponent<SkinItem>();
+                ListItems[i] = skinItem;
 
-                if (skinItems == null)
+                if (skinItem == null)
                     continue;
 
                 // The loop variable is copied so each click handler keeps its own row number.
                 int tempIndex = i;
 
-                if (skinItems.EquipButton)
+                if (skinItem.EquipButton)
                 {
-                    skinItems.EquipButton.onClick.AddListener(delegate
+                    skinItem.EquipButton.onClick.AddListener(delegate
                     {
                         OnEquipClick(tempIndex);
                         Test(tempIndex);
                     });
                 }
 
-                if (skinItems.PreviewButton)
+                if (skinItem.PreviewButton)
                 {
-                    skinItems.PreviewButton.onClick.AddListener(delegate
+                    skinItem.PreviewButton.onClick.AddListener(delegate
                     {
                         OnPreviewClick(tempIndex);
                     });
                 }
 
-                if (skinItems.SkinImageButton)
+                if (skinItem.SkinImageButton)
                 {
-                    skinItems.SkinImageButton.onClick.AddListener(delegate
+                    skinItem.SkinImageButton.onClick.AddListener(delegate
                     {
                         OnPreviewClick(tempIndex);
                     });
