@@ -7,6 +7,15 @@ using WelbeVel.IAP;
 using WelbeVel.Utility;
 using I2.Loc;
 
+namespace WelbeVel.UI
+{
+    [System.Serializable]
+    public class BoolEvent : UnityEngine.Events.UnityEvent<bool> 
+    {
+    
+    }
+}
+
 namespace WelbeVel.Garage
 {
 

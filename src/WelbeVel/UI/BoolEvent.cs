@@ -1,8 +1,0 @@
-namespace WelbeVel.UI
-{
-    [System.Serializable]
-    public class BoolEvent : UnityEngine.Events.UnityEvent<bool> 
-    {
-    
-    }
-}
