@@ -144,7 +144,7 @@ namespace WelbeVel.GemMine
         /// Value to 200. With 7 prefabs, 5 are left and the prefabs at indexes 3 and 4 trade
         /// places.
         /// </summary>
-        void Awake1()
+        void AdjustGemPrefabs()
         {
             var gemPrefabsList = GemsPrefabs.ToList();
             // Each removal takes the list's current last entry: with 7 prefabs the calls are
@@ -159,8 +159,7 @@ namespace WelbeVel.GemMine
 
             gemPrefabsList[gemPrefabsList.Count - 2].Value = 200;
 
-            var array = gemPrefabsList.ToArray();
-            GemsPrefabs = array;
+            GemsPrefabs = gemPrefabsList.ToArray();
         }
 
         private void SetState()
@@ -415,13 +414,13 @@ namespace WelbeVel.GemMine
                         // This gives the index of the next gem to fill. With 5 gems and the timer
                         // 30% elapsed, floor(1.5)+1 = 2, so the next gem comes due at 2/5 of
                         // MaxHours.
-                        var gemsecond = Math.Floor(_timeInfo.NormalizedTimeInvert * MaxGems) + 1;
+                        var nextGem = Math.Floor(_timeInfo.NormalizedTimeInvert * MaxGems) + 1;
 
 
                         // This is the remaining time at which that gem arrives. With a 24h span
                         // and gem 2, 24h - 9.6h = 14.4h remain at that point, and the remaining
                         // time minus this offset is the countdown to it.
-                        var realSecOffset = TimeSpan.FromHours(MaxHours) - TimeSpan.FromHours(MaxHours /(double) MaxGems * gemsecond);
+                        var realSecOffset = TimeSpan.FromHours(MaxHours) - TimeSpan.FromHours(MaxHours /(double) MaxGems * nextGem);
 
                         NextGemTimeText.text = DrawTime(_timeInfo.TimeSpan - realSecOffset);
                     }

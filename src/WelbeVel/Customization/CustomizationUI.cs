@@ -72,14 +72,14 @@ namespace WelbeVel.Customization
                 BuyButton.gameObject.SetActive(false);
 
             SetButtonInfo();
-            GetAllChildren1();
+            GetAllChildren();
         }
 
         /// <summary>
         /// Relabels the tab headers by GameObject name, searching from two levels up the hierarchy.
         /// It assumes each matched tab has a Text child.
         /// </summary>
-        private void GetAllChildren1()
+        private void GetAllChildren()
         {
             Transform[] allchildren = transform.parent.parent.GetComponentsInChildren<Transform>();
             for (int i = 0; i < allchildren.Length; i++)
@@ -121,17 +121,17 @@ namespace WelbeVel.Customization
         /// Returns the label unchanged when it has no Chinese mapping, so calling it twice is
         /// harmless.
         /// </summary>
-        private string GetButtontext(string _string)
+        private string GetButtontext(string label)
         {
-            switch (_string) {
+            switch (label) {
                 case "Next":
-                    _string = "下一页";
+                    label = "下一页";
                     break;
                 case "Previous":
-                    _string = "上一页";
+                    label = "上一页";
                     break;
             }
-            return _string;
+            return label;
         }
 
         /// <summary>
@@ -202,35 +202,35 @@ namespace WelbeVel.Customization
                 var newButton = Instantiate(SkinItemPrefab.gameObject, SpawnParent);
                 Utility.UtilityFunctions.ResetLocalRectTransform((RectTransform)newButton.transform);
 
-                var skinItems = newButton.GetComponent<SkinItem>();
-                ListItems[i] = skinItems;
+                var skinItem = newButton.GetComponent<SkinItem>();
+                ListItems[i] = skinItem;
 
-                if (skinItems == null)
+                if (skinItem == null)
                     continue;
 
                 // The loop variable is copied so each click handler keeps its own row number.
                 int tempIndex = i;
 
-                if (skinItems.EquipButton)
+                if (skinItem.EquipButton)
                 {
-                    skinItems.EquipButton.onClick.AddListener(delegate
+                    skinItem.EquipButton.onClick.AddListener(delegate
                     {
                         OnEquipClick(tempIndex);
                         Test(tempIndex);
                     });
                 }
 
-                if (skinItems.PreviewButton)
+                if (skinItem.PreviewButton)
                 {
-                    skinItems.PreviewButton.onClick.AddListener(delegate
+                    skinItem.PreviewButton.onClick.AddListener(delegate
                     {
                         OnPreviewClick(tempIndex);
                     });
                 }
 
-                if (skinItems.SkinImageButton)
+                if (skinItem.SkinImageButton)
                 {
-                    skinItems.SkinImageButton.onClick.AddListener(delegate
+                    skinItem.SkinImageButton.onClick.AddListener(delegate
                     {
                         OnPreviewClick(tempIndex);
                     });
