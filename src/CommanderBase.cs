@@ -88,9 +88,9 @@ public abstract class CommanderBase : MonoBehaviour
 	}
 	private void GetAllChildren(){
 		
-		GetAllChildren1(PrimaryGunObject);
-		GetAllChildren1(ArmorObject);
-		GetAllChildren1(SpeedObject);
+		GetAllChildren(PrimaryGunObject);
+		GetAllChildren(ArmorObject);
+		GetAllChildren(SpeedObject);
 	}
 
 	/// <summary>
@@ -98,7 +98,7 @@ public abstract class CommanderBase : MonoBehaviour
 	/// returns null and this throws. The label is chosen by the object's name, and any other name
 	/// keeps its existing text.
 	/// </summary>
-	private void GetAllChildren1(GameObject _game){
+	private void GetAllChildren(GameObject _game){
 		var _Text = _game.transform.Find("PrimaryGun").GetComponent<Text>();
 		if(_game.name == "PrimaryGuns"){
 			_Text.text = "武器";
