@@ -270,8 +270,8 @@ public class MissionFinishUI : MonoBehaviour
 			    // Only the part above the base is a bonus. Example: 200 soft at a multiplier of
 			    // 1.5 gives 300 - 200 = 100. A multiplier of 1 gives 0, and one below 1 gives a
 			    // negative bonus.
-			    softBonus = (int)((float)softReward * data.RewardMultiplier - (float)softReward);
-			    hardBonus = (int)((float)hardReward * data.RewardMultiplier - (float)hardReward);
+			    softBonus = (int)(softReward * data.RewardMultiplier - softReward);
+			    hardBonus = (int)(hardReward * data.RewardMultiplier - hardReward);
 
 			    // Each bar starts Speed seconds after the previous one, so the rows reveal in
 			    // order and the total comes last.
