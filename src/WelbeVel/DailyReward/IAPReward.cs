@@ -56,8 +56,9 @@ namespace WelbeVel.DailyReward
             // The saved stats are kept (a tank already owned keeps its special gun, flag and skin);
             // fresh ones are built when there are none. Either way the tank is unlocked and fully
             // upgraded.
-            ShipStats stats = WelbeVel.Serialize.SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString("German_PanzerIV_Stats", string.Empty)) ?? CharacterShip.CreateDefaultShipsStats(true);
-            stats.Upgrades = CharacterShip.CreateDefaultShipsStats(true).Upgrades;
+            ShipStats fullStats = CharacterShip.CreateDefaultShipsStats(true);
+            ShipStats stats = WelbeVel.Serialize.SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString("German_PanzerIV_Stats", string.Empty)) ?? fullStats;
+            stats.Upgrades = fullStats.Upgrades;
             stats.Unlocked = true;
 
             // save new tank data
