@@ -27,7 +27,7 @@ namespace Game.Tests
 
         private static ShipStats Saved
         {
-            get { return SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString("US_M4_Sherman_Stats")); }
+            get { return SavedStats("US_M4_Sherman"); }
         }
 
         private static List<string> Unlocked(string key)

@@ -135,7 +135,7 @@ namespace Game.Tests
 
             Tap(Days + "Day7/Claim");
 
-            ShipStats saved = WelbeVel.Serialize.SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString("German_PanzerIV_Stats"));
+            ShipStats saved = SavedStats("German_PanzerIV");
             Assert.Equal("Winter", saved.SkinId);
             Assert.Equal(Account.MaxUpgradeLevel, saved.Upgrades[0].Level);
         }

@@ -58,6 +58,12 @@ namespace Game.Tests
             return UnityEngine.SceneManagement.SceneManager.GetSceneByName(scene).isLoaded;
         }
 
+        /// <summary>The stats saved for the vehicle with this ID, as CharacterShip.Load reads them.</summary>
+        protected static ShipStats SavedStats(string id)
+        {
+            return WelbeVel.Serialize.SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString(id + "_Stats"));
+        }
+
         /// <summary>
         /// A new engine, and no handler left on the game's static events from the last start. The
         /// engine reset runs no OnDestroy, so the ItemSelect registry is emptied here as the

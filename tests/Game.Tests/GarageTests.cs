@@ -18,11 +18,6 @@ namespace Game.Tests
             return ItemSelect<GaragePlayer>.GetInstance("Shop").Items.Find(x => x.ShipID == id);
         }
 
-        private static ShipStats Saved(string id)
-        {
-            return SerializeToString.XmlDeserializeFromString<ShipStats>(SecurePlayerPrefs.GetString(id + "_Stats"));
-        }
-
         private static int Level(ShipStats stats, UpgradeSlotType slot)
         {
             return stats.Upgrades.Find(x => x.SlotType == slot).Level;
@@ -134,7 +129,7 @@ namespace Game.Tests
             Assert.DoesNotContain("Locked", garage);
             Assert.Null(Host.Find("Canvas/Garage/Buy/Gold"));
             Assert.Null(Host.Find("Canvas/Garage/Buy/Cash"));
-            Assert.True(Saved("UK_Crocodile").Unlocked);
+            Assert.True(SavedStats("UK_Crocodile").Unlocked);
         }
 
         [Fact]
@@ -167,7 +162,7 @@ namespace Game.Tests
 
             Tap("Canvas/Garage/Upgrades/Armor/Upgrade");
             Assert.Equal(3800, Account.Instance.SoftCurrency);
-            Assert.Equal(1, Level(Saved("US_M4_Sherman"), UpgradeSlotType.Armor));
+            Assert.Equal(1, Level(SavedStats("US_M4_Sherman"), UpgradeSlotType.Armor));
             Assert.Contains("Level \"等级 2\"", Run("show Canvas/Garage/Upgrades/Stats"));
             Assert.Contains("Text \"2400\"", Run("show Canvas/Garage/Upgrades/Armor/Upgrade"));
             Assert.NotNull(Host.Find("Canvas/Garage/Upgrades/Armor/Bars/Bar2"));
@@ -200,7 +195,7 @@ namespace Game.Tests
 
             Tap("Canvas/Garage/Upgrades/Gun/Upgrade");
             Assert.Contains("没有足够的黄金.", Run("show MenuManager/MessageBox"));
-            Assert.Equal(4, Level(Saved("US_M4_Sherman"), UpgradeSlotType.PrimairyGun));
+            Assert.Equal(4, Level(SavedStats("US_M4_Sherman"), UpgradeSlotType.PrimairyGun));
             Tap("MenuManager/MessageBox/OK");
 
             Account.Instance.HardCurrency = 100;
@@ -209,7 +204,7 @@ namespace Game.Tests
             Assert.Equal("Upgrade (off)\n  Text \"已满级\"\n", Run(button).Replace("\r", ""));
             Tap("Canvas/Garage/Upgrades/Gun/Upgrade");
             Assert.Equal(60, Account.Instance.HardCurrency);
-            Assert.Equal(5, Level(Saved("US_M4_Sherman"), UpgradeSlotType.PrimairyGun));
+            Assert.Equal(5, Level(SavedStats("US_M4_Sherman"), UpgradeSlotType.PrimairyGun));
         }
 
         [Fact]
